@@ -11,6 +11,7 @@ using System.Windows.Forms;
 using System.Collections;
 using solib;
 using voucherlib;
+using Message = FA.Global.Message;
 
 namespace voucher
 {

@@ -19,6 +19,7 @@ using solib;
 using LookUplib;
 using System.Data.SqlClient;
 using Npgsql;
+using Math = System.Math;
 
 namespace voucher
 {
