@@ -46,7 +46,7 @@ namespace voucher
 					// detail lines.
 					voucherlib.voucherlib.drvPh["ln"] = CurrentLineNo = -32768;
 					voucherlib.voucherlib.drvPh["stt_rec_hkg"] = stt_rec;
-					voucherlib.voucherlib.drvPh["so_ct_hkg"] = ((voucher)voucherlib.voucherlib.frmVoucher).txtSo_ct_rew.Value = so_ct;
+					voucherlib.voucherlib.drvPh["so_ct_hkg"] = ((voucher)voucherlib.voucherlib.frmVoucher).txtSo_ct_hkg.Value = so_ct;
 					voucherlib.voucherlib.drvPh["ln_hkg"] =  FA.Global.Public.Get_Int(ImportDetailView[j]["ln"]);
 					string ma_vt = FA.Global.Public.Get_String(ImportDetailView[j]["ma_vt"]);
 					voucherlib.voucherlib.drvPh["ma_vtn"] = ((voucher)voucherlib.voucherlib.frmVoucher).txtMa_vtn.Value = ma_vt;
@@ -324,9 +324,9 @@ namespace voucher
 				else
 					voucherlib.voucherlib.drvPh["gia_vtn_nt"] = ((voucher)voucherlib.voucherlib.frmVoucher).txtGia_vtn_nt.Value = 0;
 				if (so_luongn * t_tien != 0)
-					voucherlib.voucherlib.drvPh["gia_vtn"] = ((voucher)voucherlib.voucherlib.frmVoucher).txtGia_vtn_nt.Value = Global.Math.Round(t_tien / so_luongn, Global.Options.Int("M_ROUND_GIA"));
+					voucherlib.voucherlib.drvPh["gia_vtn"] = Global.Math.Round(t_tien / so_luongn, Global.Options.Int("M_ROUND_GIA"));
 				else
-					voucherlib.voucherlib.drvPh["gia_vtn_nt"] = ((voucher)voucherlib.voucherlib.frmVoucher).txtGia_vtn_nt.Value = 0;
+					voucherlib.voucherlib.drvPh["gia_vtn"] = 0;
 			}
 		}
 		/// <summary>

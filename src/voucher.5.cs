@@ -127,9 +127,13 @@ namespace voucher
         }
         private void Ma_Gd_Refress2()
         {
-            if (voucherlib.drvPh == null)
-            {
-            }
+            if (voucherlib.drvPh == null) return;
+            // The width-reduction tick belongs to transaction 1: ticked, it shows the split type and
+            // the width-reduction document; unticked, the rework document.
+            bool gd1 = FA.Global.Public.Get_Int(voucherlib.drvPh["ma_gd"]) == 1, hkg = gd1 && txtHa_kho_yn.Checked;
+            txtHa_kho_yn.Visible = gd1;
+            lblMa_kieu.Visible = txtMa_kieu.Visible = lblSo_ct_hkg.Visible = txtSo_ct_hkg.Visible = hkg;
+            lblSo_ct_rew.Visible = txtSo_ct_rew.Visible = gd1 && !hkg;
         }
         /// <summary>
         /// Doubles single quotes so the value can sit inside a quoted SQL literal; null is returned
@@ -436,10 +440,9 @@ namespace voucher
             {
                 decimal decSl = FA.Global.Public.Get_Decimal(this.txtSo_luongn.Value);
                 decimal decGia = FA.Global.Public.Get_Decimal(this.txtGia_vtn_nt.Value);
-                decimal decOldSoLuongN = FA.Global.Public.Get_Decimal(this.txtSo_luongn.OldValue);
+                decimal decOldGia = FA.Global.Public.Get_Decimal(this.txtGia_vtn_nt.OldValue);
                 decimal decSoLuongTon = 0;
-                // The new price is compared with the old quantity value, not the old price.
-                if (decGia != decOldSoLuongN)
+                if (decGia != decOldGia)
                 {
                     decimal decTongTien = decSl * decGia;
                     for (int i = 0; i < voucherlib.ListDataViews[1].Count; i++)

@@ -145,7 +145,7 @@ namespace voucher
                     dr["ngay_hhsd"] = drLo["ngay_hhsd"];
                     dr["ngay_sx"] = drLo["ngay_sx"];
                     dr["ton13"] = drLo["ton13"];
-                    dr["po_khsx"] = drLo["ngay_sx"];
+                    dr["po_khsx"] = drLo["po_khsx"];
                     dr["dau_tuan"] = drLo["dau_tuan"];
                     string ma_vi_tri = FA.Global.Public.Get_String(drLo["ma_vi_tri"]);
                     dr["ma_vi_tri"] = ma_vi_tri;

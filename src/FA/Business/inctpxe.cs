@@ -554,7 +554,7 @@ namespace FA.Data {
 
             foreach (System.Data.DataRow drPh in dtPh.Rows)
             {
-                stt_rec = System.Convert.ToString(drPh["stt_rec"]);
+                stt_rec = System.Convert.ToString(drPh["stt_rec", drPh.RowState == System.Data.DataRowState.Deleted ? System.Data.DataRowVersion.Original : System.Data.DataRowVersion.Default]);
                 Sql.SQLExecute(Public.cn, string.Format("SELECT postie('{0}')", (stt_rec ?? "").Replace("'", "''")));
             }
         }
