@@ -2,6 +2,9 @@
 -- subsystem adds to its form's menu, the users' rights per voucher type and the status and
 -- action lists. bar is the Vietnamese text, bar2 the English one.
 
+-- Numbers of the voucher keys (stt_rec) that voucherlib gives new vouchers.
+CREATE SEQUENCE IF NOT EXISTS stt_rec_seq;
+
 -- Grid layout (voucherlib.SetGridDefine): the columns of a voucher type's table in display
 -- order. style names a gridstyle row (the column's number format); locked columns take no
 -- typing; nb marks a column that a line must not leave empty.

@@ -73,7 +73,7 @@ namespace voucher
             string oldWhere = bo.PhWhere;
             bo.PhWhere = voucherlib.voucherlib.GetPhWhere(Where());
             DataSet ds = bo.ReadData();
-            if (ds.Tables["ph88"] == null || ds.Tables["ph88"].Rows.Count == 0)
+            if (ds.Tables["ph88"].Rows.Count == 0)
             {
                 bo.PhWhere = oldWhere;
                 Msg.Alert(SysMessage.Str("S07"));
@@ -84,7 +84,6 @@ namespace voucher
             voucherlib.voucherlib.dsVoucher.Merge(ds);
             voucherlib.voucherlib.dsVoucher.AcceptChanges();
             voucherlib.voucherlib.cmPh.Position = 0;
-            voucherlib.voucherlib.cmPh_PositionChanged(null, null);
             DialogResult = DialogResult.OK;
         }
     }

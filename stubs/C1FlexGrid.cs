@@ -11,7 +11,7 @@
 // set takes the style's Format (also when the style's Format is set later).
 //
 // Events: AfterAddRow, AfterEdit, BeforeDeleteRow, AfterDeleteRow are raised when a user adds, edits or
-// deletes a row in the DataGridView, and by AddNewRow(), SetCellValue() and DeleteRow(), which run the
+// deletes a row in the DataGridView (Insert or Down on the last row adds, Delete deletes), and by AddNewRow(), SetCellValue() and DeleteRow(), which run the
 // same steps for code and tests. When AfterEdit fires, Tag holds the cell's value from before the edit
 // and the row is already committed to its table.
 using System;
@@ -235,19 +235,51 @@ namespace C1.Win.C1FlexGrid
 
     public class C1FlexGridBase : Control
     {
-        readonly DataGridView grid = new DataGridView();
+        /// <summary>
+        /// The hosted grid. Rows are added and deleted here, not by the DataGridView (whose new-row
+        /// handling recurses endlessly under Mono, and whose Delete raises no events there): Insert,
+        /// or Down on the last row, runs AddNewRow; Delete (outside a cell edit) runs DeleteRow.
+        /// </summary>
+        class GridView : DataGridView
+        {
+            internal C1FlexGridBase Owner;
+
+            protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+            {
+                if (Owner.DataView != null)
+                {
+                    int row = CurrentCell == null ? -1 : CurrentCell.RowIndex;
+                    if (keyData == Keys.Delete && !IsCurrentCellInEditMode && Owner.AllowDelete && row >= 0)
+                    {
+                        Owner.DeleteRow(row + 1);
+                        return true;
+                    }
+                    if ((keyData == Keys.Insert || keyData == Keys.Down && row == RowCount - 1) && Owner.AllowAddNew)
+                    {
+                        EndEdit();
+                        int col = CurrentCell == null ? 1 : CurrentCell.ColumnIndex + 1;
+                        int added = Owner.AddNewRow();
+                        if (added > 0) Owner.Select(added, col);
+                        return true;
+                    }
+                }
+                return base.ProcessCmdKey(ref msg, keyData);
+            }
+        }
+
+        readonly GridView grid = new GridView();
         object oldValue;
-        int deletingRow;
+        bool allowAddNew = true, allowDelete = true;
 
         public C1FlexGridBase()
         {
+            grid.Owner = this;
             grid.Dock = DockStyle.Fill;
             grid.AutoGenerateColumns = false;
+            grid.AllowUserToAddRows = false;
+            grid.AllowUserToDeleteRows = false;
             grid.CellBeginEdit += delegate (object s, DataGridViewCellCancelEventArgs e) { oldValue = grid[e.ColumnIndex, e.RowIndex].Value; };
             grid.CellEndEdit += Grid_CellEndEdit;
-            grid.UserAddedRow += Grid_UserAddedRow;
-            grid.UserDeletingRow += Grid_UserDeletingRow;
-            grid.UserDeletedRow += delegate (object s, DataGridViewRowEventArgs e) { Raise(AfterDeleteRow, deletingRow, 0); };
             grid.CellParsing += Grid_CellParsing;
             grid.DataError += delegate (object s, DataGridViewDataErrorEventArgs e) { e.ThrowException = false; };
             Controls.Add(grid);
@@ -270,8 +302,8 @@ namespace C1.Win.C1FlexGrid
 
         public bool AllowAddNew
         {
-            get { return grid.AllowUserToAddRows; }
-            set { grid.AllowUserToAddRows = value; }
+            get { return allowAddNew; }
+            set { allowAddNew = value; }
         }
 
         public bool AllowEditing
@@ -282,8 +314,8 @@ namespace C1.Win.C1FlexGrid
 
         public bool AllowDelete
         {
-            get { return grid.AllowUserToDeleteRows; }
-            set { grid.AllowUserToDeleteRows = value; }
+            get { return allowDelete; }
+            set { allowDelete = value; }
         }
 
         /// <summary>The current grid row, -1 when there is none.</summary>
@@ -317,13 +349,18 @@ namespace C1.Win.C1FlexGrid
         public int AddNewRow()
         {
             if (!AllowAddNew) throw new InvalidOperationException("The grid does not allow adding rows.");
+            // Mono's DataGridView takes the list's new item for its own new-row placeholder.
+            bool userRows = grid.AllowUserToAddRows;
+            grid.AllowUserToAddRows = false;
             DataRowView drv = DataView.AddNew();
+            grid.AllowUserToAddRows = userRows;
             Raise(AfterAddRow, DataView.Count, 0);
             drv.EndEdit();
+            Resync();
             return RowOf(drv.Row);
         }
 
-        /// <summary>Edits a cell as a user does: Tag = old value, sets and commits, then AfterEdit.</summary>
+        /// <summary>Edits a cell as a user does: sets and commits the value, Tag = old value, AfterEdit.</summary>
         public void SetCellValue(int row, string colName, object value)
         {
             int col = Cols.IndexOf(colName);
@@ -341,7 +378,10 @@ namespace C1.Win.C1FlexGrid
             if (!AllowDelete) throw new InvalidOperationException("The grid does not allow deleting rows.");
             DataRowView drv = DataRowAt(row);
             Raise(BeforeDeleteRow, row, 0);
+            // Mono's DataGridView would keep the deleted row's cell as the current one.
+            grid.CurrentCell = null;
             drv.Delete();
+            Resync();
             Raise(AfterDeleteRow, row, 0);
         }
 
@@ -370,6 +410,16 @@ namespace C1.Win.C1FlexGrid
             if (handler != null) handler(this, new RowColEventArgs(row, col));
         }
 
+        /// <summary>
+        /// Rebuilds the grid's rows from the view. Mono's DataView reports a committed new row as
+        /// added a second time, which leaves a blank extra row in the DataGridView otherwise.
+        /// </summary>
+        void Resync()
+        {
+            if (grid.DataSource != null && grid.BindingContext != null)
+                ((CurrencyManager)grid.BindingContext[DataView]).Refresh();
+        }
+
         void EndEditAndRaise(DataRowView drv, int row, int col, object old)
         {
             drv.EndEdit();
@@ -382,18 +432,6 @@ namespace C1.Win.C1FlexGrid
         {
             if (DataView == null || e.RowIndex >= DataView.Count) return;
             EndEditAndRaise(DataView[e.RowIndex], e.RowIndex + 1, e.ColumnIndex + 1, oldValue);
-        }
-
-        void Grid_UserAddedRow(object sender, DataGridViewRowEventArgs e)
-        {
-            // e.Row is the new placeholder row; the row being added is the one above it.
-            if (DataView != null && e.Row.Index <= DataView.Count) Raise(AfterAddRow, e.Row.Index, 0);
-        }
-
-        void Grid_UserDeletingRow(object sender, DataGridViewRowCancelEventArgs e)
-        {
-            deletingRow = e.Row.Index + 1;
-            Raise(BeforeDeleteRow, deletingRow, 0);
         }
 
         /// <summary>Typed numbers may carry thousands separators; a blank cell becomes DBNull.</summary>

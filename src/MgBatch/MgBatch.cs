@@ -86,6 +86,8 @@ namespace MgBatch
             detail.TableName = name;
             detail.PrimaryKey = null;
             detail.Constraints.Clear();
+            foreach (DataColumn c in detail.Columns)
+                c.AllowDBNull = true;
             foreach (DataRowView r in view)
                 if (lines.Contains(Key(r.Row)))
                     detail.Rows.Add(r.Row.ItemArray);
@@ -101,7 +103,7 @@ namespace MgBatch
         /// <summary>A new detail row takes the line's columns (item, warehouse, unit, ...) but not its quantity.</summary>
         internal static void Fill(DataRow detail, DataRow item)
         {
-            foreach (DataColumn c in item.Columns)
+            foreach (DataColumn c in item.Table.Columns)
                 if (c.ColumnName != "so_luong" && detail.Table.Columns.Contains(c.ColumnName))
                     detail[c.ColumnName] = item[c];
         }

@@ -68,8 +68,8 @@ namespace Processlib
         /// <summary>The date range, starting at DfDFrom and DfDTo, and the customer when Ma_Kh_Visible.</summary>
         class frmFilter : System.Windows.Forms.Form
         {
-            public FADateTime txtDFrom = new FADateTime { Name = "txtDFrom", Left = 100, Top = 12, Width = 110 };
-            public FADateTime txtDTo = new FADateTime { Name = "txtDTo", Left = 100, Top = 40, Width = 110 };
+            public FADateTime txtDFrom = new FADateTime { Name = "txtDFrom", Left = 100, Top = 12, Width = 110, Height = 20 };
+            public FADateTime txtDTo = new FADateTime { Name = "txtDTo", Left = 100, Top = 40, Width = 110, Height = 20 };
             public FATextBox txtMa_Kh = new FATextBox { Name = "txtMa_Kh", Left = 100, Top = 68, Width = 110 };
 
             public frmFilter()

@@ -39,8 +39,8 @@ namespace voucher.Tests
 
         public void Dispose() { App.Close(); }
 
-        /// <summary>Runs Print, answering the print dialog with answer after checking its defaults.</summary>
-        static void Print(Action<Form> answer)
+        /// <summary>Runs Print, answering the print dialog with answer after checking its defaults, then the next dialog with next.</summary>
+        static void Print(Action<Form> answer, Action<Form> next = null)
         {
             App.Open("A1");
             Dialogs.Next(f =>
@@ -49,6 +49,7 @@ namespace voucher.Tests
                 Assert.Equal(2, Public.Get_Int(Dialogs.Find<FANumeric>(f, "txtSo_Lien").Value));
                 answer(f);
             });
+            if (next != null) Dialogs.Next(next);
             Assert.True(vl.DoCommand("Print"));
         }
 
@@ -56,8 +57,7 @@ namespace voucher.Tests
         public void Preview_shows_the_voucher_rendered_with_its_amount_in_words()
         {
             string report = null;
-            Dialogs.Next(f => { report = Dialogs.Find<TextBox>(f, "txtReport").Text; f.Close(); });
-            Print(f => Dialogs.Click(f, "btnPreview"));
+            Print(f => Dialogs.Click(f, "btnPreview"), f => { report = Dialogs.Find<TextBox>(f, "txtReport").Text; f.Close(); });
             Assert.Contains("Template: inctpxe.rpt", report);
             Assert.Contains("title = PHIẾU LẮP RÁP, THÁO DỠ", report);
             Assert.Contains("t_Number = Số: PNE001", report);
@@ -92,8 +92,8 @@ namespace voucher.Tests
             Assert.Equal("Âm hai nghìn tỷ đồng", reportlib.Num2Words(-2000000000000m));
         }
 
-        /// <summary>Runs Search, filling the dialog's date range and pressing OK.</summary>
-        static void SearchDates(DateTime from, DateTime to)
+        /// <summary>Runs Search, filling the dialog's date range and pressing OK, then answers the next dialogs with next.</summary>
+        static void SearchDates(DateTime from, DateTime to, params Action<Form>[] next)
         {
             Dialogs.Next(f =>
             {
@@ -102,6 +102,7 @@ namespace voucher.Tests
                 // Pressed once this handler returns, so a message box it raises is answered too.
                 f.BeginInvoke((Action)(() => Dialogs.Click(f, "btnOK")));
             });
+            foreach (Action<Form> n in next) Dialogs.Next(n);
             Assert.True(vl.DoCommand("Search"));
         }
 
@@ -120,8 +121,8 @@ namespace voucher.Tests
         public void Search_without_a_match_says_so_and_keeps_the_current_list()
         {
             App.Open();
-            Dialogs.Next(f => Dialogs.Click(f, "btnCancel"));
-            SearchDates(new DateTime(2025, 1, 1), new DateTime(2025, 12, 31));
+            // The message box is closed, then the dialog, which stays open, is cancelled.
+            SearchDates(new DateTime(2025, 1, 1), new DateTime(2025, 12, 31), f => f.Close(), f => Dialogs.Click(f, "btnCancel"));
             Assert.Contains(SysMessage.Str("S07"), Dialogs.Seen);
             Assert.Equal(3, vl.ListDataViews[0].Count);
             Assert.Equal("A1", vl.curVoucherID);
@@ -143,8 +144,9 @@ namespace voucher.Tests
                 Thread.Sleep(100);
                 if (File.Exists(log)) lines = File.ReadAllLines(log);
             }
+            // Mono runs the stand-ins as mono processes: they are told by their command line.
             foreach (Process p in Process.GetProcesses())
-                if (new[] { "insd5", "insd6", "insd7" }.Any(n => p.ProcessName.StartsWith(n))) p.Kill();
+                if (File.Exists("/proc/" + p.Id + "/cmdline") && File.ReadAllText("/proc/" + p.Id + "/cmdline").Contains("insd")) p.Kill();
             Assert.Equal(new[] { "insd5.exe VT1 # 2024-01-10", "insd6.exe VT1 2024-01-10", "insd7.exe VT1 tấm 1 2024-01-10" }, lines.OrderBy(s => s));
         }
 
@@ -161,8 +163,7 @@ namespace voucher.Tests
                     ('O3', 1, '2024-02-05', 'LSX3', 'VT1', 'tấm', 'K1', 10, 10, 1, 0, 0);
                 UPDATE ct88 SET stt_rec_pd1 = 'O1', ln_tp_pd1 = 1 WHERE stt_rec = 'A1';");
             DataView dv = Inctpxe.GetProductionOrderComponent("A1", "CTY", "KH1", new DateTime(2024, 1, 31));
-            Assert.Equal(1, dv.Count);
-            Assert.Equal("O1", dv[0]["stt_rec"]);
+            Assert.Equal("O1", Assert.Single(dv.Cast<DataRowView>())["stt_rec"]);
             Assert.Equal("Ván ép", dv[0]["ten_vt"]);
             Assert.Equal(2m, dv[0]["so_luong_da_chuyen"]);
 

@@ -93,6 +93,7 @@ namespace FA.Form
                 g.Columns.Add(col);
             }
             g.DataSource = view;
+            g.DataBindingComplete += (s, e) => g.AutoResizeColumns();
             // A click on a tick box is committed at once, so CellValueChanged follows the click.
             g.CurrentCellDirtyStateChanged += (s, e) => g.CommitEdit(DataGridViewDataErrorContexts.Commit);
             return g;

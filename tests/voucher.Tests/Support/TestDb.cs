@@ -19,7 +19,7 @@ namespace voucher.Tests
         {
             get
             {
-                var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+                var dir = new DirectoryInfo(Path.GetDirectoryName(typeof(TestDb).Assembly.Location));
                 while (dir != null && !Directory.Exists(Path.Combine(dir.FullName, "db"))) dir = dir.Parent;
                 return dir.FullName;
             }
