@@ -10,13 +10,14 @@
 // returns null when there is no such column. Styles["X"] is created on demand; a column whose Style is
 // set takes the style's Format (also when the style's Format is set later).
 //
-// Events: AfterAddRow, AfterEdit, BeforeDeleteRow, AfterDeleteRow are raised when a user adds, edits or
-// deletes a row in the DataGridView (Insert or Down on the last row adds, Delete deletes), and by AddNewRow(), SetCellValue() and DeleteRow(), which run the
-// same steps for code and tests. When AfterEdit fires, Tag holds the cell's value from before the edit
-// and the row is already committed to its table.
+// Events: AfterAddRow, AfterEdit, BeforeDeleteRow, AfterDeleteRow are raised when a user adds (Insert,
+// or Down on the last row), edits or deletes (Delete) a row in the grid, and by AddNewRow(),
+// SetCellValue() and DeleteRow(), which run the same steps for code and tests. When AfterEdit fires,
+// Tag holds the cell's value from before the edit and the row is already committed to its table.
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Data;
 using System.Globalization;
 using System.Windows.Forms;
@@ -144,6 +145,31 @@ namespace C1.Win.C1FlexGrid
         }
     }
 
+    /// <summary>
+    /// A text cell that reads typed numbers with thousands separators (and a blank as DBNull) for
+    /// numeric data columns; Mono's DataGridView never raises CellParsing, so this is done here.
+    /// </summary>
+    class TextCell : DataGridViewTextBoxCell
+    {
+        public override object ParseFormattedValue(object formattedValue, DataGridViewCellStyle cellStyle,
+            TypeConverter formattedValueTypeConverter, TypeConverter valueTypeConverter)
+        {
+            DataView dv = DataGridView == null ? null : DataGridView.DataSource as DataView;
+            string s = formattedValue as string;
+            if (dv != null && s != null && dv.Table.Columns.Contains(OwningColumn.DataPropertyName))
+            {
+                Type t = dv.Table.Columns[OwningColumn.DataPropertyName].DataType;
+                decimal d;
+                if (t == typeof(decimal) || t == typeof(double) || t == typeof(int) || t == typeof(short) || t == typeof(long))
+                {
+                    if (s.Trim() == "") return DBNull.Value;
+                    if (decimal.TryParse(s, NumberStyles.Number, CultureInfo.CurrentCulture, out d)) return Convert.ChangeType(d, t);
+                }
+            }
+            return base.ParseFormattedValue(formattedValue, cellStyle, formattedValueTypeConverter, valueTypeConverter);
+        }
+    }
+
     public class ColumnCollection : IEnumerable<Column>
     {
         readonly DataGridView view;
@@ -155,8 +181,6 @@ namespace C1.Win.C1FlexGrid
         }
 
         public int Count { get { return cols.Count; } }
-
-        public int Fixed { get { return 1; } }
 
         public Column this[int index] { get { return cols[index]; } }
 
@@ -178,6 +202,7 @@ namespace C1.Win.C1FlexGrid
         public Column Add(string name, string caption, int width, string format, bool visible)
         {
             DataGridViewTextBoxColumn v = new DataGridViewTextBoxColumn();
+            v.CellTemplate = new TextCell();
             v.Name = name;
             v.DataPropertyName = name;
             v.HeaderText = caption;
@@ -218,8 +243,6 @@ namespace C1.Win.C1FlexGrid
         {
             this.grid = grid;
         }
-
-        public int Fixed { get { return 1; } }
 
         public int Count { get { return grid.DataView == null ? 1 : grid.DataView.Count + 1; } }
 
@@ -269,18 +292,17 @@ namespace C1.Win.C1FlexGrid
 
         readonly GridView grid = new GridView();
         object oldValue;
-        bool allowAddNew = true, allowDelete = true;
 
         public C1FlexGridBase()
         {
             grid.Owner = this;
+            AllowAddNew = AllowDelete = true;
             grid.Dock = DockStyle.Fill;
             grid.AutoGenerateColumns = false;
             grid.AllowUserToAddRows = false;
             grid.AllowUserToDeleteRows = false;
             grid.CellBeginEdit += delegate (object s, DataGridViewCellCancelEventArgs e) { oldValue = grid[e.ColumnIndex, e.RowIndex].Value; };
             grid.CellEndEdit += Grid_CellEndEdit;
-            grid.CellParsing += Grid_CellParsing;
             grid.DataError += delegate (object s, DataGridViewDataErrorEventArgs e) { e.ThrowException = false; };
             Controls.Add(grid);
             Cols = new ColumnCollection(grid);
@@ -300,11 +322,7 @@ namespace C1.Win.C1FlexGrid
         /// <summary>The bound view (null before SetDataBinding).</summary>
         public DataView DataView { get; private set; }
 
-        public bool AllowAddNew
-        {
-            get { return allowAddNew; }
-            set { allowAddNew = value; }
-        }
+        public bool AllowAddNew { get; set; }
 
         public bool AllowEditing
         {
@@ -312,11 +330,7 @@ namespace C1.Win.C1FlexGrid
             set { grid.ReadOnly = !value; }
         }
 
-        public bool AllowDelete
-        {
-            get { return allowDelete; }
-            set { allowDelete = value; }
-        }
+        public bool AllowDelete { get; set; }
 
         /// <summary>The current grid row, -1 when there is none.</summary>
         public int Row
@@ -349,11 +363,7 @@ namespace C1.Win.C1FlexGrid
         public int AddNewRow()
         {
             if (!AllowAddNew) throw new InvalidOperationException("The grid does not allow adding rows.");
-            // Mono's DataGridView takes the list's new item for its own new-row placeholder.
-            bool userRows = grid.AllowUserToAddRows;
-            grid.AllowUserToAddRows = false;
             DataRowView drv = DataView.AddNew();
-            grid.AllowUserToAddRows = userRows;
             Raise(AfterAddRow, DataView.Count, 0);
             drv.EndEdit();
             Resync();
@@ -432,18 +442,6 @@ namespace C1.Win.C1FlexGrid
         {
             if (DataView == null || e.RowIndex >= DataView.Count) return;
             EndEditAndRaise(DataView[e.RowIndex], e.RowIndex + 1, e.ColumnIndex + 1, oldValue);
-        }
-
-        /// <summary>Typed numbers may carry thousands separators; a blank cell becomes DBNull.</summary>
-        void Grid_CellParsing(object sender, DataGridViewCellParsingEventArgs e)
-        {
-            string s = e.Value as string;
-            if (s == null || !(e.DesiredType == typeof(decimal) || e.DesiredType == typeof(double) || e.DesiredType == typeof(int))) return;
-            decimal d;
-            if (s.Trim() == "") e.Value = DBNull.Value;
-            else if (decimal.TryParse(s, NumberStyles.Number, CultureInfo.CurrentCulture, out d)) e.Value = Convert.ChangeType(d, e.DesiredType);
-            else return;
-            e.ParsingApplied = true;
         }
     }
 }

@@ -77,7 +77,7 @@ namespace Reports
         }
     }
 
-    /// <summary>The preview window: the rendered report in a read-only text box (txtReport).</summary>
+    /// <summary>The preview window: the rendered report in a read-only text box (txtReport); Escape closes it.</summary>
     public class ReportViewer : Form
     {
         public ReportViewer(string title, string text)
@@ -85,11 +85,16 @@ namespace Reports
             Text = title;
             Size = new Size(900, 600);
             StartPosition = FormStartPosition.CenterParent;
-            Controls.Add(new TextBox
+            TextBox box = new TextBox
             {
                 Name = "txtReport", Text = text, Multiline = true, ReadOnly = true,
                 ScrollBars = ScrollBars.Both, WordWrap = false, Dock = DockStyle.Fill, Font = new Font(FontFamily.GenericMonospace, 9)
-            });
+            };
+            Controls.Add(box);
+            Shown += delegate { box.Select(0, 0); };
+            // Escape closes the preview.
+            KeyPreview = true;
+            KeyDown += delegate (object s, KeyEventArgs e) { if (e.KeyCode == Keys.Escape) Close(); };
         }
     }
 }

@@ -17,8 +17,6 @@ namespace MgBatch
         protected readonly DataView items, details;
         protected readonly FAGrid grdItem = new FAGrid(), grdBatch = new FAGrid();
         readonly CurrencyManager cmItem;
-        readonly bool editable;
-        DataRow shown;
 
         /// <param name="gridid">Layout (griddef of the voucher type) of grdItem; grididCt that of grdBatch.</param>
         protected DetailForm(DataView dv, DataView dvCt, string gridid, string grididCt, char mode, string title)
@@ -43,8 +41,7 @@ namespace MgBatch
             grdBatch.Name = "grdBatch";
             grdBatch.Dock = DockStyle.Fill;
             voucherlib.voucherlib.SetGridDefine(voucherlib.voucherlib.Ma_Ct, grididCt, grdBatch);
-            editable = mode == 'A' || mode == 'E';
-            grdBatch.AllowAddNew = grdBatch.AllowEditing = grdBatch.AllowDelete = editable;
+            grdBatch.AllowAddNew = grdBatch.AllowEditing = grdBatch.AllowDelete = mode == 'A' || mode == 'E';
             Controls.Add(grdBatch);
             Controls.Add(grdItem);
             Controls.Add(pnl);
@@ -55,12 +52,11 @@ namespace MgBatch
             details.Table.RowDeleted += delegate { Recount(); };
             cmItem = (CurrencyManager)BindingContext[items];
             cmItem.PositionChanged += delegate { ShowRows(); };
-            // The first line's rows are in place before grdBatch binds, so its cursor starts on a row.
             ShowRows();
             grdItem.SetDataBinding(items, null, false);
             grdBatch.SetDataBinding(details, null, false);
-            // An edit still open in a cell counts when the user presses OK.
-            FormClosing += delegate { if (DialogResult == DialogResult.OK) { Validate(); BindingContext[details].EndCurrentEdit(); } };
+            // A value still being typed in a cell counts when the user presses OK.
+            FormClosing += delegate { if (DialogResult == DialogResult.OK) Validate(); };
         }
 
         /// <summary>The caller reads DialogResult right after Show(), so the dialog is modal.</summary>
@@ -89,21 +85,12 @@ namespace MgBatch
         /// <summary>Recounts sl_chon and t_opened of the lines.</summary>
         protected abstract void Recount();
 
-        /// <summary>Shows the rows of the current line; a line without rows gets a blank one to type into.</summary>
+        /// <summary>Shows the rows of the line under grdItem's cursor.</summary>
         void ShowRows()
         {
             DataRowView line = Line;
-            // Recounting changes the lines, which may report a position change of the same line.
-            if (line != null && line.Row == shown)
-                return;
-            shown = line == null ? null : line.Row;
-            string filter = line == null ? "1 = 0"
+            details.RowFilter = line == null ? "1 = 0"
                 : "stt_rec = '" + Public.Get_String(line["stt_rec"]).Replace("'", "''") + "' AND ln_item = " + Public.Get_Int(line["ln_item"]);
-            // Added before the filter shows the line, so grdBatch never shows an empty view (where
-            // its new-row cursor would start a row of its own).
-            if (line != null && editable && details.Table.Select(filter).Length == 0)
-                details.Table.Rows.Add(details.Table.NewRow());
-            details.RowFilter = filter;
         }
     }
 

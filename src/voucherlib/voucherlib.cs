@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Data;
 using System.Drawing;
 using System.Reflection;
@@ -60,6 +61,7 @@ namespace voucherlib
 
         static StatusBar statusBar;
         static bool bound;
+        static int posBeforeNew;
         static readonly Dictionary<FAGrid, List<string>> requiredCols = new Dictionary<FAGrid, List<string>>();
         static readonly List<Control> lockedByMode = new List<Control>();
 
@@ -341,7 +343,7 @@ namespace voucherlib
                     SetMode('E');
                     return true;
                 case "Save":
-                    frmVoucher.Validate();
+                    if (!ValidateActiveField()) return false;
                     foreach (DataView dv in ListDataViews)
                         frmVoucher.BindingContext[dv].EndCurrentEdit();
                     if (!(bool)CallForm("Save")) return false;
@@ -350,6 +352,7 @@ namespace voucherlib
                     foreach (DataView dv in ListDataViews)
                         frmVoucher.BindingContext[dv].CancelCurrentEdit();
                     dsVoucher.RejectChanges();
+                    if (M_MODE == 'A' && posBeforeNew < cmPh.Count) cmPh.Position = posBeforeNew;
                     M_MODE = 'U';
                     Refresh();
                     return true;
@@ -380,6 +383,26 @@ namespace voucherlib
                     return true;
             }
             return false;
+        }
+
+        /// <summary>
+        /// Validates the field being typed in (and its containers) as leaving it does, so a toolbar
+        /// click takes its value: ContainerControl.Validate, which Mono does not have.
+        /// </summary>
+        static bool ValidateActiveField()
+        {
+            Control c = frmVoucher.ActiveControl;
+            while (c is ContainerControl && ((ContainerControl)c).ActiveControl != null) c = ((ContainerControl)c).ActiveControl;
+            MethodInfo validating = typeof(Control).GetMethod("OnValidating", BindingFlags.NonPublic | BindingFlags.Instance);
+            MethodInfo validated = typeof(Control).GetMethod("OnValidated", BindingFlags.NonPublic | BindingFlags.Instance);
+            for (; c != null && c != frmVoucher; c = c.Parent)
+            {
+                CancelEventArgs e = new CancelEventArgs();
+                validating.Invoke(c, new object[] { e });
+                if (e.Cancel) return false;
+                validated.Invoke(c, new object[] { EventArgs.Empty });
+            }
+            return true;
         }
 
         /// <summary>A failed write is shown and keeps the mode the form had before; otherwise back to view.</summary>
@@ -420,6 +443,7 @@ namespace voucherlib
             Default(r, "ma_gd", 1);
             string status = ListDefault("status");
             Default(r, "status", status == "" ? "2" : status);
+            posBeforeNew = System.Math.Max(posPh, 0);
             ph.Rows.Add(r);
 
             M_MODE = 'A';

@@ -47,7 +47,7 @@ namespace voucher.Tests
 
         /// <summary>
         /// Types the lots of each line of the dialog in turn (lot, quantity; a null quantity keeps what
-        /// the line still lacks), the first into the blank row it offers, and presses OK.
+        /// the line still lacks) and presses OK.
         /// </summary>
         static void EnterLots(params object[][] lines)
         {
@@ -57,11 +57,11 @@ namespace voucher.Tests
                 for (int line = 0; line < lines.Length; line++)
                 {
                     item.Select(line + 1, 1);
-                    Assert.Equal(2, grid.Rows.Count);
+                    Assert.Equal(1, grid.Rows.Count);
                     object[] lots = lines[line];
                     for (int i = 0; i < lots.Length; i += 2)
                     {
-                        int r = i == 0 ? 1 : grid.AddNewRow();
+                        int r = grid.AddNewRow();
                         grid.SetCellValue(r, "ma_lo", lots[i]);
                         if (lots[i + 1] != null) grid.SetCellValue(r, "so_luong", lots[i + 1]);
                     }
@@ -87,7 +87,7 @@ namespace voucher.Tests
             Assert.True(vl.DoCommand("Save"));
             Assert.Single(Dialogs.Seen);
             // AddBatchNo: nxt 2, ln from the header's ln + 4; a lot without a quantity took what its line still lacked.
-            Assert.Equal("-32760:-32764:2:L1:3 -32760:-32760:2:L2:2 -32752:-32756:2:L3:2", Saved("ctlo", "ln_item || ':' || ln || ':' || nxt || ':' || ma_lo || ':' || so_luong::float8"));
+            Assert.Equal("-32760:-32764:2:L1:3 -32760:-32760:2:L2:2 -32744:-32756:2:L3:2", Saved("ctlo", "ln_item || ':' || ln || ':' || nxt || ':' || ma_lo || ':' || so_luong::float8"));
         }
 
         [Fact]

@@ -92,6 +92,10 @@ namespace voucher.Tests
             Assert.Equal(50m, Ui.Field<FANumericGiaNt>(form, "txtGia_vtn_nt").Value);
             Assert.Equal(50m, vl.drvPh["gia_vtn_nt"]);
             Assert.Equal(1250000m, Public.Get_Decimal(vl.drvPh["gia_vtn"]));
+            // With no local amount left, the local price goes to 0 and the foreign one stays.
+            vl.ListGridDetails[0].SetCellValue(1, "gia", 0m);
+            Assert.Equal(50m, Ui.Field<FANumericGiaNt>(form, "txtGia_vtn_nt").Value);
+            Assert.Equal(0m, Public.Get_Decimal(vl.drvPh["gia_vtn"]));
         }
     }
 }

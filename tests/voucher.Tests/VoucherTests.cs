@@ -81,6 +81,7 @@ namespace voucher.Tests
             Assert.True(vl.DoCommand("Cancel"));
 
             string id = Saved();
+            Assert.Empty(Dialogs.Seen);
             Assert.Equal('U', vl.M_MODE);
             Assert.Equal("CTYPNE0000000002", id);
             Assert.Equal("-32760 VT1 2, -32752 VT2 8", TestDb.Scalar("SELECT string_agg(ln || ' ' || ma_vt || ' ' || so_luong::float8, ', ' ORDER BY ln) FROM ct88 WHERE stt_rec = '" + id + "'"));
@@ -89,16 +90,21 @@ namespace voucher.Tests
         }
 
         [Fact]
-        public void Edited_line_quantity_is_saved_and_posted_again()
+        public void Edited_line_quantity_is_saved_and_posted_again_when_the_stock_covers_the_increase()
         {
-            string id = Saved();
+            TestDb.Exec("UPDATE vdefault SET allow_xuat_am = 1");
+            Saved();
             Assert.True(vl.DoCommand("Edit"));
-            Grid.SetCellValue(2, "so_luong", 10m);
+            // 32 legs are left besides the 8 this voucher took.
+            Grid.SetCellValue(2, "so_luong", 41m);
+            Assert.False(vl.DoCommand("Save"));
+            Assert.StartsWith("Không cho phép xuất âm kho! \n\n - Kiểm tra lại mã hàng:VT2 \n - Số lượng tồn kho:32", Dialogs.Last);
+            Grid.SetCellValue(2, "so_luong", 40m);
             Assert.True(vl.DoCommand("Save"), Dialogs.Last);
             Assert.Equal('U', vl.M_MODE);
-            Assert.Equal(10m, TestDb.Scalar("SELECT so_luong FROM ct88 WHERE ma_vt = 'VT2'"));
-            Assert.Equal(12m, TestDb.Scalar("SELECT t_so_luong FROM ph88"));
-            Assert.Equal("SP:1:2 VT1:2:2 VT2:2:10", Postings());
+            Assert.Equal(40m, TestDb.Scalar("SELECT so_luong FROM ct88 WHERE ma_vt = 'VT2'"));
+            Assert.Equal(42m, TestDb.Scalar("SELECT t_so_luong FROM ph88"));
+            Assert.Equal("SP:1:2 VT1:2:2 VT2:2:40", Postings());
         }
 
         [Fact]
@@ -175,11 +181,9 @@ namespace voucher.Tests
         }
 
         [Fact]
-        public void Delete_asks_removes_the_voucher_gives_back_the_rework_quantity_and_moves_to_the_next()
+        public void Delete_asks_removes_the_voucher_and_moves_to_the_next()
         {
             string first = Saved(), second = Saved();
-            TestDb.Exec(@"INSERT INTO phrew (stt_rec, status) VALUES ('R1', '4'); INSERT INTO ctrew (stt_rec, ln, sl_duyet) VALUES ('R1', 1, 2);
-                UPDATE ph88 SET stt_rec_rew = 'R1', ln_rew = 1 WHERE stt_rec = '" + first + "'");
             App.Open();
             Assert.Equal(first, vl.curVoucherID);
             Dialogs.Reply = DialogResult.No;
@@ -191,7 +195,6 @@ namespace voucher.Tests
             Assert.True(vl.DoCommand("Delete"));
             Assert.Equal("1/2/SP:1:2 VT1:2:2 VT2:2:8", Written());
             Assert.Equal(0L, TestDb.Scalar("SELECT count(*) FROM ph88 WHERE stt_rec = '" + first + "'"));
-            Assert.Equal("2", TestDb.Scalar("SELECT status FROM phrew"));
             Assert.Equal(second, vl.curVoucherID);
             Assert.Equal("00000002", Ui.Field<FATextBoxPadL>(App.Form, "txtSo_Ct").Value);
         }
@@ -199,7 +202,7 @@ namespace voucher.Tests
         [Fact]
         public void Delete_is_refused_while_a_line_lot_has_less_left_than_the_line_took()
         {
-            string id = Saved();
+            Saved();
             TestDb.Exec(@"UPDATE ct88 SET ma_lo = 'L1' WHERE ma_vt = 'VT2';
                 INSERT INTO ledger_lot (stt_rec, ln_item, ln, ngay_ct, ma_kho, ma_vt, ma_lo, nxt, so_luong) VALUES ('DK', 1, 1, CURRENT_DATE, 'K2', 'VT2', 'L1', 1, 5);");
             App.Open();

@@ -12,8 +12,8 @@ namespace FA.Form
     {
         /// <summary>
         /// Binds each control of the form (at any depth) named prefix + column of the view (any
-        /// case) to that column: its Value (a check box's Checked, as the 0/1 column), written
-        /// back when the field is validated. Entering a field keeps its value in OldValue.
+        /// case) to that column: its Value, written back when the field is validated. Entering a
+        /// field keeps its value in OldValue.
         /// </summary>
         public static void Set(string prefix, System.Windows.Forms.Form form, object dataSource)
         {
@@ -29,21 +29,15 @@ namespace FA.Form
                 if (!c.Name.StartsWith(prefix, StringComparison.OrdinalIgnoreCase)) continue;
                 DataColumn dc = dv.Table.Columns[c.Name.Substring(prefix.Length)];
                 PropertyInfo value = c.GetType().GetProperty("Value");
-                if (dc == null || (value == null && !(c is CheckBox))) continue;
+                if (dc == null || value == null) continue;
 
-                Binding b = new Binding(c is CheckBox ? "Checked" : "Value", dv, dc.ColumnName, false, DataSourceUpdateMode.OnValidation);
+                Binding b = new Binding("Value", dv, dc.ColumnName, false, DataSourceUpdateMode.OnValidation);
                 Type type = dc.DataType;
-                if (c is CheckBox)
-                {
-                    b.Format += delegate (object s, ConvertEventArgs e) { e.Value = Public.Get_Int(e.Value) != 0; };
-                    b.Parse += delegate (object s, ConvertEventArgs e) { e.Value = Convert.ChangeType((bool)e.Value ? 1 : 0, type); };
-                }
-                else
-                    b.Parse += delegate (object s, ConvertEventArgs e) { e.Value = ToColumn(e.Value, type); };
+                b.Parse += delegate (object s, ConvertEventArgs e) { e.Value = ToColumn(e.Value, type); };
                 c.DataBindings.Add(b);
 
                 PropertyInfo old = c.GetType().GetProperty("OldValue");
-                if (old != null && value != null)
+                if (old != null)
                     c.Enter += delegate { old.SetValue(c, value.GetValue(c)); };
             }
         }

@@ -1,66 +1,37 @@
 using System;
-using System.ComponentModel;
-using System.Windows.Forms;
-using C1.Win.C1Input;
+using System.Globalization;
 
 namespace FA.Form.Control
 {
     /// <summary>
-    /// A date box: a DateTimePicker inside. Value is a DateTime (the date part), or null when empty
-    /// (null, DBNull or blank set; shown blank).
+    /// A date box. Value is a DateTime (the date part), or null when empty (null, DBNull or blank);
+    /// shown and typed as dd/MM/yyyy (also d/M/yy, ddMMyyyy or yyyy-MM-dd).
     /// </summary>
-    public class FADateTime : System.Windows.Forms.Control, ISupportInitialize
+    public class FADateTime : FAValueBox
     {
-        const string DateFormat = "dd/MM/yyyy";
-        readonly DateTimePicker picker = new DateTimePicker();
-        object value;
-        bool showing;
+        static readonly string[] Formats = { "dd/MM/yyyy", "d/M/yyyy", "d/M/yy", "ddMMyyyy", "yyyy-MM-dd" };
 
         public FADateTime()
         {
-            SetStyle(ControlStyles.Selectable, false);
-            picker.Dock = DockStyle.Fill;
-            picker.Format = DateTimePickerFormat.Custom;
-            picker.ValueChanged += delegate
-            {
-                if (!showing) Value = picker.Value.Date;
-            };
-            Controls.Add(picker);
             ShowValue();
         }
 
         public bool AttachInGrid { get; set; }
         public bool EmptyAsNull { get; set; }
-        public FormatTypeEnum FormatType { get; set; }
-        public DropDownControlButtonFlags VisibleButtons { get; set; }
-        public object OldValue { get; set; }
 
-        public object Value
+        protected override object ToValue(object v)
         {
-            get { return value; }
-            set
-            {
-                object d = null;
-                if (value != null && value != DBNull.Value && Convert.ToString(value).Trim() != "")
-                    d = Convert.ToDateTime(value).Date;
-                if (Equals(d, this.value)) return;
-                this.value = d;
-                ShowValue();
-                if (ValueChanged != null) ValueChanged(this, EventArgs.Empty);
-            }
+            if (v == null || v == DBNull.Value || Convert.ToString(v).Trim() == "") return null;
+            string s = v as string;
+            if (s == null) return Convert.ToDateTime(v).Date;
+            DateTime d;
+            if (DateTime.TryParseExact(s.Trim(), Formats, CultureInfo.InvariantCulture, DateTimeStyles.None, out d)) return d;
+            return DateTime.Parse(s, CultureInfo.CurrentCulture).Date;
         }
 
-        public event EventHandler ValueChanged;
-
-        void ShowValue()
+        protected override string ToText(object v)
         {
-            showing = true;
-            picker.CustomFormat = value == null ? " " : DateFormat;
-            if (value != null) picker.Value = (DateTime)value;
-            showing = false;
+            return v == null ? "" : ((DateTime)v).ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
         }
-
-        void ISupportInitialize.BeginInit() { }
-        void ISupportInitialize.EndInit() { }
     }
 }

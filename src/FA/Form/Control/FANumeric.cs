@@ -1,34 +1,25 @@
 using System;
-using System.ComponentModel;
 using System.Globalization;
 using System.Windows.Forms;
-using C1.Win.C1Input;
 
 namespace FA.Form.Control
 {
     /// <summary>
-    /// A number box. Value is always a decimal (null, DBNull and blank give 0); it is shown with
-    /// CustomFormat, or the kind's default format. Typed text is read back into Value when the box
-    /// is validated, only if the user changed it, so a value never loses digits the format hides.
-    /// Setting an equal Value keeps the stored object, so Value == OldValue holds until it changes.
+    /// A number box. Value is always a decimal (null, DBNull and blank give 0), shown with
+    /// CustomFormat, or the kind's default format; typed numbers may carry thousands separators.
     /// </summary>
-    public class FANumeric : TextBox, ISupportInitialize
+    public class FANumeric : FAValueBox
     {
-        object value = 0m;
         string customFormat;
-        bool typed;
 
         public FANumeric()
         {
             PostValidation = new PostValidation();
             PreValidation = new PreValidation();
             TextAlign = HorizontalAlignment.Right;
-            ShowValue();
+            Value = 0m;
         }
 
-        public FormatTypeEnum FormatType { get; set; }
-        public DropDownControlButtonFlags VisibleButtons { get; set; }
-        public object OldValue { get; set; }
         public PostValidation PostValidation { get; private set; }
         public PreValidation PreValidation { get; private set; }
 
@@ -40,22 +31,7 @@ namespace FA.Form.Control
 
         protected virtual string DefaultFormat { get { return "#,##0.###"; } }
 
-        public object Value
-        {
-            get { return value; }
-            set
-            {
-                decimal d = ToDecimal(value);
-                if ((decimal)this.value == d) { ShowValue(); return; }
-                this.value = d;
-                ShowValue();
-                if (ValueChanged != null) ValueChanged(this, EventArgs.Empty);
-            }
-        }
-
-        public event EventHandler ValueChanged;
-
-        static decimal ToDecimal(object v)
+        protected override object ToValue(object v)
         {
             if (v == null || v == DBNull.Value) return 0m;
             string s = v as string;
@@ -63,32 +39,10 @@ namespace FA.Form.Control
             return Convert.ToDecimal(v);
         }
 
-        void ShowValue()
+        protected override string ToText(object v)
         {
-            Text = ((decimal)value).ToString(string.IsNullOrEmpty(customFormat) ? DefaultFormat : customFormat);
-            typed = false;
+            return v == null ? "" : ((decimal)v).ToString(string.IsNullOrEmpty(customFormat) ? DefaultFormat : customFormat);
         }
-
-        protected override void OnTextChanged(EventArgs e)
-        {
-            typed = true;
-            base.OnTextChanged(e);
-        }
-
-        protected override void OnValidating(CancelEventArgs e)
-        {
-            if (typed)
-            {
-                decimal d;
-                if (Text.Trim() == "") Value = 0m;
-                else if (decimal.TryParse(Text, NumberStyles.Number, CultureInfo.CurrentCulture, out d)) Value = d;
-                else ShowValue();
-            }
-            base.OnValidating(e);
-        }
-
-        void ISupportInitialize.BeginInit() { }
-        void ISupportInitialize.EndInit() { }
     }
 
     /// <summary>Exchange rate.</summary>

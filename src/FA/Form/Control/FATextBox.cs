@@ -66,23 +66,13 @@ namespace FA.Form.Control
         }
     }
 
-    /// <summary>A label whose Value is its text.</summary>
+    /// <summary>A label whose Value is its text (shown only, so it has no ValueChanged).</summary>
     public class FALabel : Label, ISupportInitialize
     {
-        public object OldValue { get; set; }
-
         public object Value
         {
             get { return Text; }
             set { Text = Convert.ToString(value); }
-        }
-
-        public event EventHandler ValueChanged;
-
-        protected override void OnTextChanged(EventArgs e)
-        {
-            base.OnTextChanged(e);
-            if (ValueChanged != null) ValueChanged(this, e);
         }
 
         void ISupportInitialize.BeginInit() { }
