@@ -17,7 +17,7 @@ namespace FA.Global
 
         public static string SysID = "";
         public static string M_LAN = "V";
-        public static string AppPath = Path.GetDirectoryName(typeof(Public).Assembly.Location);
+        public static string AppPath = Path.GetDirectoryName(typeof(Public).Assembly.Location) + Path.DirectorySeparatorChar;
         public static string Rpts_Path = Path.Combine(AppPath, "Reports") + Path.DirectorySeparatorChar;
         public static int M_ROUND_SL, M_ROUND_TIEN, M_ROUND_TIEN_NT;
         public static CultureInfo ci = CultureInfo.InvariantCulture;
