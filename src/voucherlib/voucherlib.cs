@@ -137,10 +137,30 @@ namespace voucherlib
             body.Dock = DockStyle.Fill;
             body.BringToFront();
             form.ClientSize = new Size(client.Width, client.Height + toolBar.Height + statusBar.Height);
+            SetCaptions(form);
             form.ResumeLayout();
 
             curMenuItemEnableState = MenuState();
             frmVoucher_Refresh_Menu(curMenuItemEnableState, MenuItems, ToolBarButtons);
+        }
+
+        /// <summary>
+        /// Gives each control tagged #L=id# the subsystem's message id, and each tagged #LSid# the
+        /// system's, as its text; a control whose message is missing keeps the designer's text.
+        /// </summary>
+        static void SetCaptions(Control parent)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                string tag = c.Tag as string ?? "";
+                if (tag.Length > 4 && (tag.StartsWith("#L=") || tag.StartsWith("#LS")) && tag.EndsWith("#"))
+                {
+                    string id = tag.Substring(3, tag.Length - 4);
+                    string text = tag[2] == '=' ? FA.Global.Message.Str(id) : SysMessage.Str(id);
+                    if (text != "") c.Text = text;
+                }
+                SetCaptions(c);
+            }
         }
 
         public void frmVoucher_Refresh_Menu(BitArray state, MenuItem[] menuItems, ToolBarButton[] toolBarButtons)

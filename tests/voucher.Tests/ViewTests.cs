@@ -58,6 +58,7 @@ namespace voucher.Tests
                 Assert.Equal(new[] { "Giá", "Tiền", "Chi phí" }, new[] { "gia_nt", "tien_nt", "cp_nt" }.Select(c => Grid.Cols[c].Caption));
                 Assert.False(Grid.Cols["gia"].Visible);
                 Assert.Equal("Phiếu lắp ráp, tháo dỡ", f.Text);
+                Assert.Equal("Số chứng từ", Field<FALabel>("faLabel1").Value);
             }));
         }
 
