@@ -13,6 +13,7 @@ CREATE TABLE dmkho (ma_kho text PRIMARY KEY, ten_kho text, status int DEFAULT 1,
 CREATE TABLE dmnx (tk text PRIMARY KEY, ten_tk text);
 CREATE TABLE dmtk (tk text PRIMARY KEY, ten_tk text);
 CREATE TABLE dmqddvt (ma_vt text, dvt text, he_so numeric, PRIMARY KEY (ma_vt, dvt));
+CREATE TABLE dmpokhsx (po_khsx text PRIMARY KEY, ten_po_khsx text);
 CREATE TABLE dmbom (ma_cau_truc text PRIMARY KEY, ma_sp text, ngay_hl1 date, ngay_hl2 date);
 CREATE TABLE dmbom1 (
     ma_cau_truc text, ma_vt text, status text DEFAULT '1', dvt text, sl_sp numeric, he_so numeric,

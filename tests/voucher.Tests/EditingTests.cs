@@ -69,6 +69,17 @@ namespace voucher.Tests
         }
 
         [Fact]
+        public void A_production_order_code_is_looked_up_and_names_the_header_items_lot()
+        {
+            TestDb.Exec("INSERT INTO dmpokhsx (po_khsx, ten_po_khsx) VALUES ('P01', 'Kế hoạch một'), ('P02', 'Kế hoạch hai');");
+            voucher f = EditVoucher();
+            Ui.Type(f.txtMa_vtn, "SP1");
+            Ui.Type(f.txtpo_khsx, "P01");
+            Assert.Equal("P01", vl.drvPh["po_khsx"]);
+            Assert.Contains("P01-", vl.ListDataViews[2].Cast<DataRowView>().Select(r => Public.Get_String(r["ma_lo"])));
+        }
+
+        [Fact]
         public void Changing_the_quantity_rescales_the_lines()
         {
             voucher f = EditVoucher();
