@@ -4,11 +4,13 @@
 
 CREATE TABLE dmdvcs (ma_dvcs text PRIMARY KEY, ten_dvcs text, ten_dvcs2 text);
 
+-- lo_yn 1 asks for a lot to each voucher line of the item (MgBatch.GetItemBatch), seri_yn 1 for
+-- one serial number to each unit (MgSerial.GetItemSeris).
 CREATE TABLE dmvt (
     ma_vt text PRIMARY KEY, ten_vt text, ten_vt2 text, dvt text, tk_vt text, ma_kho text,
-    lo_yn int DEFAULT 0, vt_ton_kho int DEFAULT 1, gia_ton int DEFAULT 1, sua_tk_vt int DEFAULT 0,
+    lo_yn int DEFAULT 0, seri_yn int DEFAULT 0, vt_ton_kho int DEFAULT 1, gia_ton int DEFAULT 1, sua_tk_vt int DEFAULT 0,
     weight numeric DEFAULT 0, volume numeric DEFAULT 0);
-CREATE TABLE dmkh (ma_kh text PRIMARY KEY, ten_kh text, dia_chi text, ong_ba text, ten_kieu text);
+CREATE TABLE dmkh (ma_kh text PRIMARY KEY, ten_kh text, dia_chi text, ong_ba text);
 CREATE TABLE dmkho (ma_kho text PRIMARY KEY, ten_kho text, status int DEFAULT 1, ma_dvcs text, ma_dvcs2 text);
 CREATE TABLE dmnx (tk text PRIMARY KEY, ten_tk text);
 CREATE TABLE dmtk (tk text PRIMARY KEY, ten_tk text);
@@ -18,7 +20,6 @@ CREATE TABLE dmbom (ma_cau_truc text PRIMARY KEY, ma_sp text, ngay_hl1 date, nga
 CREATE TABLE dmbom1 (
     ma_cau_truc text, ma_vt text, status text DEFAULT '1', dvt text, sl_sp numeric, he_so numeric,
     so_luong numeric, so_luong_hao_hut numeric, thoi_gian_th numeric, PRIMARY KEY (ma_cau_truc, ma_vt));
-CREATE TABLE dmbom2 (ma_cau_truc text, ma_version text, ngay_hl1 date, status text, PRIMARY KEY (ma_cau_truc, ma_version));
 CREATE TABLE dmxuattach (
     ma_kieu text, ma_vt text, ngay_hl1 date, ngay_hl2 date, so_luong numeric, PRIMARY KEY (ma_kieu, ma_vt, ngay_hl1));
 CREATE TABLE dmxuattach1 (
@@ -55,9 +56,7 @@ CREATE TABLE ctserial (
     stt_rec text, ln_item int, ln int, ma_dvcs text, ma_kh text, ma_ct text, so_ct text, ngay_ct date,
     ma_gd int, nxt int, ma_vt text, dvt text, ma_kho text, so_seri_vt text, so_luong numeric,
     PRIMARY KEY (stt_rec, ln_item, ln));
-CREATE TABLE ctvitri (
-    stt_rec text, ln_item int, ln int, ma_vt text, ma_kho text, ma_vi_tri text, so_luong numeric,
-    PRIMARY KEY (stt_rec, ln_item, ln));
+CREATE TABLE ctvitri (stt_rec text, ln_item int, ln int, PRIMARY KEY (stt_rec, ln_item, ln));
 
 -- Source and downstream documents.
 CREATE TABLE phrew (stt_rec text PRIMARY KEY, so_ct text, ngay_ct date, ma_dvcs text, status text, ma_kh text);

@@ -1,22 +1,22 @@
 -- The program's own tables and the rows it reads to run.
 
 -- Settings (FA.Global.Options): one value per key.
-CREATE TABLE options (name text PRIMARY KEY, val text, ghi_chu text);
-INSERT INTO options (name, val, ghi_chu) VALUES
-    ('M_MA_NT0', 'VND', 'Đồng tiền hạch toán'),
-    ('M_LAN', 'V', 'Ngôn ngữ: V tiếng Việt, E tiếng Anh'),
-    ('M_ROUND_SL', '3', 'Số lẻ số lượng'),
-    ('M_ROUND_GIA', '2', 'Số lẻ giá'),
-    ('M_ROUND_GIA_NT', '4', 'Số lẻ giá ngoại tệ'),
-    ('M_ROUND_TIEN', '0', 'Số lẻ tiền'),
-    ('M_ROUND_TIEN_NT', '2', 'Số lẻ tiền ngoại tệ'),
-    ('FORMAT_TIEN', '#,##0', 'Định dạng tiền'),
-    ('FORMAT_TIEN_NT', '#,##0.00', 'Định dạng tiền ngoại tệ'),
-    ('FORMAT_SL', '#,##0.###', 'Định dạng số lượng'),
-    ('M_DATE_FORMAT', 'dd/MM/yyyy', 'Định dạng ngày'),
-    ('M_RPTS_PATH', 'Reports', 'Thư mục mẫu in, trong thư mục chương trình'),
-    ('M_SURE_DELE', 'Có chắc chắn xóa chứng từ này không?', 'Câu hỏi trước khi xóa'),
-    ('m_process', 'Đang xử lý, xin chờ...', 'Thông báo khi đang xử lý');
+CREATE TABLE options (name text PRIMARY KEY, val text);
+INSERT INTO options (name, val) VALUES
+    ('M_MA_NT0', 'VND'),
+    ('M_LAN', 'V'),
+    ('M_ROUND_SL', '3'),
+    ('M_ROUND_GIA', '2'),
+    ('M_ROUND_GIA_NT', '4'),
+    ('M_ROUND_TIEN', '0'),
+    ('M_ROUND_TIEN_NT', '2'),
+    ('FORMAT_TIEN', '#,##0'),
+    ('FORMAT_TIEN_NT', '#,##0.00'),
+    ('FORMAT_SL', '#,##0.###'),
+    ('M_DATE_FORMAT', 'dd/MM/yyyy'),
+    ('M_RPTS_PATH', 'Reports'),
+    ('M_SURE_DELE', 'Có chắc chắn xóa chứng từ này không?'),
+    ('m_process', 'Đang xử lý, xin chờ...');
 
 -- Texts by subsystem (FA.Global.Message for Public.SysID, SysMessage for 'SYS');
 -- bar is Vietnamese, bar2 English.
@@ -58,18 +58,17 @@ INSERT INTO messages (sysid, id, bar, bar2) VALUES
 
 -- Voucher definitions (FA.Business.DmCt). m_sl_ct0: vouchers loaded at start, -1 all.
 CREATE TABLE dmct (
-    ma_ct text PRIMARY KEY, ten_ct text, ten_ct2 text, m_ngay_ct int DEFAULT 1, m_sl_ct0 int DEFAULT -1,
+    ma_ct text PRIMARY KEY, m_ngay_ct int DEFAULT 1, m_sl_ct0 int DEFAULT -1,
     tieu_de_ct text, tieu_de_ct2 text, so_lien int DEFAULT 1);
-INSERT INTO dmct (ma_ct, ten_ct, ten_ct2, m_ngay_ct, m_sl_ct0, tieu_de_ct, tieu_de_ct2, so_lien) VALUES
-    ('PNE', 'Phiếu lắp ráp, tháo dỡ', 'Assembly and disassembly voucher', 1, -1,
-     'PHIẾU LẮP RÁP, THÁO DỠ', 'ASSEMBLY AND DISASSEMBLY VOUCHER', 2);
+INSERT INTO dmct (ma_ct, m_ngay_ct, m_sl_ct0, tieu_de_ct, tieu_de_ct2, so_lien) VALUES
+    ('PNE', 1, -1, 'PHIẾU LẮP RÁP, THÁO DỠ', 'ASSEMBLY AND DISASSEMBLY VOUCHER', 2);
 
 -- Transaction codes per voucher type: 1 issues the header item and receives the components,
 -- 2 receives the header item and issues the components.
-CREATE TABLE dmmagd (ma_ct text, ma_gd int, ten_gd text, ten_gd2 text, PRIMARY KEY (ma_ct, ma_gd));
-INSERT INTO dmmagd (ma_ct, ma_gd, ten_gd, ten_gd2) VALUES
-    ('PNE', 1, 'Tháo dỡ: xuất hàng, nhập thành phần', 'Disassembly: issue the item, receive the components'),
-    ('PNE', 2, 'Lắp ráp: nhập hàng, xuất thành phần', 'Assembly: receive the item, issue the components');
+CREATE TABLE dmmagd (ma_ct text, ma_gd int, ten_gd text, PRIMARY KEY (ma_ct, ma_gd));
+INSERT INTO dmmagd (ma_ct, ma_gd, ten_gd) VALUES
+    ('PNE', 1, 'Tháo dỡ: xuất hàng, nhập thành phần'),
+    ('PNE', 2, 'Lắp ráp: nhập hàng, xuất thành phần');
 
 -- Defaults of a voucher type in a unit (voucherlib.VoucherDefault).
 CREATE TABLE vdefault (
@@ -81,6 +80,6 @@ INSERT INTO vdefault (ma_dvcs, ma_ct, ma_nx, allow_xuat_am, st_recalc, check_ser
 
 -- Users (FA.Systems.Security). password: pbkdf2$iterations$salt$hash (PBKDF2-HMAC-SHA1, base 64).
 CREATE TABLE users (
-    user_id int PRIMARY KEY, user_name text UNIQUE NOT NULL, password text NOT NULL, is_admin int DEFAULT 0, ten_nsd text);
-INSERT INTO users (user_id, user_name, password, is_admin, ten_nsd) VALUES
-    (1, 'admin', 'pbkdf2$10000$glOd052ETIV+kcRDHia1iA==$k0YGBqV3YoZHJFk2zruRGvHdxkg=', 1, 'Quản trị');
+    user_id int PRIMARY KEY, user_name text UNIQUE NOT NULL, password text NOT NULL, is_admin int DEFAULT 0);
+INSERT INTO users (user_id, user_name, password, is_admin) VALUES
+    (1, 'admin', 'pbkdf2$10000$glOd052ETIV+kcRDHia1iA==$k0YGBqV3YoZHJFk2zruRGvHdxkg=', 1);

@@ -39,25 +39,19 @@ BEGIN
     WHERE h.stt_rec = p_stt_rec AND l.nxt IN (1, 2) AND COALESCE(h.status, '') NOT IN ('0', '*');
 END $$;
 
--- Lot balances per warehouse, item and lot from the lot ledger: opening balance before
--- p_tu_ngay, receipts and issues from p_tu_ngay to p_den_ngay, closing balance. p_vt, p_vt2,
--- p_kho and p_kho2 are SQL conditions on the ledger's columns (ma_vt, ma_kho, ...), as the
--- program writes them. The last two arguments are accepted as the program passes them; no
--- use of them is known, so they change nothing.
+-- Lot balances per warehouse, item and lot from the lot ledger up to p_den_ngay (the program reads
+-- ton_cuoi). p_vt, p_vt2, p_kho and p_kho2 are SQL conditions on the ledger's columns (ma_vt,
+-- ma_kho, ...), as the program writes them. p_tu_ngay and the last two arguments are accepted as
+-- the program passes them and change nothing.
 CREATE OR REPLACE FUNCTION incdlo(p_tu_ngay text, p_den_ngay text, p_vt text, p_vt2 text, p_kho text, p_kho2 text,
                                   p_opt1 text, p_opt2 text)
-RETURNS TABLE (ma_kho text, ma_vt text, ma_lo text, ton_dau numeric, sl_nhap numeric, sl_xuat numeric, ton_cuoi numeric)
+RETURNS TABLE (ma_kho text, ma_vt text, ma_lo text, ton_cuoi numeric)
 LANGUAGE plpgsql AS $$
 BEGIN
     RETURN QUERY EXECUTE format(
-        'SELECT l.ma_kho, l.ma_vt, l.ma_lo,'
-        ' sum(CASE WHEN l.ngay_ct < %1$L::date THEN CASE l.nxt WHEN 1 THEN l.so_luong ELSE -l.so_luong END ELSE 0 END),'
-        ' sum(CASE WHEN l.ngay_ct >= %1$L::date AND l.nxt = 1 THEN l.so_luong ELSE 0 END),'
-        ' sum(CASE WHEN l.ngay_ct >= %1$L::date AND l.nxt = 2 THEN l.so_luong ELSE 0 END),'
-        ' sum(CASE l.nxt WHEN 1 THEN l.so_luong ELSE -l.so_luong END)'
-        ' FROM (SELECT * FROM ledger_lot WHERE ngay_ct <= %2$L::date AND (%3$s) AND (%4$s) AND (%5$s) AND (%6$s)) l'
-        ' GROUP BY l.ma_kho, l.ma_vt, l.ma_lo',
-        p_tu_ngay, p_den_ngay, p_vt, p_vt2, p_kho, p_kho2);
+        'SELECT ma_kho, ma_vt, ma_lo, sum(CASE nxt WHEN 1 THEN so_luong ELSE -so_luong END) FROM ledger_lot'
+        ' WHERE ngay_ct <= %L::date AND (%s) AND (%s) AND (%s) AND (%s) GROUP BY ma_kho, ma_vt, ma_lo',
+        p_den_ngay, p_vt, p_vt2, p_kho, p_kho2);
 END $$;
 
 -- Recomputes the status of the source documents (header p_ph_src, lines p_ct_src with approved

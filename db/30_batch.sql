@@ -1,7 +1,3 @@
--- Serial-tracked items (MgSerial.GetItemSeris): 1 asks for one serial number to each unit of a
--- voucher line of the item, as lo_yn = 1 asks for its lots (MgBatch.GetItemBatch).
-ALTER TABLE dmvt ADD COLUMN IF NOT EXISTS seri_yn int DEFAULT 0;
-
 -- Layouts of the lot and serial dialogs (MgBatch.frmDetail/frmDetail2, MgSerial.frmDetail2):
 -- ItemLo/ItemSeri the lines above (sl_chon what is entered so far), ItemLoCt/ItemSeriCt the
 -- rows of the current line below.

@@ -24,8 +24,6 @@ namespace voucher
             MaximizeBox = MinimizeBox = false;
             StartPosition = FormStartPosition.CenterParent;
             ClientSize = new Size(480, 175);
-            txtSo_Ct_Goc.Value = 0;
-            cboMau_Bao_Cao.DropDownStyle = ComboBoxStyle.DropDownList;
             AddRow(this, 0, "P02", txtTitle, "txtTitle", 290);
             AddRow(this, 1, "P03", txtSo_Lien, "txtSo_Lien", 60);
             AddRow(this, 2, "P04", txtSo_Ct_Goc, "txtSo_Ct_Goc", 60);

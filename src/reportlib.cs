@@ -34,7 +34,7 @@ namespace voucher
             dtReports = Sql.Query(Public.syscn, "SELECT rep_id, rep_file, title, title2 FROM dmrpt WHERE sysid = @p0 ORDER BY rep_id", sysId);
             cbo.Items.Clear();
             foreach (DataRow dr in dtReports.Rows)
-                cbo.Items.Add(Public.Get_String(dr[Public.M_LAN == "V" ? "title" : "title2"]));
+                cbo.Items.Add(Public.Get_Lan(dr, "title"));
             if (cbo.Items.Count > 0) cbo.SelectedIndex = 0;
         }
 
@@ -47,8 +47,7 @@ namespace voucher
         public static void SetReportVars(string sysId)
         {
             SetReportVar("sysid", sysId);
-            object ten_dvcs = Sql.Scalar(Public.cn, Public.M_LAN == "V" ? "SELECT ten_dvcs FROM dmdvcs WHERE ma_dvcs = @p0" : "SELECT ten_dvcs2 FROM dmdvcs WHERE ma_dvcs = @p0",
-                Public.Get_String(drReportData["ma_dvcs"]));
+            object ten_dvcs = Sql.Scalar(Public.cn, "SELECT ten_dvcs" + (Public.M_LAN == "V" ? "" : "2") + " FROM dmdvcs WHERE ma_dvcs = @p0", Public.Get_String(drReportData["ma_dvcs"]));
             SetReportVar("ten_dvcs", Public.Get_String(ten_dvcs));
         }
 

@@ -54,8 +54,8 @@ namespace voucher
             string so_ct1 = Quote(txtSo_Ct1.Value), so_ct2 = Quote(txtSo_Ct2.Value), ma_kh = Quote(txtMa_Kh.Value), ma_vt = Quote(txtMa_Vt.Value);
             if (so_ct1 != "") w.Add("trim(so_ct) >= " + so_ct1);
             if (so_ct2 != "") w.Add("trim(so_ct) <= " + so_ct2);
-            if (Public.Convert_to_en_US(txtNgay_Ct1.Value) != "1900-01-01") w.Add("ngay_ct >= '" + Public.Convert_to_en_US(txtNgay_Ct1.Value) + "'");
-            if (Public.Convert_to_en_US(txtNgay_Ct2.Value) != "1900-01-01") w.Add("ngay_ct <= '" + Public.Convert_to_en_US(txtNgay_Ct2.Value) + "'");
+            if (txtNgay_Ct1.Value != null) w.Add("ngay_ct >= '" + Public.Convert_to_en_US(txtNgay_Ct1.Value) + "'");
+            if (txtNgay_Ct2.Value != null) w.Add("ngay_ct <= '" + Public.Convert_to_en_US(txtNgay_Ct2.Value) + "'");
             if (ma_kh != "") w.Add("ma_kh = " + ma_kh);
             if (ma_vt != "") w.Add("(ma_vtn = " + ma_vt + " OR stt_rec IN (SELECT stt_rec FROM ct88 WHERE ma_vt = " + ma_vt + "))");
             return string.Join(" AND ", w.ToArray());

@@ -43,13 +43,10 @@ namespace C1.Win.C1FlexGrid
         readonly C1FlexGridBase grid;
         string format = "";
 
-        internal CellStyle(C1FlexGridBase grid, string name)
+        internal CellStyle(C1FlexGridBase grid)
         {
             this.grid = grid;
-            Name = name;
         }
-
-        public string Name { get; private set; }
 
         public string Format
         {
@@ -78,7 +75,7 @@ namespace C1.Win.C1FlexGrid
             get
             {
                 CellStyle s;
-                if (!styles.TryGetValue(name, out s)) styles[name] = s = new CellStyle(grid, name);
+                if (!styles.TryGetValue(name, out s)) styles[name] = s = new CellStyle(grid);
                 return s;
             }
         }
@@ -223,13 +220,10 @@ namespace C1.Win.C1FlexGrid
 
     public class Row
     {
-        internal Row(int index, object dataSource)
+        internal Row(object dataSource)
         {
-            Index = index;
             DataSource = dataSource;
         }
-
-        public int Index { get; private set; }
 
         /// <summary>The row's DataRowView; null for the header row and rows past the end.</summary>
         public object DataSource { get; private set; }
@@ -251,7 +245,7 @@ namespace C1.Win.C1FlexGrid
             get
             {
                 DataView dv = grid.DataView;
-                return new Row(index, dv != null && index >= 1 && index <= dv.Count ? dv[index - 1] : null);
+                return new Row(dv != null && index >= 1 && index <= dv.Count ? dv[index - 1] : null);
             }
         }
     }

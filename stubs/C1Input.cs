@@ -11,7 +11,7 @@ namespace C1.Win.C1Input
     public enum PostValidationTypeEnum { LooseMatchEditText }
 
     [Flags]
-    public enum PreValidationInheritFlags { None = 0, PreValidationType = 1, Required = 2, EditMask = 4 }
+    public enum PreValidationInheritFlags { PreValidationType = 1, Required = 2, EditMask = 4 }
 
     public enum PreValidationTypeEnum { AllText }
 }

@@ -32,7 +32,7 @@ namespace Reports
             vars[name] = value;
         }
 
-        public string Render()
+        private string Render()
         {
             StringBuilder sb = new StringBuilder();
             sb.AppendLine("Template: " + Path.GetFileName(file));
@@ -65,19 +65,18 @@ namespace Reports
             using (ReportViewer f = new ReportViewer(title, Render())) f.ShowDialog();
         }
 
-        /// <summary>Writes copies copies of the rendered report into one new file of folder; gives its path.</summary>
-        public string Print(int copies, string folder)
+        /// <summary>Writes copies copies of the rendered report into one new file of folder.</summary>
+        public void Print(int copies, string folder)
         {
             Directory.CreateDirectory(folder);
             string path = Path.Combine(folder, Path.GetFileNameWithoutExtension(file) + "_" + DateTime.Now.ToString("yyyyMMdd_HHmmss_fff") + ".txt");
             StringBuilder sb = new StringBuilder();
             for (int i = 1; i <= copies; i++) sb.AppendLine("===== Copy " + i + "/" + copies + " =====").Append(Render());
             File.WriteAllText(path, sb.ToString(), Encoding.UTF8);
-            return path;
         }
     }
 
-    /// <summary>The preview window: the rendered report in a read-only text box (txtReport); Escape closes it.</summary>
+    /// <summary>The preview window: the rendered report in a read-only text box (txtReport).</summary>
     public class ReportViewer : Form
     {
         public ReportViewer(string title, string text)
@@ -91,10 +90,6 @@ namespace Reports
                 ScrollBars = ScrollBars.Both, WordWrap = false, Dock = DockStyle.Fill, Font = new Font(FontFamily.GenericMonospace, 9)
             };
             Controls.Add(box);
-            Shown += delegate { box.Select(0, 0); };
-            // Escape closes the preview.
-            KeyPreview = true;
-            KeyDown += delegate (object s, KeyEventArgs e) { if (e.KeyCode == Keys.Escape) Close(); };
         }
     }
 }

@@ -24,15 +24,6 @@ namespace MgBatch
             items = dv;
             details = dvCt;
             Text = title;
-            StartPosition = FormStartPosition.CenterParent;
-            MinimizeBox = MaximizeBox = ShowInTaskbar = false;
-
-            Panel pnl = new Panel { Name = "pnlButtons", Dock = DockStyle.Bottom, Height = 36 };
-            Button btnOK = new Button { Name = "btnOK", Text = Public.M_LAN == "V" ? "Nhận" : "OK", DialogResult = DialogResult.OK, Left = 8, Top = 6 };
-            Button btnCancel = new Button { Name = "btnCancel", Text = Public.M_LAN == "V" ? "Hủy bỏ" : "Cancel", DialogResult = DialogResult.Cancel, Left = 90, Top = 6 };
-            pnl.Controls.AddRange(new System.Windows.Forms.Control[] { btnOK, btnCancel });
-            CancelButton = btnCancel;
-
             grdItem.Name = "grdItem";
             grdItem.Dock = DockStyle.Top;
             grdItem.Height = 160;
@@ -44,7 +35,7 @@ namespace MgBatch
             grdBatch.AllowAddNew = grdBatch.AllowEditing = grdBatch.AllowDelete = mode == 'A' || mode == 'E';
             Controls.Add(grdBatch);
             Controls.Add(grdItem);
-            Controls.Add(pnl);
+            FA.Form.frmList.AddButtons(this);
 
             details.Table.TableNewRow += delegate (object s, DataTableNewRowEventArgs e) { if (Line != null) NewRow(e.Row, Line.Row); };
             details.Table.ColumnChanged += delegate (object s, DataColumnChangeEventArgs e) { Changed(e.Row, e.Column.ColumnName); };

@@ -78,20 +78,14 @@ namespace Processlib
                 Width = 300;
                 Height = 170;
                 FormBorderStyle = FormBorderStyle.FixedDialog;
-                StartPosition = FormStartPosition.CenterParent;
-                MinimizeBox = MaximizeBox = ShowInTaskbar = false;
                 txtDFrom.Value = DfDFrom;
                 txtDTo.Value = DfDTo;
                 txtMa_Kh.Visible = Ma_Kh_Visible;
-                Button btnOK = new Button { Name = "btnOK", Text = "Nhận", DialogResult = DialogResult.OK, Left = 100, Top = 100 };
-                Button btnCancel = new Button { Name = "btnCancel", Text = "Hủy bỏ", DialogResult = DialogResult.Cancel, Left = 185, Top = 100 };
                 Controls.AddRange(new Control[] {
                     new Label { Text = "Từ ngày", Left = 10, Top = 15, AutoSize = true }, txtDFrom,
                     new Label { Text = "Đến ngày", Left = 10, Top = 43, AutoSize = true }, txtDTo,
-                    new Label { Text = "Mã khách", Left = 10, Top = 71, AutoSize = true, Visible = Ma_Kh_Visible }, txtMa_Kh,
-                    btnOK, btnCancel });
-                AcceptButton = btnOK;
-                CancelButton = btnCancel;
+                    new Label { Text = "Mã khách", Left = 10, Top = 71, AutoSize = true, Visible = Ma_Kh_Visible }, txtMa_Kh });
+                AcceptButton = frmList.AddButtons(this);
             }
         }
     }

@@ -231,7 +231,7 @@ namespace voucherlib
             {
                 string field = Public.Get_String(dr["field"]), style = Public.Get_String(dr["style"]);
                 if (grid.DataView != null && !grid.DataView.Table.Columns.Contains(field)) continue;
-                C1.Win.C1FlexGrid.Column c = grid.Cols.Add(field, Bar(dr), Public.Get_Int(dr["width"]), Public.Get_String(dr["format"]), Public.Get_Int(dr["visible"]) != 0);
+                C1.Win.C1FlexGrid.Column c = grid.Cols.Add(field, Public.Get_Lan(dr, "bar"), Public.Get_Int(dr["width"]), Public.Get_String(dr["format"]), Public.Get_Int(dr["visible"]) != 0);
                 c.AllowEditing = Public.Get_Int(dr["locked"]) == 0;
                 if (style != "") c.Style = grid.Styles[style];
                 if (Public.Get_Int(dr["nb"]) != 0) required.Add(field);
@@ -452,17 +452,15 @@ namespace voucherlib
             if (ma_dvcs == "") ma_dvcs = Public.Get_String(Sql.Scalar(Public.cn, "SELECT ma_dvcs FROM dmdvcs ORDER BY ma_dvcs LIMIT 1"));
             DataTable ph = ListDataTables[0];
             DataRow r = ph.NewRow();
-            Default(r, "stt_rec", NewSttRec(ma_dvcs));
-            Default(r, "ma_ct", Ma_Ct);
-            Default(r, "so_ct", NewSoCt(ma_dvcs));
-            Default(r, "ngay_ct", DateTime.Today);
-            Default(r, "ngay_lct", DateTime.Today);
-            Default(r, "ma_dvcs", ma_dvcs);
-            Default(r, "ma_nt", Options.Str("M_MA_NT0"));
-            Default(r, "ty_gia", 1);
-            Default(r, "ma_gd", 1);
+            r["stt_rec"] = NewSttRec(ma_dvcs);
+            r["ma_ct"] = Ma_Ct;
+            r["so_ct"] = NewSoCt(ma_dvcs);
+            r["ngay_ct"] = r["ngay_lct"] = DateTime.Today;
+            r["ma_dvcs"] = ma_dvcs;
+            r["ma_nt"] = Options.Str("M_MA_NT0");
+            r["ty_gia"] = r["ma_gd"] = 1;
             string status = ListDefault("status");
-            Default(r, "status", status == "" ? "2" : status);
+            r["status"] = status == "" ? "2" : status;
             posBeforeNew = System.Math.Max(posPh, 0);
             ph.Rows.Add(r);
 
@@ -473,11 +471,6 @@ namespace voucherlib
             CallForm("AddNew");
             SetMode('A');
             return true;
-        }
-
-        static void Default(DataRow r, string column, object value)
-        {
-            if (r.Table.Columns.Contains(column)) r[column] = value;
         }
 
         /// <summary>Unit + voucher type + a number from the stt_rec_seq sequence, skipping keys in use.</summary>
@@ -583,19 +576,13 @@ namespace voucherlib
             DataTable dt = Sql.Query(Public.cn, "SELECT value, bar, bar2 FROM voucherlist WHERE ma_ct = @p0 AND list = @p1 ORDER BY stt", Ma_Ct, list);
             FAList[] entries = new FAList[dt.Rows.Count];
             for (int i = 0; i < entries.Length; i++)
-                entries[i] = new FAList { Value = Public.Get_String(dt.Rows[i]["value"]), Display = Bar(dt.Rows[i]) };
+                entries[i] = new FAList { Value = Public.Get_String(dt.Rows[i]["value"]), Display = Public.Get_Lan(dt.Rows[i], "bar") };
             return entries;
         }
 
         static string ListDefault(string list)
         {
             return Public.Get_String(Sql.Scalar(Public.cn, "SELECT value FROM voucherlist WHERE ma_ct = @p0 AND list = @p1 AND df = 1 ORDER BY stt LIMIT 1", Ma_Ct, list));
-        }
-
-        /// <summary>The row's text in the user's language (bar Vietnamese, bar2 the other).</summary>
-        internal static string Bar(DataRow dr)
-        {
-            return Public.Get_String(dr[Public.M_LAN == "V" ? "bar" : "bar2"]);
         }
 
         static object CallForm(string method)

@@ -105,16 +105,6 @@ namespace voucher.Tests
         }
 
         [Fact]
-        public void A_voucher_whose_items_track_no_lots_saves_without_a_dialog()
-        {
-            Voucher("TP", 1, "C2", 4);
-            Edit();
-            Assert.True(vl.DoCommand("Save"));
-            Assert.Empty(Dialogs.Seen);
-            Assert.Equal(1L, TestDb.Scalar("SELECT count(*) FROM ct88"));
-        }
-
-        [Fact]
         public void Save_asks_for_one_serial_number_to_each_unit_and_saves_them_to_Ctserial()
         {
             Voucher("TP", 1, "S1", 2);

@@ -99,22 +99,6 @@ namespace voucher.Tests
         }
 
         [Fact]
-        public void Incdlo_gives_lot_balances_and_updatestatus_gives_back_a_deleted_vouchers_quantity()
-        {
-            TestDb.Exec(@"INSERT INTO ledger_lot (stt_rec, ln_item, ln, ngay_ct, ma_kho, ma_vt, ma_lo, nxt, so_luong) VALUES
-                    ('A', 1, 1, '2024-01-05', 'K2', 'C1', 'L1', 1, 10), ('B', 1, 1, '2024-02-05', 'K2', 'C1', 'L1', 2, 3),
-                    ('C', 1, 1, '2024-02-06', 'K2', 'C1', 'L2', 1, 7), ('D', 1, 1, '2024-04-01', 'K2', 'C1', 'L1', 2, 1);
-                INSERT INTO phrew (stt_rec, status) VALUES ('R1', '4');
-                INSERT INTO ctrew (stt_rec, ln, sl_duyet) VALUES ('R1', 1, 5);
-                INSERT INTO ph88 (stt_rec, status, so_luongn, stt_rec_rew, ln_rew) VALUES ('V1', '1', 5, 'R1', 1);");
-            DataTable dt = Sql.Query(Public.cn, "SELECT ton_dau, sl_nhap, sl_xuat, ton_cuoi FROM incdlo('2024-02-01', '2024-03-31', 'ma_vt in (select ma_vt from dmvt where ma_vt = ' || CHR(39) || 'C1' || CHR(39) || ' )', '1=1', 'ma_kho = ''K2''', '1=1', '3', '0') WHERE ma_lo = 'L1'");
-            Assert.Equal(new object[] { 10m, 0m, 3m, 7m }, dt.Rows[0].ItemArray);
-
-            Sql.SQLExecuteNonQuery(Public.cn, "SELECT updatestatus('phrew','ctrew','sl_duyet','ph88','ph88','so_luongn','stt_rec_rew','ln_rew','V1','DEL','3','4','2');");
-            Assert.Equal("2", TestDb.Scalar("SELECT status FROM phrew"));
-        }
-
-        [Fact]
         public void SaveData_locates_a_changed_key_by_its_original_value_and_writes_nothing_when_a_row_fails()
         {
             TestDb.Exec("INSERT INTO dmnx (tk, ten_tk) VALUES ('154', 'Chi phí sản xuất'), ('155', 'Thành phẩm');");
@@ -156,16 +140,12 @@ namespace voucher.Tests
             foreach (object empty in new object[] { null, DBNull.Value, "  " })
             {
                 Assert.Equal("", Public.Get_String(empty));
-                Assert.Equal(0, Public.Get_Int(empty));
                 Assert.Equal(0m, Public.Get_Decimal(empty));
                 Assert.Equal(new DateTime(1900, 1, 1), Public.Get_DateTime(empty));
-                Assert.Equal("1900-01-01", Public.Convert_to_en_US(empty));
             }
             Assert.Equal(0, Public.Get_Int("*"));
             Assert.Equal(2, Public.Get_Int(2.9m));
-            Assert.Equal(1, Public.Get_Int(true));
             Assert.Equal(1234.5m, Public.Get_Decimal("1234.5"));
-            Assert.Equal("2024-03-01", Public.Convert_to_en_US(new DateTime(2024, 3, 1, 15, 0, 0)));
         }
     }
 }

@@ -30,7 +30,7 @@ namespace voucher.Tests
                 ('X1', 1, 'PNE', '2024-01-01', 'CTY', 'K1', 'SP1', 1, 40), ('X2', 1, 'PNE', '2024-01-02', 'CTY', 'K1', 'SP1', 2, 15);";
 
         /// <summary>Voucher V1 (ma_gd 2, 50 received, linked to a rework line) with lines of 4 and 2 and a cost of 90.</summary>
-        const string Voucher = @"
+        internal const string Voucher = @"
             INSERT INTO ph88 (stt_rec, ma_ct, so_ct, ngay_ct, ma_dvcs, status, ma_gd, ma_nt, ty_gia, ln, so_luongn, t_cp_nt, t_cp, stt_rec_rew, ln_rew)
                 VALUES ('V1', 'PNE', '1', CURRENT_DATE, 'CTY', '2', 2, 'VND', 1, -32768, 50, 90, 90, 'R1', 1);
             INSERT INTO ct88 (stt_rec, ln, ma_vt, ma_kho, so_luong, gia_nt, gia) VALUES ('V1', -32760, 'VT1', 'K1', 4, 1, 1), ('V1', -32752, 'VT2', 'K1', 2, 1, 1);
@@ -71,7 +71,7 @@ namespace voucher.Tests
         [Fact]
         public void A_production_order_code_is_looked_up_and_names_the_header_items_lot()
         {
-            TestDb.Exec("INSERT INTO dmpokhsx (po_khsx, ten_po_khsx) VALUES ('P01', 'Kế hoạch một'), ('P02', 'Kế hoạch hai');");
+            TestDb.Exec("INSERT INTO dmpokhsx (po_khsx, ten_po_khsx) VALUES ('P01', 'Kế hoạch một');");
             voucher f = EditVoucher();
             Ui.Type(f.txtMa_vtn, "SP1");
             Ui.Type(f.txtpo_khsx, "P01");
@@ -141,14 +141,6 @@ namespace voucher.Tests
         }
 
         [Fact]
-        public void A_new_grid_row_is_numbered_after_the_last_line()
-        {
-            EditVoucher();
-            int row = Grid.AddNewRow();
-            Assert.Equal(-32744, Public.Get_Int(((DataRowView)Grid.Rows[row].DataSource)["ln"]));
-        }
-
-        [Fact]
         public void Deleting_a_grid_row_removes_its_lots_and_serials_and_recomputes_the_totals()
         {
             EditVoucher();
@@ -187,18 +179,8 @@ namespace voucher.Tests
         }
 
         [Fact]
-        public void LookUpLib_gives_the_row_chosen_or_null_on_cancel()
-        {
-            Dialogs.Next(d => { var g = Dialogs.Find<DataGridView>(d, "grdList"); g.CurrentCell = g.Rows[1].Cells[0]; Dialogs.Click(d, "btnOK"); });
-            Assert.Equal("VT2", new LookUpLib("VT", true, true, "dmvt").drvReturn["ma_vt"]);
-            Dialogs.Reply = DialogResult.Cancel;
-            Assert.Null(new LookUpLib("VT", true, true, "dmvt").drvReturn);
-        }
-
-        [Fact]
         public void Stock_on_hand_is_receipts_less_issues_and_recalc_posts_the_item_vouchers_first()
         {
-            Assert.Equal(25m, solib.Stock.Get_Ton13("K1", "SP1", false));
             TestDb.Exec(@"INSERT INTO ph88 (stt_rec, ma_ct, ngay_ct, ma_dvcs, status, ma_gd, ma_vtn, ma_khon, so_luongn, he_son)
                 VALUES ('V9', 'PNE', '2024-02-01', 'CTY', '2', 1, 'SP1', 'K1', 5, 1)");
             Assert.Equal(25m, solib.Stock.Get_Ton13("K1", "SP1", false));

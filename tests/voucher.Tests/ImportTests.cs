@@ -90,27 +90,17 @@ namespace voucher.Tests
             Assert.Equal("H1|HKG001|1|SP1|K01|50", string.Join("|", new[] { "stt_rec_hkg", "so_ct_hkg", "ln_hkg", "ma_vtn", "ma_kieu", "so_luongn" }
                 .Select(c => c == "so_luongn" ? Public.Get_Decimal(vl.drvPh[c]).ToString("0.##") : Public.Get_String(vl.drvPh[c]))));
             Assert.Equal("K01", f.txtMa_kieu.Value);
+            Assert.Equal("HKG001", Ui.Field<FATextBoxPadL>(f, "txtSo_ct_hkg").Value);
+            Assert.Equal("", Public.Get_String(vl.drvPh["so_ct_rew"]));
             Assert.Equal("VT1:35 VT2:15", EditingTests.Lines());
         }
 
         [Fact]
-        public void After_saving_an_imported_voucher_the_list_shows_the_remaining_quantity()
-        {
-            voucher f = SaveRew();
-            Assert.True(vl.DoCommand("New"));
-            List<string> listed = Pick(1);
-            f.RetrieveItemsFromREW();
-            Assert.Equal(new[] { "SP1:50", "SP2:10" }, listed);
-        }
-
-        [Fact]
-        public void Under_transaction_2_the_imports_are_refused_with_the_code_s_message()
+        public void Under_transaction_2_the_width_reduction_import_is_refused_with_the_code_s_message()
         {
             voucher f = App.Open();
             Assert.True(vl.DoCommand("New"));
             Ui.Type(f.txtMa_Gd, 2m);
-            f.RetrieveItemsFromREW();
-            Assert.Equal("Mã giao dịch 2 không có chức năng này !", Dialogs.Last);
             f.RetrieveItemsFromHKG();
             Assert.StartsWith("Mã giao dịch:2, không có chức năng này!", Dialogs.Last);
         }

@@ -15,22 +15,18 @@ namespace voucher.Tests
         public SlipTests()
         {
             TestDb.Reset();
-            TestDb.Exec(@"INSERT INTO dmkh (ma_kh, ten_kh) VALUES ('KH1', 'Công ty An Phú');
-                INSERT INTO dmvt (ma_vt, ten_vt, dvt, tk_vt, ma_kho, lo_yn) VALUES ('SP1', 'Tủ gỗ', 'cái', '155', 'K1', 0), ('SP2', 'Bàn', 'cái', '155', 'K1', 1),
-                    ('VT1', 'Ván ép', 'tấm', '152', 'K1', 0), ('VT2', 'Đinh', 'kg', '152', 'K1', 0);
-                INSERT INTO dmkho (ma_kho, ten_kho, ma_dvcs) VALUES ('K1', 'Kho một', 'CTY');
-                INSERT INTO dmnx (tk, ten_tk) VALUES ('154', 'Chi phí dở dang'), ('155', 'Thành phẩm');
+            TestDb.Exec(EditingTests.Catalogue + @"
                 INSERT INTO ph88 (stt_rec, ma_ct, so_ct, ngay_ct, ngay_lct, ma_dvcs, status, ma_kh, ma_gd, ma_nt, ty_gia, ln, ma_vtn, dvtn, he_son,
-                    tk_vtn, ma_nx, ma_khon, so_luongn, so_luongn0, po_khsx, dau_tuan, stt_rec_rew, so_ct_rew, stt_rec_hkg, so_ct_hkg) VALUES
-                    ('A1', 'PNE', 'PNE001', '2024-01-10', '2024-01-10', 'CTY', '1', 'KH1', 1, 'VND', 1, -32768, 'SP1', 'cái', 1, '155', '154', 'K1', 10, 10, '', '', '', '', '', ''),
-                    ('A2', 'PNE', 'PNE002', '2024-01-11', '2024-01-11', 'CTY', '1', 'KH1', 2, 'USD', 25000, -32768, 'SP1', 'cái', 1, '155', '154', 'K1', 2, 2, '', '', '', '', '', ''),
-                    ('A3', 'PNE', 'PNE003', '2024-01-12', '2024-01-12', 'CTY', '1', 'KH1', 1, 'VND', 1, -32768, 'SP2', 'cái', 1, '155', '154', 'K1', 5, 5, 'P01', 'W1', '', '', '', '');
+                    tk_vtn, ma_nx, ma_khon, so_luongn, so_luongn0, po_khsx, dau_tuan) VALUES
+                    ('A1', 'PNE', 'PNE001', '2024-01-10', '2024-01-10', 'CTY', '1', 'KH1', 1, 'VND', 1, -32768, 'SP2', 'cái', 1, '155', '154', 'K1', 10, 10, '', ''),
+                    ('A2', 'PNE', 'PNE002', '2024-01-11', '2024-01-11', 'CTY', '1', 'KH1', 2, 'USD', 25000, -32768, 'SP2', 'cái', 1, '155', '154', 'K1', 2, 2, '', ''),
+                    ('A3', 'PNE', 'PNE003', '2024-01-12', '2024-01-12', 'CTY', '1', 'KH1', 1, 'VND', 1, -32768, 'SP1', 'cái', 1, '155', '154', 'K1', 5, 5, 'P01', 'W1');
                 INSERT INTO ct88 (stt_rec, ln, ma_vt, dvt, he_so, tk_vt, ma_nx, ma_kho, so_luong, so_luong0, tyle, gia, gia_nt, tien, tien_nt, cp, cp_nt) VALUES
                     ('A1', -32760, 'VT1', 'tấm', 1, '152', '154', 'K1', 6, 6, 0.6, 0, 0, 0, 0, 0, 0),
                     ('A1', -32752, 'VT2', 'kg', 1, '152', '154', 'K1', 4, 4, 0.4, 0, 0, 0, 0, 0, 0),
                     ('A2', -32760, 'VT1', 'tấm', 1, '152', '154', 'K1', 4, 4, 1, 0, 0, 0, 0, 0, 0);
                 INSERT INTO ctlo (stt_rec, ln_item, ln, ma_ct, so_ct, ngay_ct, ma_kho, ma_vt, ma_lo, dvt, he_so, so_luong, po_khsx, dau_tuan, ngay_sx, nxt, ma_gd) VALUES
-                    ('A3', -32768, -32764, 'PNE', 'PNE003', '2024-01-12', 'K1', 'SP2', 'P01-W1', 'cái', 1, 5, 'P01', 'W1', '2024-01-02', 1, 1);");
+                    ('A3', -32768, -32764, 'PNE', 'PNE003', '2024-01-12', 'K1', 'SP1', 'P01-W1', 'cái', 1, 5, 'P01', 'W1', '2024-01-02', 1, 1);");
         }
 
         public void Dispose() { App.Close(); }
@@ -40,27 +36,6 @@ namespace voucher.Tests
             App.Open(stt_rec);
             Assert.True(vl.DoCommand("Edit"));
             return App.Form;
-        }
-
-        [Fact]
-        public void Width_reduction_import_writes_its_number_into_the_width_reduction_box()
-        {
-            var form = Edit("A1");
-            DataTable orders = new DataTable();
-            orders.Columns.Add("tag", typeof(int));
-            orders.Columns.Add("stt_rec");
-            orders.Columns.Add("so_ct");
-            orders.Rows.Add(1, "H1", "HKG01");
-            DataTable lines = orders.Clone();
-            foreach (string c in new[] { "ma_vt", "ten_vt", "dvt", "tk_vt", "ma_kieu" }) lines.Columns.Add(c);
-            foreach (string c in new[] { "ln", "he_so", "so_luong" }) lines.Columns.Add(c, typeof(decimal));
-            lines.Rows.Add(1, "H1", "HKG01", "SP1", "Tủ gỗ", "cái", "155", "", 1m, 1m, 3m);
-            FA.Form.frmList.dv = orders.DefaultView;
-            global::voucher.voucher.ImportDetailView = lines.DefaultView;
-            form.ImportItemHKG();
-            Assert.Equal("HKG01", Ui.Field<FATextBoxPadL>(form, "txtSo_ct_hkg").Value);
-            Assert.Equal("", Ui.Field<FATextBoxPadL>(form, "txtSo_ct_rew").Value);
-            Assert.Equal("", vl.drvPh["so_ct_rew"]);
         }
 
         [Fact]

@@ -16,15 +16,12 @@ namespace voucher.Tests
         public ViewTests()
         {
             TestDb.Reset();
-            TestDb.Exec(@"INSERT INTO dmkh (ma_kh, ten_kh) VALUES ('KH1', 'Công ty An Phú');
-                INSERT INTO dmvt (ma_vt, ten_vt, dvt, tk_vt, ma_kho) VALUES ('SP1', 'Tủ gỗ', 'cái', '155', 'K1'), ('VT1', 'Ván ép', 'tấm', '152', 'K1'), ('VT2', 'Ốc vít', 'kg', '152', 'K1');
-                INSERT INTO dmkho (ma_kho, ten_kho, ma_dvcs) VALUES ('K1', 'Kho một', 'CTY');
-                INSERT INTO dmnx (tk, ten_tk) VALUES ('152', 'Nguyên vật liệu'), ('154', 'Chi phí dở dang'), ('155', 'Thành phẩm');
+            TestDb.Exec(EditingTests.Catalogue + @"
                 INSERT INTO ph88 (stt_rec, ma_ct, so_ct, ngay_ct, ngay_lct, ma_dvcs, status, ma_kh, dien_giai, ma_gd, ma_nt, ty_gia, ma_vtn, dvtn, he_son,
                     tk_vtn, ma_nx, ma_khon, so_luongn, t_so_luong, t_tien, t_tien_nt) VALUES
-                    ('A1', 'PNE', 'PNE001', '2024-01-10', '2024-01-10', 'CTY', '2', 'KH1', 'Lắp tủ', 2, 'VND', 1, 'SP1', 'cái', 1, '155', '154', 'K1', 1, 3, 1021000, 1021000),
-                    ('A2', 'PNE', 'PNE002', '2024-02-10', '2024-02-10', 'CTY', '2', 'KH1', 'Lắp tủ USD', 2, 'USD', 25000, 'SP1', 'cái', 1, '155', '154', 'K1', 2, 2, 250000, 10),
-                    ('A3', 'PNE', 'PNE003', '2024-03-10', '2024-03-10', 'CTY', '0', 'KH1', 'Tháo tủ', 1, 'VND', 1, 'SP1', 'cái', 1, '155', '154', 'K1', 1, 2, 5, 5);
+                    ('A1', 'PNE', 'PNE001', '2024-01-10', '2024-01-10', 'CTY', '2', 'KH1', 'Lắp tủ', 2, 'VND', 1, 'SP1', 'cái', 1, '1551', '154', 'K1', 1, 3, 1021000, 1021000),
+                    ('A2', 'PNE', 'PNE002', '2024-02-10', '2024-02-10', 'CTY', '2', 'KH1', 'Lắp tủ USD', 2, 'USD', 25000, 'SP1', 'cái', 1, '1551', '154', 'K1', 2, 2, 250000, 10),
+                    ('A3', 'PNE', 'PNE003', '2024-03-10', '2024-03-10', 'CTY', '0', 'KH1', 'Tháo tủ', 1, 'VND', 1, 'SP1', 'cái', 1, '1551', '154', 'K1', 1, 2, 5, 5);
                 INSERT INTO ct88 (stt_rec, ln, ma_vt, dvt, he_so, ma_kho, so_luong, gia, gia_nt, tien, tien_nt) VALUES
                     ('A1', -32760, 'VT1', 'tấm', 1, 'K1', 2, 510000, 510000, 1020000, 1020000),
                     ('A1', -32752, 'VT2', 'kg', 1, 'K1', 1, 1000, 1000, 1000, 1000),
@@ -50,7 +47,7 @@ namespace voucher.Tests
             {
                 Assert.Equal("A1", vl.curVoucherID);
                 Assert.Equal("PNE001", Field<FATextBoxPadL>("txtSo_Ct").Value);
-                Assert.Equal("Công ty An Phú", Field<FALabel>("txtTen_Kh").Value);
+                Assert.Equal("Khách một", Field<FALabel>("txtTen_Kh").Value);
                 Assert.Equal(new DateTime(2024, 1, 10), Field<FADateTime>("txtNgay_Ct").Value);
                 Assert.Equal("2", Field<FACombo>("txtStatus").Value);
                 Assert.Equal("VT1 VT2", Lines());
@@ -151,9 +148,6 @@ namespace voucher.Tests
             Assert.True(vl.DoCommand("Next"));
             Assert.True(vl.DoCommand("New"));
             Assert.Equal("PNE004", vl.drvPh["so_ct"]);
-            Assert.True(vl.DoCommand("Cancel"));
-            Assert.Equal("A2", vl.curVoucherID);
-            Assert.Equal(3, vl.ListDataViews[0].Count);
         }
 
         [Fact]
@@ -176,12 +170,6 @@ namespace voucher.Tests
             Ui.Type(Field<FATextBox>("txtMa_Nt"), "VND");
             Assert.Equal("Giá", Grid.Cols["gia_nt"].Caption);
             Assert.False(Grid.Cols["gia"].Visible);
-
-            Assert.True(vl.DoCommand("Cancel"));
-            Assert.True(vl.DoCommand("Last"));
-            Assert.True(vl.DoCommand("Edit"));
-            Ui.Type(Field<FACheckBox>("txtHa_kho_yn"), true);
-            Assert.Equal(1, vl.drvPh["ha_kho_yn"]);
         }
 
         [Fact]

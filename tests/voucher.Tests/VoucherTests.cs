@@ -18,7 +18,7 @@ namespace voucher.Tests
             TestDb.Exec(@"INSERT INTO dmkh (ma_kh, ten_kh) VALUES ('KH1', 'Xưởng mộc Hòa Bình');
                 INSERT INTO dmvt (ma_vt, ten_vt, dvt, tk_vt, ma_kho) VALUES ('SP', 'Bàn gỗ', 'cái', '155', 'K1'),
                     ('VT1', 'Mặt bàn', 'tấm', '152', 'K2'), ('VT2', 'Chân bàn', 'cái', '152', 'K2');
-                INSERT INTO dmkho (ma_kho, ten_kho, ma_dvcs, ma_dvcs2) VALUES ('K1', 'Kho thành phẩm', 'CTY', 'CTY'), ('K2', 'Kho vật tư', 'CTY', 'CTY');
+                INSERT INTO dmkho (ma_kho, ten_kho, ma_dvcs2) VALUES ('K1', 'Kho thành phẩm', 'CTY'), ('K2', 'Kho vật tư', 'CTY');
                 INSERT INTO dmnx (tk, ten_tk) VALUES ('152', 'Nguyên vật liệu'), ('154', 'Chi phí dở dang'), ('155', 'Thành phẩm');
                 INSERT INTO ledger_stock (stt_rec, ln, ma_ct, ngay_ct, ma_dvcs, ma_kho, ma_vt, nxt, so_luong) VALUES
                     ('DK', 1, 'DK', '2024-01-01', 'CTY', 'K2', 'VT1', 1, 10), ('DK', 2, 'DK', '2024-01-01', 'CTY', 'K2', 'VT2', 1, 40);");

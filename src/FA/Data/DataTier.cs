@@ -127,19 +127,9 @@ namespace FA.Data
         public DataTable ReadData()
         {
             DataTable dt = new DataTable(TableName);
-            try
-            {
-                Exception = null;
-                ConstructDataAdapter();
-                AffectedRecords = DataAdapter.Fill(dt);
-                return dt;
-            }
-            catch (Exception ex)
-            {
-                Exception = ex;
-                AffectedRecords = 0;
-                throw;
-            }
+            ConstructDataAdapter();
+            AffectedRecords = DataAdapter.Fill(dt);
+            return dt;
         }
 
         /// <summary>
@@ -169,7 +159,7 @@ namespace FA.Data
                 {
                     foreach (DataRow dr in dt.Rows)
                     {
-                        if (dr.RowState != DataRowState.Added && dr.RowState != DataRowState.Modified && dr.RowState != DataRowState.Deleted)
+                        if (dr.RowState == DataRowState.Unchanged)
                             continue;
                         NpgsqlCommand cmd = new NpgsqlCommand("", Connection, tr);
                         List<string> names = new List<string>(), values = new List<string>(), keyTest = new List<string>();

@@ -17,8 +17,7 @@ namespace FA.Form
         /// </summary>
         public static void Set(string prefix, System.Windows.Forms.Form form, object dataSource)
         {
-            DataView dv = dataSource as DataView ?? ((DataTable)dataSource).DefaultView;
-            Bind(prefix, form, dv);
+            Bind(prefix, form, (DataView)dataSource);
         }
 
         static void Bind(string prefix, System.Windows.Forms.Control parent, DataView dv)

@@ -37,12 +37,12 @@ namespace FA.Form
             }
             if (!bShowList) return;
 
-            rows = Sql.Query(Public.cn, sql + "LIKE @p0 ORDER BY " + key, bLike ? value + "%" : "%");
+            sql += "LIKE @p0 ORDER BY " + key;
+            rows = Sql.Query(Public.cn, sql, bLike ? value + "%" : "%");
             // A code that starts no row lists the whole catalogue, so the user can still pick.
             if (rows.Rows.Count == 0)
-                rows = Sql.Query(Public.cn, sql + "LIKE '%' ORDER BY " + key);
-            string title = Public.Get_String(def[Public.M_LAN == "V" ? "title" : "title2"]);
-            using (frmList f = new frmList(title, rows.DefaultView, new string[] { key, Public.Get_String(def["name_col"]) }))
+                rows = Sql.Query(Public.cn, sql, "%");
+            using (frmList f = new frmList(Public.Get_Lan(def, "title"), rows.DefaultView, new string[] { key, Public.Get_String(def["name_col"]) }))
             {
                 if (f.ShowDialog() == DialogResult.OK)
                     drvReturn = f.Current;

@@ -29,7 +29,7 @@ namespace FA.Form
             foreach (DataRow dr in dt.Rows)
             {
                 string method = Public.Get_String(dr["method"]);
-                top.MenuItems.Add(new MenuItem(voucherlib.voucherlib.Bar(dr), delegate
+                top.MenuItems.Add(new MenuItem(Public.Get_Lan(dr, "bar"), delegate
                 {
                     try
                     {

@@ -64,16 +64,26 @@ namespace FA.Form
             Text = title;
             Width = 760;
             Height = 480;
-            StartPosition = FormStartPosition.CenterParent;
-            MinimizeBox = MaximizeBox = ShowInTaskbar = false;
-            Panel pnl = new Panel { Name = "pnlButtons", Dock = DockStyle.Bottom, Height = 36 };
-            Button btnOK = new Button { Name = "btnOK", Text = "Nhận", DialogResult = DialogResult.OK, Left = 8, Top = 6 };
-            Button btnCancel = new Button { Name = "btnCancel", Text = "Hủy bỏ", DialogResult = DialogResult.Cancel, Left = 90, Top = 6 };
-            pnl.Controls.AddRange(new System.Windows.Forms.Control[] { btnOK, btnCancel });
             Controls.AddRange(grids);
-            Controls.Add(pnl);
-            AcceptButton = btnOK;
-            CancelButton = btnCancel;
+            AcceptButton = AddButtons(this);
+        }
+
+        /// <summary>
+        /// Makes f a modal dialog with OK and Cancel on a panel at its bottom (added after the form's
+        /// docked controls, so they fill the rest); Cancel is the cancel button. Gives the OK button.
+        /// </summary>
+        internal static Button AddButtons(System.Windows.Forms.Form f)
+        {
+            f.StartPosition = FormStartPosition.CenterParent;
+            f.MinimizeBox = f.MaximizeBox = f.ShowInTaskbar = false;
+            bool v = Public.M_LAN == "V";
+            Button ok = new Button { Name = "btnOK", Text = v ? "Nhận" : "OK", DialogResult = DialogResult.OK, Left = 8, Top = 6 };
+            Button cancel = new Button { Name = "btnCancel", Text = v ? "Hủy bỏ" : "Cancel", DialogResult = DialogResult.Cancel, Left = 90, Top = 6 };
+            Panel pnl = new Panel { Name = "pnlButtons", Dock = DockStyle.Bottom, Height = 36 };
+            pnl.Controls.AddRange(new System.Windows.Forms.Control[] { ok, cancel });
+            f.Controls.Add(pnl);
+            f.CancelButton = cancel;
+            return ok;
         }
 
         /// <summary>A read-only grid of the view's columns (the given ones, in that order); only tag can be changed.</summary>

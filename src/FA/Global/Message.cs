@@ -27,7 +27,7 @@ namespace FA.Global
         {
             Dictionary<string, string> d = new Dictionary<string, string>();
             foreach (DataRow dr in Sql.Query(Public.cn, "SELECT id, bar, bar2 FROM messages WHERE sysid = @p0", sysId).Rows)
-                d[Public.Get_String(dr["id"])] = Public.Get_String(dr[Public.M_LAN == "V" ? "bar" : "bar2"]);
+                d[Public.Get_String(dr["id"])] = Public.Get_Lan(dr, "bar");
             return d;
         }
     }

@@ -1,5 +1,6 @@
 using System;
 using System.Configuration;
+using System.Data;
 using System.Globalization;
 using System.IO;
 using Npgsql;
@@ -46,14 +47,15 @@ namespace FA.Global
             M_ROUND_SL = Options.Int("M_ROUND_SL");
             M_ROUND_TIEN = Options.Int("M_ROUND_TIEN");
             M_ROUND_TIEN_NT = Options.Int("M_ROUND_TIEN_NT");
-            M_LAN = Options.Str("M_LAN") == "" ? "V" : Options.Str("M_LAN");
-            if (Options.Str("M_RPTS_PATH") != "")
-                Rpts_Path = Path.Combine(AppPath, Options.Str("M_RPTS_PATH")) + Path.DirectorySeparatorChar;
+            string lan = Options.Str("M_LAN"), rpts = Options.Str("M_RPTS_PATH"), date = Options.Str("M_DATE_FORMAT");
+            M_LAN = lan == "" ? "V" : lan;
+            if (rpts != "")
+                Rpts_Path = Path.Combine(AppPath, rpts) + Path.DirectorySeparatorChar;
 
             // Numbers keep the invariant separators (the code puts some into SQL text); dates
             // show day first.
             ci = (CultureInfo)CultureInfo.InvariantCulture.Clone();
-            ci.DateTimeFormat.ShortDatePattern = Options.Str("M_DATE_FORMAT") == "" ? "dd/MM/yyyy" : Options.Str("M_DATE_FORMAT");
+            ci.DateTimeFormat.ShortDatePattern = date == "" ? "dd/MM/yyyy" : date;
         }
 
         public static void CloseConnection()
@@ -89,7 +91,6 @@ namespace FA.Global
         public static decimal Get_Decimal(object value)
         {
             if (IsEmpty(value)) return 0;
-            if (value is bool) return (bool)value ? 1 : 0;
             if (value is string)
             {
                 decimal d;
@@ -134,6 +135,12 @@ namespace FA.Global
         public static string Convert_to_en_US(object value)
         {
             return Get_DateTime(value).ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>The row's text in the user's language: column (Vietnamese) or column + "2".</summary>
+        internal static string Get_Lan(DataRow dr, string column)
+        {
+            return Get_String(dr[M_LAN == "V" ? column : column + "2"]);
         }
 
         #endregion conversions

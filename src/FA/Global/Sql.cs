@@ -13,8 +13,7 @@ namespace FA.Global
         /// <summary>The field of the first row of the table that matches where, or null.</summary>
         public static object GetValue(NpgsqlConnection conn, string table, string field, string where)
         {
-            DataTable dt = Query(conn, "SELECT " + field + " FROM " + table + " WHERE " + where + " LIMIT 1");
-            return dt.Rows.Count == 0 ? null : dt.Rows[0][0];
+            return Scalar(conn, "SELECT " + field + " FROM " + table + " WHERE " + where + " LIMIT 1");
         }
 
         /// <summary>The first row of the table that matches where, or null.</summary>
@@ -39,14 +38,12 @@ namespace FA.Global
             return Execute(conn, sql);
         }
 
-        /// <summary>Fills the result into ds as a table named tableName.</summary>
+        /// <summary>Adds the result to ds as a table named tableName.</summary>
         public static void SQLRetrieve(NpgsqlConnection conn, string sql, string tableName, ref DataSet ds)
         {
-            if (ds == null) ds = new DataSet();
-            using (NpgsqlDataAdapter da = new NpgsqlDataAdapter(Command(conn, sql, new object[0])))
-            {
-                da.Fill(ds, tableName);
-            }
+            DataTable dt = Query(conn, sql);
+            dt.TableName = tableName;
+            ds.Tables.Add(dt);
         }
 
         public static DataTable Query(NpgsqlConnection conn, string sql, params object[] args)

@@ -9,11 +9,6 @@ namespace FA.Global
         {
             return System.Math.Round(value, digits, MidpointRounding.AwayFromZero);
         }
-
-        public static decimal Floor(decimal value)
-        {
-            return System.Math.Floor(value);
-        }
     }
 
     public static class Strings
@@ -35,6 +30,5 @@ namespace FA.Global
     {
         public static int CurrUserId;
         public static bool Is_Admin;
-        public static string UserName = "";
     }
 }

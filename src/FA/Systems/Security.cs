@@ -30,11 +30,10 @@ namespace FA.Systems
         /// <summary>Checks the pair against the users table; on success sets Session.</summary>
         public static bool Login(string userName, string password)
         {
-            DataTable dt = Sql.Query(Public.syscn, "SELECT user_id, user_name, password, is_admin FROM users WHERE user_name = @p0", userName ?? "");
+            DataTable dt = Sql.Query(Public.syscn, "SELECT user_id, password, is_admin FROM users WHERE user_name = @p0", userName ?? "");
             if (dt.Rows.Count == 0 || !Verify(password ?? "", Public.Get_String(dt.Rows[0]["password"])))
                 return false;
             Session.CurrUserId = Public.Get_Int(dt.Rows[0]["user_id"]);
-            Session.UserName = Public.Get_String(dt.Rows[0]["user_name"]);
             Session.Is_Admin = Public.Get_Int(dt.Rows[0]["is_admin"]) == 1;
             return true;
         }

@@ -63,10 +63,9 @@ namespace FA.Form.Control
         protected override string DefaultFormat { get { return "#,##0.##"; } }
     }
 
-    /// <summary>Quantity.</summary>
+    /// <summary>Quantity (the default format).</summary>
     public class FANumericSoLuong : FANumeric
     {
-        protected override string DefaultFormat { get { return "#,##0.###"; } }
     }
 
     /// <summary>Unit price in foreign currency.</summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using FA.Global;
 
 namespace FA.Form.Control
 {
@@ -15,7 +16,7 @@ namespace FA.Form.Control
         public object Value
         {
             get { return Checked ? 1 : 0; }
-            set { Checked = value != null && value != DBNull.Value && Convert.ToString(value).Trim() != "" && Convert.ToDecimal(value) != 0; }
+            set { Checked = Public.Get_Decimal(value) != 0; }
         }
 
         public event EventHandler ValueChanged;
