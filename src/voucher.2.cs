@@ -182,7 +182,7 @@ namespace voucher
 						decimal sltren = so_luongn * gia_vtn_nt * ty_le_conlai / 100;
 						decimal soluong = decimal.Parse(drv["so_luong"].ToString());
 						decimal gia_dong = soluong == 0 ? 0 : sltren / soluong;
-						if (gia_nt * voucherlib.voucherlib.Ty_Gia != 0)
+						if (gia_dong * voucherlib.voucherlib.Ty_Gia != 0)
 						{
 							drv["gia"] = gia_dong = Global.Math.Round(gia_dong, Global.Options.Int("M_ROUND_GIA"));
 							drv["tien_nt"] = sltren = Global.Math.Round(sltren, Global.Options.Int("M_ROUND_TIEN_NT"));

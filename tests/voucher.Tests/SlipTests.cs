@@ -60,6 +60,29 @@ namespace voucher.Tests
         }
 
         [Fact]
+        public void A_rate_typed_into_a_new_base_currency_line_saves_its_local_price_and_amount()
+        {
+            var form = App.Open();
+            Assert.True(vl.DoCommand("New"));
+            Ui.Type(Ui.Field<FATextBox>(form, "txtMa_Kh"), "KH1");
+            Ui.Type(Ui.Field<FATextBox>(form, "txtMa_vtn"), "SP2");
+            Ui.Type(Ui.Field<FANumericSoLuong>(form, "txtSo_luongn"), 2m);
+            Ui.Type(Ui.Field<FANumericGiaNt>(form, "txtGia_vtn_nt"), 500000m);
+            var grid = vl.ListGridDetails[0];
+            foreach (var line in new[] { new object[] { "VT1", 2m, 60m }, new object[] { "VT2", 8m, 40m } })
+            {
+                int r = grid.AddNewRow();
+                grid.SetCellValue(r, "ma_vt", line[0]);
+                grid.SetCellValue(r, "ma_kho", "K1");
+                grid.SetCellValue(r, "so_luong", line[1]);
+                grid.SetCellValue(r, "ty_le", line[2]);
+            }
+            Assert.True(vl.DoCommand("Save"), Dialogs.Last);
+            Assert.Equal("300000/600000 50000/400000 1000000", TestDb.Scalar(
+                "SELECT string_agg(gia::float8 || '/' || tien::float8, ' ' ORDER BY c.ln) || ' ' || max(t_tien)::float8 FROM ct88 c JOIN ph88 USING (stt_rec) WHERE stt_rec = '" + vl.curVoucherID + "'"));
+        }
+
+        [Fact]
         public void Receipt_in_a_foreign_currency_shows_the_foreign_unit_price_in_the_header()
         {
             var form = Edit("A2");
