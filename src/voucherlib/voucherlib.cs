@@ -284,6 +284,8 @@ namespace voucherlib
             }
             foreach (Control c in lockedByMode) SetLocked(c, false);
             lockedByMode.Clear();
+            // Bindings show nothing when no voucher is left, so the fields are emptied here.
+            if (drvPh == null) ClearFields(frmVoucher);
             CallForm("vCaptionRefresh");
             if (M_MODE == 'U')
             {
@@ -303,6 +305,15 @@ namespace voucherlib
                 view && row && CheckRights("delete"), true, view && row, view, true,
                 view && pos > 0, view && pos > 0, view && pos < count - 1, view && pos < count - 1, true };
             return new BitArray(s);
+        }
+
+        static void ClearFields(Control parent)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                foreach (Binding b in c.DataBindings) c.GetType().GetProperty(b.PropertyName).SetValue(c, null);
+                ClearFields(c);
+            }
         }
 
         /// <summary>Makes the form's input fields read-only, remembering which ones it changed.</summary>
@@ -409,7 +420,7 @@ namespace voucherlib
         /// Validates the field being typed in (and its containers) as leaving it does, so a toolbar
         /// click takes its value: ContainerControl.Validate, which Mono does not have.
         /// </summary>
-        static bool ValidateActiveField()
+        internal static bool ValidateActiveField()
         {
             Control c = frmVoucher.ActiveControl;
             while (c is ContainerControl && ((ContainerControl)c).ActiveControl != null) c = ((ContainerControl)c).ActiveControl;
@@ -448,6 +459,9 @@ namespace voucherlib
         /// </summary>
         static bool New()
         {
+            // The field being typed in is left while the shown voucher is still in view mode, so its
+            // handlers do not run on the blank one.
+            if (frmVoucherFirstControl != null) frmVoucherFirstControl.Focus();
             string ma_dvcs = drvPh == null ? "" : Public.Get_String(drvPh["ma_dvcs"]);
             if (ma_dvcs == "") ma_dvcs = Public.Get_String(Sql.Scalar(Public.cn, "SELECT ma_dvcs FROM dmdvcs ORDER BY ma_dvcs LIMIT 1"));
             DataTable ph = ListDataTables[0];

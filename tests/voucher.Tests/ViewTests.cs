@@ -195,5 +195,18 @@ namespace voucher.Tests
             menu.MenuItems[0].PerformClick();
             Assert.Equal("Mã giao dịch 2 không có chức năng này !", Dialogs.Last);
         }
+
+        [Fact]
+        public void A_subsystem_command_first_takes_the_field_being_typed_in()
+        {
+            App.Open();
+            Assert.True(vl.DoCommand("New"));
+            var tick = Field<FACheckBox>("txtHa_kho_yn");
+            App.Form.ActiveControl = tick;
+            tick.Checked = true;
+            Dialogs.Reply = DialogResult.Cancel;
+            App.Form.Menu.MenuItems.Cast<MenuItem>().Single(m => m.Text == "Chức năng").MenuItems[1].PerformClick();
+            Assert.StartsWith("Điều kiện lọc", Dialogs.Last);
+        }
     }
 }

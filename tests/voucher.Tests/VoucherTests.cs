@@ -200,6 +200,27 @@ namespace voucher.Tests
         }
 
         [Fact]
+        public void Deleting_the_last_voucher_leaves_the_header_fields_blank()
+        {
+            Saved();
+            Dialogs.Reply = DialogResult.Yes;
+            Assert.True(vl.DoCommand("Delete"));
+            Assert.Equal(new object[] { "", "", 0m }, new[] { Ui.Field<FATextBox>(App.Form, "txtMa_Kh").Value,
+                Ui.Field<FATextBox>(App.Form, "txtMa_vtn").Value, Ui.Field<FANumericSoLuong>(App.Form, "txtSo_luongn").Value });
+        }
+
+        [Fact]
+        public void New_from_a_field_of_the_shown_voucher_opens_no_pick_list_and_starts_in_the_first_field()
+        {
+            Saved();
+            App.Form.ActiveControl = Ui.Field<FATextBox>(App.Form, "txtMa_Kh");
+            Dialogs.Seen.Clear();
+            Assert.True(vl.DoCommand("New"));
+            Assert.Empty(Dialogs.Seen);
+            Assert.Same(App.Form.txtMa_Gd, App.Form.ActiveControl);
+        }
+
+        [Fact]
         public void Delete_is_refused_while_a_line_lot_has_less_left_than_the_line_took()
         {
             Saved();

@@ -33,7 +33,9 @@ namespace FA.Form
                 {
                     try
                     {
-                        voucherlib.voucherlib.Invoke(form, method);
+                        // As the toolbar's Lưu does, the field being typed in is taken first.
+                        if (voucherlib.voucherlib.ValidateActiveField())
+                            voucherlib.voucherlib.Invoke(form, method);
                     }
                     catch (Exception ex)
                     {
