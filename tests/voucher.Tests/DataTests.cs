@@ -88,6 +88,30 @@ namespace voucher.Tests
         }
 
         [Fact]
+        public void Lines_changed_alone_are_saved_and_posted_and_a_failed_line_save_posts_nothing()
+        {
+            TestDb.Exec(@"INSERT INTO ph88 (stt_rec, ma_ct, ngay_ct, status, ma_gd, ma_vtn, ma_khon, so_luongn) VALUES ('A', 'PNE', '2024-03-01', '1', 2, 'TP', 'K1', 2);
+                INSERT INTO ct88 (stt_rec, ln, ma_vt, ma_kho, so_luong) VALUES ('A', 1, 'C1', 'K2', 4);
+                SELECT postie('A');");
+            DataSet ds = Read("stt_rec = 'A'");
+            ds.Tables["ct88"].Rows[0]["so_luong"] = 5m;
+            Save(ds);
+            Assert.False(ds.HasChanges());
+            Assert.Equal("TP:K1:1:2 C1:K2:2:5 | ", Ledger());
+
+            // Line 2 is already stored, so the lines fail to save after the header has.
+            TestDb.Exec("INSERT INTO ct88 (stt_rec, ln, ma_vt, ma_kho, so_luong) VALUES ('A', 2, 'C2', 'K2', 1)");
+            ds.Tables["ph88"].Rows[0]["so_luongn"] = 3m;
+            DataRow ct = ds.Tables["ct88"].NewRow();
+            ct["stt_rec"] = "A"; ct["ln"] = 2; ct["ma_vt"] = "C2"; ct["ma_kho"] = "K2"; ct["so_luong"] = 1m;
+            ds.Tables["ct88"].Rows.Add(ct);
+            Inctpxe bo = new Inctpxe();
+            bo.SaveData(ds);
+            Assert.NotNull(bo.Exception);
+            Assert.Equal("TP:K1:1:2 C1:K2:2:5 | ", Ledger());
+        }
+
+        [Fact]
         public void Postie_moves_header_and_lines_opposite_ways_by_ma_gd_and_skips_unposted_vouchers()
         {
             TestDb.Exec(@"INSERT INTO ph88 (stt_rec, ngay_ct, status, ma_gd, ma_vtn, ma_khon, so_luongn, he_son) VALUES ('A', '2024-03-01', '1', 1, 'TP', 'K1', 1, 12), ('B', '2024-03-01', '0', 2, 'TP', 'K1', 5, 1);

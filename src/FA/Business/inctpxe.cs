@@ -413,8 +413,6 @@ namespace FA.Business
                         if (dtLo != null) loTier.SaveData(dtLo);
                         if (dtvitri != null) vitriTier.SaveData(dtvitri);
 
-                        Data.PostIE.Post(dtPh);
-
                         if (ctTier.Exception != null)
                         {
                             this.AffectedRecords = 0;
@@ -431,7 +429,7 @@ namespace FA.Business
                             }
                             else
                             {
-                                this.AffectedRecords = phTier.AffectedRecords;
+                                this.AffectedRecords += phTier.AffectedRecords;
                                 dsDataSet.Tables["ph88"].AcceptChanges();
                             }
                         }
@@ -443,7 +441,7 @@ namespace FA.Business
                         }
                         else
                         {
-                            this.AffectedRecords = ctSerialTier.AffectedRecords;
+                            this.AffectedRecords += ctSerialTier.AffectedRecords;
                             dsDataSet.Tables["Ctserial"].AcceptChanges();
                         }
                         // save lo
@@ -454,7 +452,7 @@ namespace FA.Business
                         }
                         else
                         {
-                            this.AffectedRecords = loTier.AffectedRecords;
+                            this.AffectedRecords += loTier.AffectedRecords;
                             dsDataSet.Tables["Ctlo"].AcceptChanges();
                         }
                         // save vitri
@@ -465,9 +463,12 @@ namespace FA.Business
                         }
                         else
                         {
-                            this.AffectedRecords = vitriTier.AffectedRecords;
+                            this.AffectedRecords += vitriTier.AffectedRecords;
                             dsDataSet.Tables["Ctvitri"].AcceptChanges();
                         }
+                        // The voucher is posted once every table has saved; a change of its
+                        // details alone posts it by their stt_rec.
+                        Data.PostIE.Post(dtPh ?? dtCt ?? dtLo ?? dtCtSerial ?? dtvitri);
                     }
                 }
             }
