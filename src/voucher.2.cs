@@ -184,9 +184,10 @@ namespace voucher
 						decimal gia_dong = soluong == 0 ? 0 : sltren / soluong;
 						if (gia_dong * voucherlib.voucherlib.Ty_Gia != 0)
 						{
-							drv["gia"] = gia_dong = Global.Math.Round(gia_dong, Global.Options.Int("M_ROUND_GIA"));
+							drv["gia_nt"] = Global.Math.Round(gia_dong, Global.Options.Int("M_ROUND_GIA_NT"));
+							drv["gia"] = gia_dong = Global.Math.Round(gia_dong * voucherlib.voucherlib.Ty_Gia, Global.Options.Int("M_ROUND_GIA"));
 							drv["tien_nt"] = sltren = Global.Math.Round(sltren, Global.Options.Int("M_ROUND_TIEN_NT"));
-							drv["tien"] = sltren = Global.Math.Round(sltren, Global.Options.Int("M_ROUND_TIEN"));
+							drv["tien"] = Global.Math.Round(sltren * voucherlib.voucherlib.Ty_Gia, Global.Options.Int("M_ROUND_TIEN"));
 						}
 						// In base currency the foreign and local fields are the same, and both use
 						// the local rounding M_ROUND_TIEN.
@@ -295,6 +296,7 @@ namespace voucher
 
 			// Extra costs are shared by quantity. The rounding digits depend on whether the
 			// voucher is in base currency.
+			AllocateBy(t_cp, nTQ, column_TQ, column_tien_allocated, Global.Public.M_ROUND_TIEN);
 			if (voucherlib.voucherlib.Ma_Nt == Global.Public.Get_String(Global.Options.Str("M_MA_NT0")))
 				AllocateBy(t_cp_nt, tqnt, column_TQ_nt, column_tien_nt_allocated, Global.Public.M_ROUND_TIEN);
 			else
@@ -344,6 +346,7 @@ namespace voucher
 				DataRowView drv = voucherlib.voucherlib.ListDataViews[1][i];
 
 				decimal nQ = Global.Public.Get_Decimal(drv[cQ]) / nTQ;
+				bool bShare = Global.Public.Get_Decimal(drv[cField]) != 0 || Global.Math.Round(nAmount * nQ, nRound) != 0;
 				drv[cField] = Global.Math.Round(nAmount * nQ, nRound);
 				decimal so_luong = Global.Public.Get_Decimal(drv["so_luong"]);
 				decimal gia = Global.Public.Get_Decimal(drv["gia"]);
@@ -353,11 +356,14 @@ namespace voucher
 				if (voucherlib.voucherlib.Ma_Nt == Global.Public.Get_String(Global.Options.Str("M_MA_NT0")))
 					tien_nt = Global.Math.Round(so_luong * gia_nt, Global.Options.Int("M_ROUND_TIEN"));
 
-				// tien and tien_nt are rebuilt from quantity × price plus the cost share. This
-				// means running the allocation again replaces the old share instead of adding to
-				// it.
-				drv["tien"] = tien + Global.Public.Get_Decimal(drv["cp"]);
-				drv["tien_nt"] = tien_nt + Global.Public.Get_Decimal(drv["cp_nt"]);
+				// A line with a share, now or before, has tien and tien_nt rebuilt from quantity ×
+				// price plus the cost share, so running the allocation again replaces the old share
+				// instead of adding to it. A line with none keeps the amounts as entered.
+				if (bShare)
+				{
+					drv["tien"] = tien + Global.Public.Get_Decimal(drv["cp"]);
+					drv["tien_nt"] = tien_nt + Global.Public.Get_Decimal(drv["cp_nt"]);
+				}
 				// EndEdit commits the row so the later DataTable.Compute sums include the new
 				// values.
 				drv.EndEdit();

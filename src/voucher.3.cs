@@ -164,7 +164,7 @@ namespace voucher
                 voucherlib.voucherlib.ListGridDetails[0].Cols["cp"].Caption = Message.Str("033");
 
                 ((voucher)voucherlib.voucherlib.frmVoucher).txtT_Tien_Nt.CustomFormat = Options.Str("FORMAT_TIEN_NT");
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtT_Tien.Visible = false;
+                ((voucher)voucherlib.voucherlib.frmVoucher).txtT_Tien.Visible = true;
 
                 ((voucher)voucherlib.voucherlib.frmVoucher).txtT_cp_nt.CustomFormat = Options.Str("FORMAT_TIEN_NT");
                 ((voucher)voucherlib.voucherlib.frmVoucher).txtT_cp.Visible = false;

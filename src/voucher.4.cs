@@ -413,10 +413,10 @@ namespace voucher
                 // in the outer query, so it is doubled once. The balance is taken as of today for
                 // the line's item and warehouse, then filtered to the line's lot.
                 string _sql1 = "SELECT ton_cuoi FROM incdlo ('" + Public.Convert_to_en_US(DateTime.Now) + "', '" + Public.Convert_to_en_US(DateTime.Now) + "', 'ma_vt in (select ma_vt from dmvt where ma_vt = ' || CHR(39) || '" + Public.Get_String(drv["ma_vt"]).Replace("'", "''''") + "' || CHR(39) || ' )', '1=1', 'ma_kho in (select ma_kho from dmkho where ma_kho = ' || CHR(39) || '" + Public.Get_String(drv["ma_kho"]).Replace("'", "''''") + "' || CHR(39) ||')', '1=1', '3', '0') where ma_lo = '" + Public.Get_String(drv["ma_lo"]).Replace("'", "''") + "'";
-                int _results = Public.Get_Int(Sql.SQLExecuteScalar(Public.cn, _sql1));
+                decimal _results = Public.Get_Decimal(Sql.SQLExecuteScalar(Public.cn, _sql1));
                 // Lines without a lot code never block the delete. A missing lot balance counts as
                 // 0, so any positive quantity blocks it.
-                if (Public.Get_Int(drv["so_luong"]) > _results && Public.Get_String(drv["ma_lo"]) != "")
+                if (Public.Get_Decimal(drv["so_luong"]) > _results && Public.Get_String(drv["ma_lo"]) != "")
                 {
                     string s = "Tồn lô " + drv["ma_lo"] + " của vật tư " + drv["ma_vt"] + " nhỏ hơn số lượng muốn xóa. Xin kiểm tra lại!";
                     string s1 = "This command: Have aready assembler.\n Please check again!";

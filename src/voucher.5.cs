@@ -418,7 +418,7 @@ namespace voucher
                             if (decSoLuongTon != 0)
                             {
                                 drvDetail["gia"] = FA.Global.Math.Round(decTien / decSoLuongTon, FA.Global.Options.Int("M_ROUND_GIA"));
-                                drvDetail["gia_nt"] = FA.Global.Math.Round(decTien_nt / decSoLuongTon, FA.Global.Options.Int("M_ROUND_GIA"));
+                                drvDetail["gia_nt"] = FA.Global.Math.Round(decTien_nt / decSoLuongTon, FA.Global.Options.Int(voucherlib.Ma_Nt == FA.Global.Public.Get_String(FA.Global.Options.Str("M_MA_NT0")) ? "M_ROUND_GIA" : "M_ROUND_GIA_NT"));
                             }
                         }
                     }
@@ -465,7 +465,7 @@ namespace voucher
                         if (decSoLuongTon != 0)
                         {
                             drvDetail["gia"] = FA.Global.Math.Round(decTien / decSoLuongTon, FA.Global.Options.Int("M_ROUND_GIA"));
-                            drvDetail["gia_nt"] = FA.Global.Math.Round(decTien_nt / decSoLuongTon, FA.Global.Options.Int("M_ROUND_GIA"));
+                            drvDetail["gia_nt"] = FA.Global.Math.Round(decTien_nt / decSoLuongTon, FA.Global.Options.Int(voucherlib.Ma_Nt == FA.Global.Public.Get_String(FA.Global.Options.Str("M_MA_NT0")) ? "M_ROUND_GIA" : "M_ROUND_GIA_NT"));
                         }
                     }
                 }

@@ -132,12 +132,13 @@ namespace voucher.Tests
         {
             EditVoucher();
             Grid.SetCellValue(1, "gia_nt", 5m);
-            Assert.Equal("20|80|60|30", string.Join("|", new object[] { vl.ListDataViews[1][0]["tien"], vl.ListDataViews[1][0]["tien_nt"],
-                vl.ListDataViews[1][0]["cp_nt"], vl.ListDataViews[1][1]["cp_nt"] }.Select(v => Public.Get_Decimal(v).ToString("0.##"))));
+            // The local cost is shared out like the foreign one, and each amount carries its share.
+            Assert.Equal("80|80|60|30|60|30", string.Join("|", new object[] { vl.ListDataViews[1][0]["tien"], vl.ListDataViews[1][0]["tien_nt"],
+                vl.ListDataViews[1][0]["cp_nt"], vl.ListDataViews[1][1]["cp_nt"], vl.ListDataViews[1][0]["cp"], vl.ListDataViews[1][1]["cp"] }.Select(v => Public.Get_Decimal(v).ToString("0.##"))));
             Grid.SetCellValue(2, "so_luong", 3m);
             Assert.Equal(7m, Public.Get_Decimal(vl.drvPh["t_so_luong"]));
             Assert.Equal("51|39", Public.Get_Decimal(vl.ListDataViews[1][0]["cp_nt"]).ToString("0") + "|" + Public.Get_Decimal(vl.ListDataViews[1][1]["cp_nt"]).ToString("0"));
-            Assert.Equal(20m + 3m, Public.Get_Decimal(vl.drvPh["t_tien"]));
+            Assert.Equal(20m + 51m + 3m + 39m, Public.Get_Decimal(vl.drvPh["t_tien"]));
         }
 
         [Fact]

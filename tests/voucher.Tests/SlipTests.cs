@@ -83,6 +83,20 @@ namespace voucher.Tests
         }
 
         [Fact]
+        public void A_foreign_line_priced_by_its_rate_or_by_a_typed_amount_keeps_both_currencies_at_the_exchange_rate()
+        {
+            var form = Edit("A2");
+            Ui.Type(Ui.Field<FANumericGiaNt>(form, "txtGia_vtn_nt"), 50m);
+            var grid = vl.ListGridDetails[0];
+            grid.SetCellValue(1, "ty_le", 100m);
+            Func<string> line = () => string.Join("|", new[] { "gia_nt", "gia", "tien_nt", "tien" }.Select(c => Public.Get_Decimal(vl.ListDataViews[1][0][c]).ToString("0.##")));
+            Assert.Equal("25|625000|100|2500000", line());
+            grid.SetCellValue(1, "tien_nt", 120m);
+            Assert.Equal("25|625000|120|3000000", line());
+            Assert.Equal(3000000m, Public.Get_Decimal(vl.drvPh["t_tien"]));
+        }
+
+        [Fact]
         public void Receipt_in_a_foreign_currency_shows_the_foreign_unit_price_in_the_header()
         {
             var form = Edit("A2");

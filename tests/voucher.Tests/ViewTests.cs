@@ -121,6 +121,7 @@ namespace voucher.Tests
             Assert.Same(Grid.Styles["TIEN_NT"], Grid.Cols["tien_nt"].Style);
             Assert.Equal("#,##0.00", Grid.Cols["tien_nt"].Format);
             Assert.True(Field<FANumericTyGia>("txtTy_Gia").Enabled);
+            Assert.True(Field<Control>("txtT_Tien").Visible);
         }
 
         [Fact]
