@@ -8,7 +8,7 @@ using vl = voucherlib.voucherlib;
 
 namespace voucher.Tests
 {
-    /// <summary>The plain slips mended in voucher.2.cs, voucher.5.cs and voucher.7.cs, each shown by a user's steps.</summary>
+    /// <summary>The plain slips mended in voucher.Lines.cs, voucher.HeaderFields.cs and voucher.SerialsLots.cs, each shown by a user's steps.</summary>
     [Collection("db")]
     public class SlipTests : IDisposable
     {
