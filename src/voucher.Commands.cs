@@ -536,11 +536,11 @@ namespace voucher
 
             reportlib.SetReportVars(FA.Global.Public.SysID);
 
-            int _tmp = Public.Get_Int(f_print.txtSo_Lien.Value);
+            int so_lien = Public.Get_Int(f_print.txtSo_Lien.Value);
             // Yes previews the report on screen. Any other accepted result prints the requested
             // number of copies.
             if (dr == DialogResult.Yes) reportlib.ShowReport();
-            else reportlib.PrintReport(_tmp);
+            else reportlib.PrintReport(so_lien);
         }
 
         /// <summary>
@@ -569,14 +569,14 @@ namespace voucher
 
             object[] _args = { ma_vt, ma_kho, ngay_ct };
 
-            string myName = "insd5.exe";
+            string exeName = "insd5.exe";
 
             // The tool is launched only if its executable is present in the application folder.
             // Otherwise the request is silently ignored.
-            if (Public.FileExists(Public.AppPath + myName))
+            if (Public.FileExists(Public.AppPath + exeName))
             {
                 Process proc = new Process();
-                proc.StartInfo.FileName = Public.AppPath + myName;
+                proc.StartInfo.FileName = Public.AppPath + exeName;
                 proc.StartInfo.WindowStyle = ProcessWindowStyle.Normal;
                 // Arguments are joined with spaces and not quoted, so codes containing spaces
                 // would shift the argument positions.
@@ -604,11 +604,11 @@ namespace voucher
 
             object[] _args = { ma_vt, ngay_ct };
 
-            string myName = "insd6.exe";
-            if (Public.FileExists(Public.AppPath + myName))
+            string exeName = "insd6.exe";
+            if (Public.FileExists(Public.AppPath + exeName))
             {
                 Process proc = new Process();
-                proc.StartInfo.FileName = Public.AppPath + myName;
+                proc.StartInfo.FileName = Public.AppPath + exeName;
                 proc.StartInfo.WindowStyle = ProcessWindowStyle.Normal;
                 proc.StartInfo.Arguments = string.Format("{0} {1}", _args);
                 proc.Start();
@@ -648,11 +648,11 @@ namespace voucher
 
             object[] _args = { _ma_vt, _dvt, _he_so, _ngay_ct };
 
-            string myName = "insd7.exe";
-            if (Public.FileExists(Public.AppPath + myName))
+            string exeName = "insd7.exe";
+            if (Public.FileExists(Public.AppPath + exeName))
             {
                 Process proc = new Process();
-                proc.StartInfo.FileName = Public.AppPath + myName;
+                proc.StartInfo.FileName = Public.AppPath + exeName;
                 proc.StartInfo.WindowStyle = ProcessWindowStyle.Normal;
                 proc.StartInfo.Arguments = string.Format("{0} {1} {2} {3}", _args);
                 proc.Start();

@@ -1143,7 +1143,7 @@ namespace voucher
             this.txtHa_kho_yn.Text = "txtHa_kho_yn";
             this.txtHa_kho_yn.UseVisualStyleBackColor = true;
             this.txtHa_kho_yn.Visible = false;
-            this.txtHa_kho_yn.KeyUp += new System.Windows.Forms.KeyEventHandler(this.txtHa_kho_yn_KeyDown);
+            this.txtHa_kho_yn.KeyUp += new System.Windows.Forms.KeyEventHandler(this.txtHa_kho_yn_KeyUp);
             this.txtHa_kho_yn.MouseClick += new System.Windows.Forms.MouseEventHandler(this.txtHa_kho_yn_MouseClick);
             // 
             // txtSo_ct_hkg

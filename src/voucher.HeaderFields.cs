@@ -56,7 +56,7 @@ namespace voucher
             }
             // Labels are refreshed even when no lookup ran, so switching between 1 and 2 always
             // relabels the grid.
-            Ma_Gd_Refress();
+            Ma_Gd_Refresh();
             // Update giá vật tư phụ sau khi chọn Mã giao dịch.
             if (FA.Global.Public.Get_Int(voucherlib.drvPh["ma_gd"]) == 1)
             {
@@ -103,7 +103,7 @@ namespace voucher
         /// Transaction 1 shows the item as issued and exposes the ty_le column; any other value
         /// labels it as received and hides ty_le.
         /// </summary>
-        private void Ma_Gd_Refress()
+        private void Ma_Gd_Refresh()
         {
             if (voucherlib.drvPh == null) return;
             if (FA.Global.Public.Get_Int(voucherlib.drvPh["ma_gd"]) == 1)
@@ -125,7 +125,7 @@ namespace voucher
                 voucherlib.ListGridDetails[0].Cols["ty_le"].Visible = false;
             }
         }
-        private void Ma_Gd_Refress2()
+        private void Ma_Gd_Refresh2()
         {
             if (voucherlib.drvPh == null) return;
             // The width-reduction tick belongs to transaction 1: ticked, it shows the split type and
@@ -347,7 +347,7 @@ namespace voucher
                 // have changed the quantity.
                 decimal decSl_vtn = FA.Global.Public.Get_Decimal(voucherlib.drvPh["so_luongn"]);
                 decimal decSo_luongn0 = FA.Global.Public.Get_Decimal(voucherlib.drvPh["so_luongn0"]);
-                int haknocAll = FA.Global.Public.Get_Int(voucherlib.drvPh["ha_kho_yn"]);
+                int ha_kho_yn = FA.Global.Public.Get_Int(voucherlib.drvPh["ha_kho_yn"]);
 
                 // The previous quantity is saved before the loop so the scaling below uses the
                 // old-to-new ratio; moving this assignment after the loop would still work, but
@@ -374,7 +374,7 @@ namespace voucher
                         drvDetail["so_luong0"] = drvDetail["so_luong"];
                         // With ha_kho_yn = 1 only the displayed quantity is floored; so_luong0
                         // keeps the fraction so later rescaling does not compound the truncation.
-                        if (haknocAll == 1) drvDetail["so_luong"] = System.Math.Floor(FA.Global.Public.Get_Decimal(drvDetail["so_luong"]));
+                        if (ha_kho_yn == 1) drvDetail["so_luong"] = System.Math.Floor(FA.Global.Public.Get_Decimal(drvDetail["so_luong"]));
                     }
                     drvDetail.EndEdit();
                 }
@@ -384,7 +384,7 @@ namespace voucher
                     decimal decSl = FA.Global.Public.Get_Decimal(this.txtSo_luongn.Value);
                     decimal decGia = FA.Global.Public.Get_Decimal(this.txtGia_vtn_nt.Value);
                     decimal decOldSoLuongN = FA.Global.Public.Get_Decimal(this.txtSo_luongn.OldValue);
-                    decimal decSoLuongTon = 0;
+                    decimal decSo_luong = 0;
                     // Amounts are spread only when the quantity actually changed, so re-validating
                     // without an edit keeps hand-entered amounts.
                     if (decSl != decOldSoLuongN)
@@ -397,7 +397,7 @@ namespace voucher
                         {
                             System.Data.DataRowView drvDetail = voucherlib.ListDataViews[1][i];
                             decimal decTyLe = FA.Global.Public.Get_Decimal(drvDetail["tyle"]);
-                            decSoLuongTon = FA.Global.Public.Get_Decimal(drvDetail["so_luong"]);
+                            decSo_luong = FA.Global.Public.Get_Decimal(drvDetail["so_luong"]);
                             decimal decTien, decTien_nt;
 
                             // In the base currency both amount columns are equal and use the base
@@ -415,10 +415,10 @@ namespace voucher
                             }
                             // Lines with zero quantity keep their old unit price to avoid dividing
                             // by zero.
-                            if (decSoLuongTon != 0)
+                            if (decSo_luong != 0)
                             {
-                                drvDetail["gia"] = FA.Global.Math.Round(decTien / decSoLuongTon, FA.Global.Options.Int("M_ROUND_GIA"));
-                                drvDetail["gia_nt"] = FA.Global.Math.Round(decTien_nt / decSoLuongTon, FA.Global.Options.Int(voucherlib.Ma_Nt == FA.Global.Public.Get_String(FA.Global.Options.Str("M_MA_NT0")) ? "M_ROUND_GIA" : "M_ROUND_GIA_NT"));
+                                drvDetail["gia"] = FA.Global.Math.Round(decTien / decSo_luong, FA.Global.Options.Int("M_ROUND_GIA"));
+                                drvDetail["gia_nt"] = FA.Global.Math.Round(decTien_nt / decSo_luong, FA.Global.Options.Int(voucherlib.Ma_Nt == FA.Global.Public.Get_String(FA.Global.Options.Str("M_MA_NT0")) ? "M_ROUND_GIA" : "M_ROUND_GIA_NT"));
                             }
                         }
                     }
@@ -441,7 +441,7 @@ namespace voucher
                 decimal decSl = FA.Global.Public.Get_Decimal(this.txtSo_luongn.Value);
                 decimal decGia = FA.Global.Public.Get_Decimal(this.txtGia_vtn_nt.Value);
                 decimal decOldGia = FA.Global.Public.Get_Decimal(this.txtGia_vtn_nt.OldValue);
-                decimal decSoLuongTon = 0;
+                decimal decSo_luong = 0;
                 if (decGia != decOldGia)
                 {
                     decimal decTongTien = decSl * decGia;
@@ -449,7 +449,7 @@ namespace voucher
                     {
                         System.Data.DataRowView drvDetail = voucherlib.ListDataViews[1][i];
                         decimal decTyLe = FA.Global.Public.Get_Decimal(drvDetail["tyle"]);
-                        decSoLuongTon = FA.Global.Public.Get_Decimal(drvDetail["so_luong"]);
+                        decSo_luong = FA.Global.Public.Get_Decimal(drvDetail["so_luong"]);
                         decimal decTien, decTien_nt;
 
                         if (voucherlib.Ma_Nt == FA.Global.Public.Get_String(FA.Global.Options.Str("M_MA_NT0")))
@@ -462,10 +462,10 @@ namespace voucher
                             drvDetail["tien"] = decTien = FA.Global.Math.Round(decTongTien * voucherlib.Ty_Gia * decTyLe, FA.Global.Options.Int("M_ROUND_TIEN"));
                             drvDetail["tien_nt"] = decTien_nt = FA.Global.Math.Round(decTongTien * decTyLe, FA.Global.Options.Int("M_ROUND_TIEN_NT"));
                         }
-                        if (decSoLuongTon != 0)
+                        if (decSo_luong != 0)
                         {
-                            drvDetail["gia"] = FA.Global.Math.Round(decTien / decSoLuongTon, FA.Global.Options.Int("M_ROUND_GIA"));
-                            drvDetail["gia_nt"] = FA.Global.Math.Round(decTien_nt / decSoLuongTon, FA.Global.Options.Int(voucherlib.Ma_Nt == FA.Global.Public.Get_String(FA.Global.Options.Str("M_MA_NT0")) ? "M_ROUND_GIA" : "M_ROUND_GIA_NT"));
+                            drvDetail["gia"] = FA.Global.Math.Round(decTien / decSo_luong, FA.Global.Options.Int("M_ROUND_GIA"));
+                            drvDetail["gia_nt"] = FA.Global.Math.Round(decTien_nt / decSo_luong, FA.Global.Options.Int(voucherlib.Ma_Nt == FA.Global.Public.Get_String(FA.Global.Options.Str("M_MA_NT0")) ? "M_ROUND_GIA" : "M_ROUND_GIA_NT"));
                         }
                     }
                 }

@@ -97,8 +97,8 @@ namespace voucher
 		{
 			try
 			{
-				FA.Form.Control.FAGrid frm = (FA.Form.Control.FAGrid)sender;
-				DataRowView drv = (DataRowView)frm.Rows[e.Row].DataSource;
+				FA.Form.Control.FAGrid grid = (FA.Form.Control.FAGrid)sender;
+				DataRowView drv = (DataRowView)grid.Rows[e.Row].DataSource;
 				int max_ln = -32768;
 				if (voucherlib.voucherlib.ListDataViews[1].Count != 0)
 					max_ln = Global.Public.Get_Int(voucherlib.voucherlib.ListDataTables[1].Compute("MAX(ln)",
@@ -123,8 +123,8 @@ namespace voucher
 		{
 			try
 			{
-				FA.Form.Control.FAGrid frm = (FA.Form.Control.FAGrid)sender;
-				DataRowView drv = (DataRowView)frm.Rows[e.Row].DataSource;
+				FA.Form.Control.FAGrid grid = (FA.Form.Control.FAGrid)sender;
+				DataRowView drv = (DataRowView)grid.Rows[e.Row].DataSource;
 				int current_ln = Global.Public.Get_Int(drv["ln"]);
 				DeleteItemSeri(current_ln);
 				DeleteBatchNo(current_ln);
@@ -136,31 +136,31 @@ namespace voucher
 			UpdateTotal();
 		}
 		/// <summary>
-		/// For the edited cell, frm.Tag holds its value from before the edit. Each case returns
+		/// For the edited cell, grid.Tag holds its value from before the edit. Each case returns
 		/// early when the value did not change, so unchanged cells do not trigger recalculation or
 		/// lookups.
 		/// </summary>
 		private void GridCt_AfterEdit(object sender, C1.Win.C1FlexGrid.RowColEventArgs e)
 		{
-			FA.Form.Control.FAGrid frm = (FA.Form.Control.FAGrid)sender;
-			DataRowView drv = (DataRowView)frm.Rows[e.Row].DataSource;
+			FA.Form.Control.FAGrid grid = (FA.Form.Control.FAGrid)sender;
+			DataRowView drv = (DataRowView)grid.Rows[e.Row].DataSource;
 			string ma_vt = Global.Public.Get_String(drv["ma_vt"]);
-			string po_khsx = Global.Public.Get_String(voucherlib.voucherlib.drvPh["dau_tuan"]);
-			string so_po_khsx = Global.Public.Get_String(voucherlib.voucherlib.drvPh["po_khsx"]);
+			string dau_tuan = Global.Public.Get_String(voucherlib.voucherlib.drvPh["dau_tuan"]);
+			string po_khsx = Global.Public.Get_String(voucherlib.voucherlib.drvPh["po_khsx"]);
 			string ma_kho = Global.Public.Get_String(drv["ma_kho"]);
 			decimal so_luong = Global.Public.Get_Decimal(drv["so_luong"]);
 			decimal gia = Global.Public.Get_Decimal(drv["gia"]);
 			decimal gia_nt = Global.Public.Get_Decimal(drv["gia_nt"]);
 			decimal tien = Global.Public.Get_Decimal(drv["tien"]);
 			decimal tien_nt = Global.Public.Get_Decimal(drv["tien_nt"]);
-			int sLn = Global.Public.Get_Int(drv["ln"]);
-			int sMa_gd = Global.Public.Get_Int(voucherlib.voucherlib.drvPh["ma_gd"]);
+			int ln = Global.Public.Get_Int(drv["ln"]);
+			int ma_gd = Global.Public.Get_Int(voucherlib.voucherlib.drvPh["ma_gd"]);
 			decimal ty_le = Global.Public.Get_Decimal(drv["ty_le"]);
 
-			switch (frm.Cols[e.Col].Name.ToLower())
+			switch (grid.Cols[e.Col].Name.ToLower())
 			{
 				case "ma_vt":
-					if (ma_vt == Global.Public.Get_String(frm.Tag)) return;
+					if (ma_vt == Global.Public.Get_String(grid.Tag)) return;
 					LookUpLib f = new LookUpLib(ma_vt, true, true, "dmvt");
 					if (f.drvReturn != null)
 					{
@@ -179,28 +179,28 @@ namespace voucher
 						decimal so_luongn = decimal.Parse(txtSo_luongn.Value.ToString());
 						decimal gia_vtn_nt = decimal.Parse(txtGia_vtn_nt.Value.ToString());
 						decimal ty_le_conlai = decimal.Parse(drv["ty_le"].ToString());
-						decimal sltren = so_luongn * gia_vtn_nt * ty_le_conlai / 100;
+						decimal tien_dong = so_luongn * gia_vtn_nt * ty_le_conlai / 100;
 						decimal soluong = decimal.Parse(drv["so_luong"].ToString());
-						decimal gia_dong = soluong == 0 ? 0 : sltren / soluong;
+						decimal gia_dong = soluong == 0 ? 0 : tien_dong / soluong;
 						if (gia_dong * voucherlib.voucherlib.Ty_Gia != 0)
 						{
 							drv["gia_nt"] = Global.Math.Round(gia_dong, Global.Options.Int("M_ROUND_GIA_NT"));
 							drv["gia"] = gia_dong = Global.Math.Round(gia_dong * voucherlib.voucherlib.Ty_Gia, Global.Options.Int("M_ROUND_GIA"));
-							drv["tien_nt"] = sltren = Global.Math.Round(sltren, Global.Options.Int("M_ROUND_TIEN_NT"));
-							drv["tien"] = Global.Math.Round(sltren * voucherlib.voucherlib.Ty_Gia, Global.Options.Int("M_ROUND_TIEN"));
+							drv["tien_nt"] = tien_dong = Global.Math.Round(tien_dong, Global.Options.Int("M_ROUND_TIEN_NT"));
+							drv["tien"] = Global.Math.Round(tien_dong * voucherlib.voucherlib.Ty_Gia, Global.Options.Int("M_ROUND_TIEN"));
 						}
 						// In base currency the foreign and local fields are the same, and both use
 						// the local rounding M_ROUND_TIEN.
 						if (voucherlib.voucherlib.Ma_Nt == Global.Public.Get_String(Global.Options.Str("M_MA_NT0")))
 						{
 							drv["gia_nt"] = gia_dong;
-							drv["tien_nt"] = sltren = Global.Math.Round(sltren, Global.Options.Int("M_ROUND_TIEN"));
-							drv["tien"] = sltren;
+							drv["tien_nt"] = tien_dong = Global.Math.Round(tien_dong, Global.Options.Int("M_ROUND_TIEN"));
+							drv["tien"] = tien_dong;
 						}
 						break;
 					}
 				case "ma_kho":
-					if (ma_kho == Global.Public.Get_String(frm.Tag)) return;
+					if (ma_kho == Global.Public.Get_String(grid.Tag)) return;
 					LookUpLib f1 = new LookUpLib(ma_kho, true, true, "dmkho");
 					if (f1.drvReturn != null)
 					{
@@ -208,15 +208,15 @@ namespace voucher
 					}
 					// Under transaction type 2, changing the warehouse drops this line's batch
 					// lines.
-					if (sMa_gd == 2)
+					if (ma_gd == 2)
 					{
-						DeleteBatchNo(sLn);
+						DeleteBatchNo(ln);
 					}
 					break;
 				// Amounts are recomputed from quantity × price in both currencies. Batch lines are
 				// then rebuilt from the header item, its quantity and its factor.
 				case "so_luong":
-					if (so_luong == Global.Public.Get_Decimal(frm.Tag))
+					if (so_luong == Global.Public.Get_Decimal(grid.Tag))
 						return;
 					drv["tien"] = tien = Global.Math.Round(so_luong * gia, Global.Options.Int("M_ROUND_TIEN"));
 					drv["tien_nt"] = tien_nt = Global.Math.Round(so_luong * gia_nt, Global.Options.Int("M_ROUND_TIEN_NT"));
@@ -224,10 +224,10 @@ namespace voucher
 					if (voucherlib.voucherlib.Ma_Nt == Global.Public.Get_String(Global.Options.Str("M_MA_NT0")))
 						drv["tien_nt"] = tien_nt = Global.Math.Round(so_luong * gia_nt, Global.Options.Int("M_ROUND_TIEN"));
 					UpdateTotal();
-					Add_Ctlo(Global.Public.Get_String(voucherlib.voucherlib.drvPh["ma_vtn"]), Global.Public.Get_Decimal(voucherlib.voucherlib.drvPh["so_luongn"]), Global.Public.Get_Decimal(voucherlib.voucherlib.drvPh["he_son"]), so_po_khsx, po_khsx);
+					Add_Ctlo(Global.Public.Get_String(voucherlib.voucherlib.drvPh["ma_vtn"]), Global.Public.Get_Decimal(voucherlib.voucherlib.drvPh["so_luongn"]), Global.Public.Get_Decimal(voucherlib.voucherlib.drvPh["he_son"]), po_khsx, dau_tuan);
 					break;
 				case "gia_nt":
-					if (gia_nt == Global.Public.Get_Decimal(frm.Tag))
+					if (gia_nt == Global.Public.Get_Decimal(grid.Tag))
 						return;
 					// Local price and amount follow from the foreign price times the rate. A zero
 					// rate or a zero price leaves them as they were.
@@ -244,18 +244,18 @@ namespace voucher
 						drv["tien"] = tien = tien_nt;
 					}
 					UpdateTotal();
-					Add_Ctlo(Global.Public.Get_String(voucherlib.voucherlib.drvPh["ma_vtn"]), Global.Public.Get_Decimal(voucherlib.voucherlib.drvPh["so_luongn"]), Global.Public.Get_Decimal(voucherlib.voucherlib.drvPh["he_son"]), so_po_khsx, po_khsx);
+					Add_Ctlo(Global.Public.Get_String(voucherlib.voucherlib.drvPh["ma_vtn"]), Global.Public.Get_Decimal(voucherlib.voucherlib.drvPh["so_luongn"]), Global.Public.Get_Decimal(voucherlib.voucherlib.drvPh["he_son"]), po_khsx, dau_tuan);
 					break;
 				// Only the local amount changes here. The foreign side is left as entered.
 				case "gia":
-					if (gia == Global.Public.Get_Decimal(frm.Tag))
+					if (gia == Global.Public.Get_Decimal(grid.Tag))
 						return;
 					drv["tien"] = tien = Global.Math.Round(gia * so_luong, Global.Options.Int("M_ROUND_TIEN"));
 					UpdateTotal();
-					Add_Ctlo(Global.Public.Get_String(voucherlib.voucherlib.drvPh["ma_vtn"]), Global.Public.Get_Decimal(voucherlib.voucherlib.drvPh["so_luongn"]), Global.Public.Get_Decimal(voucherlib.voucherlib.drvPh["he_son"]), so_po_khsx, po_khsx);
+					Add_Ctlo(Global.Public.Get_String(voucherlib.voucherlib.drvPh["ma_vtn"]), Global.Public.Get_Decimal(voucherlib.voucherlib.drvPh["so_luongn"]), Global.Public.Get_Decimal(voucherlib.voucherlib.drvPh["he_son"]), po_khsx, dau_tuan);
 					break;
 				case "tien_nt":
-					if (tien_nt == Global.Public.Get_Decimal(frm.Tag))
+					if (tien_nt == Global.Public.Get_Decimal(grid.Tag))
 						return;
 					if (tien_nt * voucherlib.voucherlib.Ty_Gia != 0)
 					{
@@ -264,11 +264,11 @@ namespace voucher
 					if (voucherlib.voucherlib.Ma_Nt == Global.Public.Get_String(Global.Options.Str("M_MA_NT0")))
 						drv["tien"] = tien = tien_nt;
 					UpdateTotal();
-					Add_Ctlo(Global.Public.Get_String(voucherlib.voucherlib.drvPh["ma_vtn"]), Global.Public.Get_Decimal(voucherlib.voucherlib.drvPh["so_luongn"]), Global.Public.Get_Decimal(voucherlib.voucherlib.drvPh["he_son"]), so_po_khsx, po_khsx);
+					Add_Ctlo(Global.Public.Get_String(voucherlib.voucherlib.drvPh["ma_vtn"]), Global.Public.Get_Decimal(voucherlib.voucherlib.drvPh["so_luongn"]), Global.Public.Get_Decimal(voucherlib.voucherlib.drvPh["he_son"]), po_khsx, dau_tuan);
 					break;
 				case "tien":
 					UpdateTotal();
-					Add_Ctlo(Global.Public.Get_String(voucherlib.voucherlib.drvPh["ma_vtn"]), Global.Public.Get_Decimal(voucherlib.voucherlib.drvPh["so_luongn"]), Global.Public.Get_Decimal(voucherlib.voucherlib.drvPh["he_son"]), so_po_khsx, po_khsx);
+					Add_Ctlo(Global.Public.Get_String(voucherlib.voucherlib.drvPh["ma_vtn"]), Global.Public.Get_Decimal(voucherlib.voucherlib.drvPh["so_luongn"]), Global.Public.Get_Decimal(voucherlib.voucherlib.drvPh["he_son"]), po_khsx, dau_tuan);
 					break;
 				default:
 					break;
@@ -401,7 +401,7 @@ namespace voucher
 			voucherlib.voucherlib.SetGridDefine(voucherlib.voucherlib.Ma_Ct, "ctlo", voucherlib.voucherlib.ListGridDetails[1]);
 		}
 		#endregion
-		#region Chaos
+		#region Rate and old values
 		/// <summary>
 		/// Runs only when the rate really changed. Local price, amount and cost are recomputed from
 		/// their foreign values, so any local values typed in by hand are replaced.

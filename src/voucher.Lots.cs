@@ -154,13 +154,13 @@ namespace voucher
 				/// </summary>
 				public void DeleteBatchNo(int pln_item)
 				{
-						DataView drv = new DataView(voucherlib.voucherlib.dsVoucher.Tables["Ctlo"]);
-						drv.RowFilter = "stt_rec = '" + voucherlib.voucherlib.curVoucherID + "'";
-						foreach (DataRowView drvCt in drv)
+						DataView dv = new DataView(voucherlib.voucherlib.dsVoucher.Tables["Ctlo"]);
+						dv.RowFilter = "stt_rec = '" + voucherlib.voucherlib.curVoucherID + "'";
+						foreach (DataRowView drvCt in dv)
 						{
 								int ln_item = Public.Get_Int(drvCt["ln_item"]);
-								string ln_phieu = Public.Get_String(drvCt["stt_rec"]);
-								if (ln_item == pln_item && ln_phieu == voucherlib.voucherlib.curVoucherID)
+								string stt_rec = Public.Get_String(drvCt["stt_rec"]);
+								if (ln_item == pln_item && stt_rec == voucherlib.voucherlib.curVoucherID)
 								{
 										drvCt.Delete();
 								}
@@ -449,22 +449,22 @@ namespace voucher
 				{
 						// Unlike the other dialogs, the master view here is built from the header
 						// table of ListDataViews[0], not the detail view of ListDataViews[1].
-						DataTable dtTom3 = voucherlib.voucherlib.ListDataViews[0].Table;
+						DataTable dtPh = voucherlib.voucherlib.ListDataViews[0].Table;
 						// The header table's finished-product columns are renamed to the standard
 						// detail names so GetItemBatch can read the header row as if it were a
 						// detail line. Every rename here must be undone below, or later code that
 						// reads ma_vtn, so_luongn and the rest will not find those columns.
-						dtTom3.Columns["ma_vtn"].ColumnName = "ma_vt";
-						dtTom3.Columns["ten_vtn"].ColumnName = "ten_vt";
-						dtTom3.Columns["ma_khon"].ColumnName = "ma_kho";
-						dtTom3.Columns["dvtn"].ColumnName = "dvt";
-						dtTom3.Columns["he_son"].ColumnName = "he_so";
-						dtTom3.Columns["so_luongn"].ColumnName = "so_luong";
-						dtTom3.Columns["gia_vtn_nt"].ColumnName = "gia_nt";
-						dtTom3.Columns["gia_vtn"].ColumnName = "gia";
-						dtTom3.Columns["t_tien_nt"].ColumnName = "tien_nt";
-						dtTom3.Columns["t_tien"].ColumnName = "tien";
-						DataView dvMaster = dtTom3.DefaultView;
+						dtPh.Columns["ma_vtn"].ColumnName = "ma_vt";
+						dtPh.Columns["ten_vtn"].ColumnName = "ten_vt";
+						dtPh.Columns["ma_khon"].ColumnName = "ma_kho";
+						dtPh.Columns["dvtn"].ColumnName = "dvt";
+						dtPh.Columns["he_son"].ColumnName = "he_so";
+						dtPh.Columns["so_luongn"].ColumnName = "so_luong";
+						dtPh.Columns["gia_vtn_nt"].ColumnName = "gia_nt";
+						dtPh.Columns["gia_vtn"].ColumnName = "gia";
+						dtPh.Columns["t_tien_nt"].ColumnName = "tien_nt";
+						dtPh.Columns["t_tien"].ColumnName = "tien";
+						DataView dvMaster = dtPh.DefaultView;
 						dvMaster.RowFilter = "stt_rec = '" + voucherlib.voucherlib.curVoucherID + "'";
 
 						DataTable dt = voucherlib.voucherlib.dsVoucher.Tables["Ctlo"];
@@ -479,16 +479,16 @@ namespace voucher
 						// The original column names are restored before the null check. This way
 						// both the early return and the normal path leave the header table as it
 						// was found.
-						dtTom3.Columns["ma_vt"].ColumnName = "ma_vtn";
-						dtTom3.Columns["ten_vt"].ColumnName = "ten_vtn";
-						dtTom3.Columns["ma_kho"].ColumnName = "ma_khon";
-						dtTom3.Columns["dvt"].ColumnName = "dvtn";
-						dtTom3.Columns["he_so"].ColumnName = "he_son";
-						dtTom3.Columns["so_luong"].ColumnName = "so_luongn";
-						dtTom3.Columns["gia_nt"].ColumnName = "gia_vtn_nt";
-						dtTom3.Columns["gia"].ColumnName = "gia_vtn";
-						dtTom3.Columns["tien_nt"].ColumnName = "t_tien_nt";
-						dtTom3.Columns["tien"].ColumnName = "t_tien";
+						dtPh.Columns["ma_vt"].ColumnName = "ma_vtn";
+						dtPh.Columns["ten_vt"].ColumnName = "ten_vtn";
+						dtPh.Columns["ma_kho"].ColumnName = "ma_khon";
+						dtPh.Columns["dvt"].ColumnName = "dvtn";
+						dtPh.Columns["he_so"].ColumnName = "he_son";
+						dtPh.Columns["so_luong"].ColumnName = "so_luongn";
+						dtPh.Columns["gia_nt"].ColumnName = "gia_vtn_nt";
+						dtPh.Columns["gia"].ColumnName = "gia_vtn";
+						dtPh.Columns["tien_nt"].ColumnName = "t_tien_nt";
+						dtPh.Columns["tien"].ColumnName = "t_tien";
 						if (ds == null)
 								if (v_mode == false)
 									return true;

@@ -29,7 +29,7 @@ namespace voucher
         [STAThread]
         static void Main(string[] args)
         {
-            Public.CreateConnetion();
+            Public.CreateConnection();
             Public.CreatePublic();
             voucherlib.voucherlib vlib = new voucherlib.voucherlib();
 

@@ -104,8 +104,8 @@ namespace voucher
             }
             // The transaction-type refreshes run last, after the rights pass, so they can change
             // field states it has just set.
-            Ma_Gd_Refress();
-            Ma_Gd_Refress2();
+            Ma_Gd_Refresh();
+            Ma_Gd_Refresh2();
         }
 
         public void ApplyCurrencyColumns()

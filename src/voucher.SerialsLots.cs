@@ -40,14 +40,14 @@ namespace voucher
             // Only the current voucher's header rows are passed to the batch builder.
             dv.RowFilter = "stt_rec = '" + voucherlib.voucherlib.curVoucherID + "'";
             
-            DataTable party = voucherlib.voucherlib.dsVoucher.Tables["Ctlo"];
-            DataView dv_party = new DataView(party);
+            DataTable dtLo = voucherlib.voucherlib.dsVoucher.Tables["Ctlo"];
+            DataView dvLo = new DataView(dtLo);
             CurrentLineNo = FA.Global.Public.Get_Int(voucherlib.voucherlib.drvPh["ln"]);
             // The existing lot rows are narrowed to the current item line, identified by the
             // header's ln value.
-            dv_party.RowFilter = "stt_rec = '" + voucherlib.voucherlib.curVoucherID + "' AND ln_item = '" + CurrentLineNo + "'";
+            dvLo.RowFilter = "stt_rec = '" + voucherlib.voucherlib.curVoucherID + "' AND ln_item = '" + CurrentLineNo + "'";
 
-            DataSet ds = MgBatch.MgBatch.GetItemBatch(voucherlib.voucherlib.Ma_Ct, dv, dv_party, v_mode);
+            DataSet ds = MgBatch.MgBatch.GetItemBatch(voucherlib.voucherlib.Ma_Ct, dv, dvLo, v_mode);
 
             // The names are restored before the null check below, so the table leaves this method
             // with its own column names even when GetItemBatch returns null.
@@ -85,11 +85,11 @@ namespace voucher
             {
                 // The filter is widened to the whole voucher, so the loop below must check ln_item
                 // itself and delete only the current line's lot rows.
-                dv_party.RowFilter = "stt_rec = '" + voucherlib.voucherlib.curVoucherID + "'";
+                dvLo.RowFilter = "stt_rec = '" + voucherlib.voucherlib.curVoucherID + "'";
                 
                 try
                 {
-                    foreach (DataRowView drv in dv_party)
+                    foreach (DataRowView drv in dvLo)
                     {
                         string pstt_rec = FA.Global.Public.Get_String(drv["stt_rec"]);
                         int pln_item = FA.Global.Public.Get_Int(drv["ln_item"]);
@@ -238,8 +238,8 @@ namespace voucher
         private bool AddSerialNumber(bool v_mode)
         {
             DataView _dv = voucherlib.voucherlib.ListDataViews[1];
-            DataTable party = voucherlib.voucherlib.dsVoucher.Tables["Ctserial"];
-            DataView dv = new DataView(party);
+            DataTable dtSerial = voucherlib.voucherlib.dsVoucher.Tables["Ctserial"];
+            DataView dv = new DataView(dtSerial);
             dv.RowFilter = "stt_rec = '" + voucherlib.voucherlib.curVoucherID + "'";
             
             DataSet ds = MgSerial.MgSerial.GetItemSeris(voucherlib.voucherlib.Ma_Ct, _dv, dv, v_mode);
@@ -457,15 +457,15 @@ namespace voucher
 
         private void txtHa_kho_yn_MouseClick(object sender, MouseEventArgs e)
         {            
-            this.Ma_Gd_Refress2();
+            this.Ma_Gd_Refresh2();
         }
 
-        private void txtHa_kho_yn_KeyDown(object sender, KeyEventArgs e)
+        private void txtHa_kho_yn_KeyUp(object sender, KeyEventArgs e)
         {
             // Key value 32 is the space bar, which toggles a check box, so it gets the same
             // refresh as a mouse click.
             if(e.KeyValue == 32){
-                this.Ma_Gd_Refress2();
+                this.Ma_Gd_Refresh2();
             }            
         }
 

@@ -29,7 +29,7 @@ namespace FA.Global
         /// Opens cn and syscn from the connection strings of the program's settings file
         /// (voucher.exe.config), which the tests read too since they load voucher.exe.
         /// </summary>
-        public static void CreateConnetion()
+        public static void CreateConnection()
         {
             ConnectionStringSettingsCollection settings = ConfigurationManager.OpenExeConfiguration(typeof(Public).Assembly.Location).ConnectionStrings.ConnectionStrings;
             CloseConnection();
@@ -40,7 +40,7 @@ namespace FA.Global
         }
 
         /// <summary>
-        /// Reads the program-wide figures from the options table; call after CreateConnetion.
+        /// Reads the program-wide figures from the options table; call after CreateConnection.
         /// </summary>
         public static void CreatePublic()
         {

@@ -45,7 +45,7 @@ namespace voucher.Tests
                 foreach (var file in Directory.GetFiles(Path.Combine(RepoDir, "db"), "*.sql").OrderBy(f => f, StringComparer.Ordinal))
                     Run(conn, File.ReadAllText(file));
             }
-            FA.Global.Public.CreateConnetion();
+            FA.Global.Public.CreateConnection();
             FA.Global.Public.CreatePublic();
             Assert.True(FA.Systems.Security.Login("admin", "admin"));
             Dialogs.Start();
