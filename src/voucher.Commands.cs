@@ -38,7 +38,7 @@ namespace voucher
             if (check_tk == 0)
             {
                 Msg.Alert("Tài khoản vt không có trong hệ thống!");
-                (((voucher)voucherlib.voucherlib.frmVoucher).txtTk_vtn as System.Windows.Forms.Control).Focus();
+                ((voucher)voucherlib.voucherlib.frmVoucher).txtTk_vtn.Focus();
                 return false;
             }
             // Check mã kho nhập
@@ -46,7 +46,7 @@ namespace voucher
             if (check_MaKhoNhap != 1)
             {
                 Msg.Alert("Mã kho nhập đang không sử dụng!");
-                (((voucher)voucherlib.voucherlib.frmVoucher).txtMa_khon as System.Windows.Forms.Control).Focus();
+                ((voucher)voucherlib.voucherlib.frmVoucher).txtMa_khon.Focus();
                 return false;
             }
             // Check tài khoản nhập
@@ -54,7 +54,7 @@ namespace voucher
             if (check_manxnhap == 0)
             {
                 Msg.Alert("Tài khoản có không có trong hệ thống!");
-                (((voucher)voucherlib.voucherlib.frmVoucher).txtMa_nx as System.Windows.Forms.Control).Focus();
+                ((voucher)voucherlib.voucherlib.frmVoucher).txtMa_nx.Focus();
                 return false;
             }
 
@@ -62,7 +62,7 @@ namespace voucher
             if (Public.Get_String(voucherlib.voucherlib.drvPh["ma_kieu"]) == "" && Public.Get_Int(voucherlib.voucherlib.drvPh["ha_kho_yn"]) == 1)
             {
                 Msg.Alert("Không được để trống Mã kiểu hạ khổ!");
-                (((voucher)voucherlib.voucherlib.frmVoucher).txtMa_kieu as System.Windows.Forms.Control).Focus();
+                ((voucher)voucherlib.voucherlib.frmVoucher).txtMa_kieu.Focus();
                 return false;
             }
 
@@ -96,7 +96,7 @@ namespace voucher
             {
                 //Check gia nhap va gia xuat
                 decimal gianhap = Public.Get_Decimal(voucherlib.voucherlib.ListDataTables[1].Compute("SUM(tien_nt)", "stt_rec = '" + voucherlib.voucherlib.curVoucherID + "'"));
-                decimal giaxuat = Public.Get_Decimal(((FANumericTienNt)(((voucher)voucherlib.voucherlib.frmVoucher).txtT_Tien_Nt)).Value);
+                decimal giaxuat = Public.Get_Decimal(((voucher)voucherlib.voucherlib.frmVoucher).txtT_Tien_Nt.Value);
                 if (gianhap != giaxuat)
                 {
                     Msg.Alert("Tiền nhập và tiền xuất không bằng nhau!");
@@ -168,7 +168,7 @@ namespace voucher
                             {
                                 if (DefaultVoucher.allow_xuat_am == 1)
                                 {
-                                    DialogResult rs = MessageBox.Show(string.Format("Không cho phép xuất âm kho! \n\n - Kiểm tra lại mã hàng:{0} \n - Số lượng tồn kho:{1} ", ma_vt, ton13.ToString(Options.Str("FORMAT_SL"))), "Cảnh báo",
+                                    MessageBox.Show(string.Format("Không cho phép xuất âm kho! \n\n - Kiểm tra lại mã hàng:{0} \n - Số lượng tồn kho:{1} ", ma_vt, ton13.ToString(Options.Str("FORMAT_SL"))), "Cảnh báo",
                                                                     MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
                                     return false;
                                 }
@@ -194,7 +194,7 @@ namespace voucher
                             {
                                 if (DefaultVoucher.allow_xuat_am == 1)
                                 {
-                                    DialogResult rs = MessageBox.Show(string.Format("Không cho phép xuất âm kho! \n\n - Kiểm tra lại mã hàng:{0} \n - Số lượng tồn kho:{1} ", ma_vt, ton13.ToString(Options.Str("FORMAT_SL"))), "Cảnh báo",
+                                    MessageBox.Show(string.Format("Không cho phép xuất âm kho! \n\n - Kiểm tra lại mã hàng:{0} \n - Số lượng tồn kho:{1} ", ma_vt, ton13.ToString(Options.Str("FORMAT_SL"))), "Cảnh báo",
                                                                 MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
                                     return false;
                                 }
@@ -231,7 +231,7 @@ namespace voucher
                             {
                                 if (DefaultVoucher.allow_xuat_am == 1)
                                 {
-                                    DialogResult rs = MessageBox.Show(string.Format("Không cho phép xuất âm kho! \n\n - Kiểm tra lại mã hàng:{0} \n - Số lượng tồn kho:{1} ", ma_vt, ton13.ToString(Options.Str("FORMAT_SL"))), "Cảnh báo",
+                                    MessageBox.Show(string.Format("Không cho phép xuất âm kho! \n\n - Kiểm tra lại mã hàng:{0} \n - Số lượng tồn kho:{1} ", ma_vt, ton13.ToString(Options.Str("FORMAT_SL"))), "Cảnh báo",
                                                                     MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
                                     return false;
                                 }
@@ -254,7 +254,7 @@ namespace voucher
                             {
                                 if (DefaultVoucher.allow_xuat_am == 1)
                                 {
-                                    DialogResult rs = MessageBox.Show(string.Format("Không cho phép xuất âm kho! \n\n - Kiểm tra lại mã hàng:{0} \n - Số lượng tồn kho:{1} ", ma_vt, ton13.ToString(Options.Str("FORMAT_SL"))), "Cảnh báo",
+                                    MessageBox.Show(string.Format("Không cho phép xuất âm kho! \n\n - Kiểm tra lại mã hàng:{0} \n - Số lượng tồn kho:{1} ", ma_vt, ton13.ToString(Options.Str("FORMAT_SL"))), "Cảnh báo",
                                                                     MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
                                     return false;
                                 }

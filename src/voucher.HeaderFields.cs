@@ -176,14 +176,14 @@ namespace voucher
                     voucherlib.drvPh["dvtn"] = ((voucher)voucherlib.frmVoucher).txtDvtn.Value = dvt_vt;
                     voucherlib.drvPh["he_son"] = he_son_vt;
                     voucherlib.drvPh["tk_vtn"] = ((voucher)voucherlib.frmVoucher).txtTk_vtn.Value = tk_vt;
-                    voucherlib.drvPh["ma_nx"] = ((voucher)((voucherlib.frmVoucher))).txtMa_nx.Value = DefaultVoucher.ma_nx;
-                    voucherlib.drvPh["ma_khon"] = ((voucher)((voucherlib.frmVoucher))).txtMa_khon.Value = FA.Global.Public.Get_String(FA.Global.Sql.GetValue(FA.Global.Public.cn, "dmvt", "ma_kho", "ma_vt = '" + SqlEscape(val) + "'"));
+                    voucherlib.drvPh["ma_nx"] = ((voucher)voucherlib.frmVoucher).txtMa_nx.Value = DefaultVoucher.ma_nx;
+                    voucherlib.drvPh["ma_khon"] = ((voucher)voucherlib.frmVoucher).txtMa_khon.Value = FA.Global.Public.Get_String(FA.Global.Sql.GetValue(FA.Global.Public.cn, "dmvt", "ma_kho", "ma_vt = '" + SqlEscape(val) + "'"));
                     // Stock on hand is read for the item's default warehouse, which also becomes
                     // the header warehouse.
-                    voucherlib.drvPh["ton13"] = ((voucher)((voucherlib.frmVoucher))).txtton13.Value = Stock.Get_Ton13(New_KhoXuat, val, DefaultVoucher.st_recalc == 1 ? true : false);
+                    voucherlib.drvPh["ton13"] = ((voucher)voucherlib.frmVoucher).txtton13.Value = Stock.Get_Ton13(New_KhoXuat, val, DefaultVoucher.st_recalc == 1);
                     if (!Ma_kieu.Equals(string.Empty))
                     {
-                        voucherlib.drvPh["ma_kieu"] = ((voucher)((voucherlib.frmVoucher))).txtMa_kieu.Value = Ma_kieu = "";
+                        voucherlib.drvPh["ma_kieu"] = ((voucher)voucherlib.frmVoucher).txtMa_kieu.Value = Ma_kieu = "";
                     }
 
                     // Takes one bill-of-materials structure valid on the voucher date; with none,
@@ -218,10 +218,9 @@ namespace voucher
                 if (frmLookUp.drvReturn != null)
                 {
                     val = FA.Global.Public.Get_String(frmLookUp.drvReturn["ma_kho"]);
-                    string ten_val = FA.Global.Public.Get_String(frmLookUp.drvReturn["ten_kho"]);
                     voucherlib.drvPh["ma_khon"] = ((voucher)voucherlib.frmVoucher).txtMa_khon.Value = val;
                     // Stock is recomputed for the current item in the newly chosen warehouse.
-                    voucherlib.drvPh["ton13"] = ((voucher)voucherlib.frmVoucher).txtton13.Value = Stock.Get_Ton13(val, val_Ma_vt, DefaultVoucher.st_recalc == 1 ? true : false);
+                    voucherlib.drvPh["ton13"] = ((voucher)voucherlib.frmVoucher).txtton13.Value = Stock.Get_Ton13(val, val_Ma_vt, DefaultVoucher.st_recalc == 1);
                     if (ma_gd_sl == 1)
                     {
                         // Under transaction 1 a new warehouse invalidates the chosen batches, so
@@ -249,7 +248,6 @@ namespace voucher
                 {
                     // The field stores the account column of the chosen row.
                     val = FA.Global.Public.Get_String(frmLookUp.drvReturn["tk"]);
-                    string ten_tk = FA.Global.Public.Get_String(frmLookUp.drvReturn["ten_tk"]);
                     voucherlib.drvPh["ma_nx"] = ((voucher)voucherlib.frmVoucher).txtMa_nx.Value = val;
                 }
             }
@@ -306,12 +304,9 @@ namespace voucher
         {
 
             #region Code riêng.
-                // The guard only returns in mode 'U'; the second test adds nothing, so every other
-                // mode, including 'S', runs the recalculation below.
-                if (voucherlib.M_MODE == 'U' && voucherlib.M_MODE != 'S') return;
+                if (voucherlib.M_MODE == 'U') return;
                 //Update giá và tiền detail khi mã gd=1.
                 decimal decSo_luongn = FA.Global.Public.Get_Decimal(this.txtSo_luongn.Value);
-                decimal decOldValue = FA.Global.Public.Get_Decimal(this.txtSo_luongn.OldValue);
 
                 string stt_rec_hkg = FA.Global.Public.Get_String(voucherlib.drvPh["stt_rec_hkg"]);
                 string po_khsx = FA.Global.Public.Get_String(voucherlib.drvPh["po_khsx"]);
@@ -435,7 +430,7 @@ namespace voucher
         private void txtGia_vtn_nt_Validated(object sender, System.EventArgs e)
         {
             #region Code riêng.
-            if (voucherlib.M_MODE == 'U' && voucherlib.M_MODE != 'S') return;
+            if (voucherlib.M_MODE == 'U') return;
             if (FA.Global.Public.Get_String(this.txtMa_Gd.Value).Equals("1"))
             {
                 decimal decSl = FA.Global.Public.Get_Decimal(this.txtSo_luongn.Value);
@@ -477,7 +472,7 @@ namespace voucher
         private void txtT_cp_nt_Validated(object sender, System.EventArgs e)
         {
             #region Code riêng.
-            if (voucherlib.M_MODE == 'U' && voucherlib.M_MODE != 'S') return;
+            if (voucherlib.M_MODE == 'U') return;
             decimal decT_cp = FA.Global.Public.Get_Decimal(voucherlib.drvPh["t_cp"]);
             decimal decT_cp_nt = FA.Global.Public.Get_Decimal(voucherlib.drvPh["t_cp_nt"]);
             // In the base currency the local cost simply mirrors the foreign one; otherwise it is
@@ -496,7 +491,7 @@ namespace voucher
         private void txtT_cp_Validated(object sender, System.EventArgs e)
         {
             #region Code riêng.
-            if (voucherlib.M_MODE == 'U' && voucherlib.M_MODE != 'S') return;
+            if (voucherlib.M_MODE == 'U') return;
             decimal decT_cp = FA.Global.Public.Get_Decimal(voucherlib.drvPh["t_cp"]);
             decimal decT_cp_nt = FA.Global.Public.Get_Decimal(voucherlib.drvPh["t_cp_nt"]);
             if (voucherlib.Ma_Nt == FA.Global.Public.Get_String(FA.Global.Options.Str("M_MA_NT0")))

@@ -287,10 +287,8 @@ namespace voucher
 			decimal t_cp_nt = Global.Public.Get_Decimal(voucherlib.voucherlib.drvPh["t_cp_nt"]);
 			string column_tien_allocated = "cp";
 			string column_tien_nt_allocated = "cp_nt";
-			string column_TQ = "";
-			string column_TQ_nt = "";
-			column_TQ = "so_luong";
-			column_TQ_nt = "so_luong";
+			string column_TQ = "so_luong";
+			string column_TQ_nt = "so_luong";
 			decimal nTQ = Global.Public.Get_Decimal(voucherlib.voucherlib.drvPh["t_so_luong"]);
 			decimal tqnt = Global.Public.Get_Decimal(voucherlib.voucherlib.drvPh["t_so_luong"]);
 
@@ -317,12 +315,12 @@ namespace voucher
 			// example, 1000 / 40 = 25. A zero quantity or total gives 0.
 			if (Global.Public.Get_Int(voucherlib.voucherlib.drvPh["ma_gd"]) == 1)
 				voucherlib.voucherlib.drvPh["t_tien_nt"] = ((voucher)voucherlib.voucherlib.frmVoucher).txtT_Tien_Nt.Value =
-					Global.Public.Get_Decimal(Global.Math.Round(gia_vtn_nt * so_luongn, Global.Options.Int("M_ROUND_TIEN_NT")));
+					Global.Math.Round(gia_vtn_nt * so_luongn, Global.Options.Int("M_ROUND_TIEN_NT"));
 			else
 			{
 				if (so_luongn * t_tien_nt != 0)
 					voucherlib.voucherlib.drvPh["gia_vtn_nt"] = ((voucher)voucherlib.voucherlib.frmVoucher).txtGia_vtn_nt.Value =
-						Global.Public.Get_Decimal(Global.Math.Round(t_tien_nt / so_luongn, Global.Options.Int("M_ROUND_GIA_NT")));
+						Global.Math.Round(t_tien_nt / so_luongn, Global.Options.Int("M_ROUND_GIA_NT"));
 				else
 					voucherlib.voucherlib.drvPh["gia_vtn_nt"] = ((voucher)voucherlib.voucherlib.frmVoucher).txtGia_vtn_nt.Value = 0;
 				if (so_luongn * t_tien != 0)
@@ -386,7 +384,6 @@ namespace voucher
 				voucherlib.voucherlib.frmSearch.MinimizeBox = false;
 			}
 			voucherlib.voucherlib.frmSearch.ShowDialog();
-			char c = voucherlib.voucherlib.M_MODE;
 		}
 
 		/// <summary>
@@ -394,10 +391,10 @@ namespace voucher
 		/// </summary>
 		public void SetDBindings()
 		{
-			FA.Form.DBindings.Set("txt", voucherlib.voucherlib.frmVoucher, (object)voucherlib.voucherlib.ListDataViews[0]);
-			voucherlib.voucherlib.ListGridDetails[0].SetDataBinding((object)voucherlib.voucherlib.ListDataViews[1], null, false);
+			FA.Form.DBindings.Set("txt", voucherlib.voucherlib.frmVoucher, voucherlib.voucherlib.ListDataViews[0]);
+			voucherlib.voucherlib.ListGridDetails[0].SetDataBinding(voucherlib.voucherlib.ListDataViews[1], null, false);
 			voucherlib.voucherlib.SetGridDefine(voucherlib.voucherlib.Ma_Ct, "ct88", voucherlib.voucherlib.ListGridDetails[0]);
-			voucherlib.voucherlib.ListGridDetails[1].SetDataBinding((object)voucherlib.voucherlib.ListDataViews[2], null, false);
+			voucherlib.voucherlib.ListGridDetails[1].SetDataBinding(voucherlib.voucherlib.ListDataViews[2], null, false);
 			voucherlib.voucherlib.SetGridDefine(voucherlib.voucherlib.Ma_Ct, "ctlo", voucherlib.voucherlib.ListGridDetails[1]);
 		}
 		#endregion

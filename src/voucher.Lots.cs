@@ -25,13 +25,9 @@ namespace voucher
 						dataview1.RowFilter = "stt_rec = '" + voucherlib.voucherlib.curVoucherID + "' AND ln_item <> '" + CurrentLineNo + "'";
 
 						DataSet ds = MgBatch.MgBatch.GetItemBatch(voucherlib.voucherlib.Ma_Ct, dvMaster, dataview1, v_mode);
-						// Both branches return true, so a missing dataset counts as fully
-						// allocated whatever v_mode is.
+						// A missing dataset counts as fully allocated.
 						if (ds == null)
-								if (v_mode == false)
-										return true;
-								else
-										return true;
+								return true;
 
 						DataTable mTableItem = ds.Tables["item"];
 						DataTable mTableBatch = ds.Tables["batch"];
@@ -128,7 +124,7 @@ namespace voucher
 								// A row is kept only if it has an item code, has either a lot or a
 								// location, and has a non-zero quantity. Anything else coming out
 								// of the dialog is dropped.
-								if (ma_vt != "" && ( ma_lo != "" || ma_vi_tri != "") && so_luong != (decimal)0)
+								if (ma_vt != "" && ( ma_lo != "" || ma_vi_tri != "") && so_luong != 0)
 								{
 									voucherlib.voucherlib.dsVoucher.Tables["Ctlo"].Rows.Add(NewRow);
 									// ln advances only when a row is actually added, so skipped
@@ -182,8 +178,7 @@ namespace voucher
 				/// </summary>
 				private bool AddBatchNo2(bool v_mode)
 				{
-						int ma_gd = Public.Get_Int((voucherlib.voucherlib.drvPh)["ma_gd"]);
-						string strPN = Public.Get_String((voucherlib.voucherlib.drvPh)["ma_kieu"]);
+						int ma_gd = Public.Get_Int(voucherlib.voucherlib.drvPh["ma_gd"]);
 						// Default lot rows are created before the dialog is loaded, so they appear
 						// in the dialog's input.
 						if (ma_gd == 1)
@@ -199,10 +194,7 @@ namespace voucher
 
 						DataSet ds = MgBatch.MgBatch.GetItemBatch(voucherlib.voucherlib.Ma_Ct, dvMaster, dataview1, v_mode);
 						if (ds == null)
-								if (v_mode == false)
-										return true;
-								else
-										return true;
+								return true;
 
 						DataTable mTableItem = ds.Tables["item"];
 						DataTable mTableBatch = ds.Tables["batch"];
@@ -284,7 +276,7 @@ namespace voucher
 
 								string ma_vi_tri = Public.Get_String(Row["ma_vi_tri"]);
                                 NewRow["ma_vi_tri"] = ma_vi_tri;
-								if (ma_vt != "" && (ma_lo != "" || ma_vi_tri != "") && so_luong != (decimal)0)
+								if (ma_vt != "" && (ma_lo != "" || ma_vi_tri != "") && so_luong != 0)
                                 {
                                     voucherlib.voucherlib.dsVoucher.Tables["Ctlo"].Rows.Add(NewRow);
                                     ln += 4;
@@ -319,7 +311,6 @@ namespace voucher
 
 						int recCount = 0;
 						int cntlo_yn = 0;
-						DateTime ngay_ct = Public.Get_DateTime((voucherlib.voucherlib.drvPh)["ngay_ct"]);
 						foreach (System.Data.DataRowView Row in voucherlib.voucherlib.ListDataViews[1])
 						{
 								// Single quotes in the item code are doubled so the value stays a
@@ -330,7 +321,6 @@ namespace voucher
 								// are left alone. This makes repeated calls add nothing new.
 								if (cntlo_yn != 1 || recCount != 0)
 										continue;
-								// END OF IF
 								System.Data.DataRow NewRow = voucherlib.voucherlib.ListDataTables[2].NewRow();
 								NewRow["stt_rec"] = voucherlib.voucherlib.curVoucherID;
 								NewRow["ln_item"] = Public.Get_Int(Row["ln"]);
@@ -357,14 +347,14 @@ namespace voucher
 								decimal so_luong = Public.Get_Decimal(Row["so_luong"]);
 								NewRow["so_luong"] = so_luong;
 								NewRow["ma_ct"] = voucherlib.voucherlib.Ma_Ct;
-								NewRow["ma_gd"] = Public.Get_Int((voucherlib.voucherlib.drvPh)["ma_gd"]);
-								NewRow["ngay_ct"] = Public.Get_DateTime((voucherlib.voucherlib.drvPh)["ngay_ct"]);
-								NewRow["so_ct"] = Public.Get_String((voucherlib.voucherlib.drvPh)["so_ct"]);
-								NewRow["ma_kh"] = Public.Get_String((voucherlib.voucherlib.drvPh)["ma_kh"]);
-								NewRow["ten_kh"] = Public.Get_String((voucherlib.voucherlib.drvPh)["ten_kh"]);
-								NewRow["ma_nt"] = Public.Get_String((voucherlib.voucherlib.drvPh)["ma_nt"]);
-								NewRow["ty_gia"] = Public.Get_Decimal((voucherlib.voucherlib.drvPh)["ty_gia"]);
-								NewRow["ngay_nhap"] = Public.Get_DateTime((voucherlib.voucherlib.drvPh)["ngay_ct"]);
+								NewRow["ma_gd"] = Public.Get_Int(voucherlib.voucherlib.drvPh["ma_gd"]);
+								NewRow["ngay_ct"] = Public.Get_DateTime(voucherlib.voucherlib.drvPh["ngay_ct"]);
+								NewRow["so_ct"] = Public.Get_String(voucherlib.voucherlib.drvPh["so_ct"]);
+								NewRow["ma_kh"] = Public.Get_String(voucherlib.voucherlib.drvPh["ma_kh"]);
+								NewRow["ten_kh"] = Public.Get_String(voucherlib.voucherlib.drvPh["ten_kh"]);
+								NewRow["ma_nt"] = Public.Get_String(voucherlib.voucherlib.drvPh["ma_nt"]);
+								NewRow["ty_gia"] = Public.Get_Decimal(voucherlib.voucherlib.drvPh["ty_gia"]);
+								NewRow["ngay_nhap"] = Public.Get_DateTime(voucherlib.voucherlib.drvPh["ngay_ct"]);
 								NewRow["lo_yn"] = 1;
 								// Prices and amounts come from the MAX over the detail rows of
 								// this voucher with the same ln, so a duplicated line number
@@ -374,13 +364,11 @@ namespace voucher
 								NewRow["tien_nt"] = Public.Get_Decimal(voucherlib.voucherlib.ListDataTables[1].Compute("MAX(tien_nt)", "stt_rec = '" + voucherlib.voucherlib.curVoucherID + "' and ln = " + Public.Get_Int(Row["ln"])));
 								NewRow["tien"] = Public.Get_Decimal(voucherlib.voucherlib.ListDataTables[1].Compute("MAX(tien)", "stt_rec = '" + voucherlib.voucherlib.curVoucherID + "' and ln = " + Public.Get_Int(Row["ln"])));
 								// A zero-quantity line gets no lot row.
-								if (so_luong != (decimal)0)
+								if (so_luong != 0)
 								{
 										voucherlib.voucherlib.ListDataTables[2].Rows.Add(NewRow);
 								}
-								// END OF IF
 						}
-						// END OF FOR
 				}
 
 				/// <summary>
@@ -393,14 +381,12 @@ namespace voucher
 								return;
 						int recCount = 0;
 						int cntlo_yn = 0;
-						DateTime ngay_ct = Public.Get_DateTime((voucherlib.voucherlib.drvPh)["ngay_ct"]);
 						cntlo_yn = Public.Get_Int(Sql.SQLExecuteScalar(Public.cn, "SELECT lo_yn FROM dmvt WHERE ma_vt = '" + Public.Get_String(voucherlib.voucherlib.drvPh["ma_vtn"]).Replace("'", "''") + "'"));
 						// The existence check uses the same short.MinValue ln_item that the new
 						// row is given below.
 						recCount = Public.Get_Int(voucherlib.voucherlib.ListDataTables[2].Compute("count(stt_rec)", "stt_rec = '" + voucherlib.voucherlib.curVoucherID + "' AND ln_item = " + short.MinValue));
 						if (cntlo_yn != 1 || recCount != 0)
 								return;
-						// END OF IF
 						System.Data.DataRow NewRow = voucherlib.voucherlib.ListDataTables[2].NewRow();
 						NewRow["stt_rec"] = voucherlib.voucherlib.curVoucherID;
 						NewRow["ln_item"] = short.MinValue;
@@ -416,24 +402,23 @@ namespace voucher
 						decimal so_luong = Public.Get_Decimal(voucherlib.voucherlib.drvPh["so_luongn"]);
 						NewRow["so_luong"] = so_luong;
 						NewRow["ma_ct"] = voucherlib.voucherlib.Ma_Ct;
-						NewRow["ma_gd"] = Public.Get_Int((voucherlib.voucherlib.drvPh)["ma_gd"]);
-						NewRow["ngay_ct"] = Public.Get_DateTime((voucherlib.voucherlib.drvPh)["ngay_ct"]);
-						NewRow["so_ct"] = Public.Get_String((voucherlib.voucherlib.drvPh)["so_ct"]);
-						NewRow["ma_kh"] = Public.Get_String((voucherlib.voucherlib.drvPh)["ma_kh"]);
-						NewRow["ten_kh"] = Public.Get_String((voucherlib.voucherlib.drvPh)["ten_kh"]);
-						NewRow["ma_nt"] = Public.Get_String((voucherlib.voucherlib.drvPh)["ma_nt"]);
-						NewRow["ty_gia"] = Public.Get_Decimal((voucherlib.voucherlib.drvPh)["ty_gia"]);
-						NewRow["ngay_nhap"] = Public.Get_DateTime((voucherlib.voucherlib.drvPh)["ngay_ct"]);
+						NewRow["ma_gd"] = Public.Get_Int(voucherlib.voucherlib.drvPh["ma_gd"]);
+						NewRow["ngay_ct"] = Public.Get_DateTime(voucherlib.voucherlib.drvPh["ngay_ct"]);
+						NewRow["so_ct"] = Public.Get_String(voucherlib.voucherlib.drvPh["so_ct"]);
+						NewRow["ma_kh"] = Public.Get_String(voucherlib.voucherlib.drvPh["ma_kh"]);
+						NewRow["ten_kh"] = Public.Get_String(voucherlib.voucherlib.drvPh["ten_kh"]);
+						NewRow["ma_nt"] = Public.Get_String(voucherlib.voucherlib.drvPh["ma_nt"]);
+						NewRow["ty_gia"] = Public.Get_Decimal(voucherlib.voucherlib.drvPh["ty_gia"]);
+						NewRow["ngay_nhap"] = Public.Get_DateTime(voucherlib.voucherlib.drvPh["ngay_ct"]);
 						NewRow["lo_yn"] = 1;
 						NewRow["gia_nt"] = Public.Get_Decimal(voucherlib.voucherlib.drvPh["gia_vtn_nt"]);
 						NewRow["gia"] = Public.Get_Decimal(voucherlib.voucherlib.drvPh["gia_vtn"]);
 						NewRow["tien_nt"] = Public.Get_Decimal(voucherlib.voucherlib.drvPh["t_tien_nt"]);
 						NewRow["tien"] = Public.Get_Decimal(voucherlib.voucherlib.drvPh["t_tien"]);
-						if (so_luong != (decimal)0)
+						if (so_luong != 0)
 						{
 								voucherlib.voucherlib.ListDataTables[2].Rows.Add(NewRow);
 						}
-						// END OF IF
 				}
 
 				void ShowDetailBatch3(object sender, EventArgs e)
@@ -490,10 +475,7 @@ namespace voucher
 						dtPh.Columns["tien_nt"].ColumnName = "t_tien_nt";
 						dtPh.Columns["tien"].ColumnName = "t_tien";
 						if (ds == null)
-								if (v_mode == false)
-									return true;
-								else
-									return true;
+								return true;
 
 						DataTable mTableItem = ds.Tables["item"];
 						DataTable mTableBatch = ds.Tables["batch"];
@@ -574,7 +556,7 @@ namespace voucher
 								NewRow["ok_yn"] = Row["ok_yn"];
 								NewRow["po_khsx"] = Row["po_khsx"];
 								NewRow["dau_tuan"] = Row["dau_tuan"];
-								if (ma_vt != "" && ( ma_lo != "" || ma_vi_tri != "") && so_luong != (decimal)0)
+								if (ma_vt != "" && ( ma_lo != "" || ma_vi_tri != "") && so_luong != 0)
 								{
                                      voucherlib.voucherlib.dsVoucher.Tables["Ctlo"].Rows.Add(NewRow);
                                      ln += 4;

@@ -45,7 +45,6 @@ namespace voucher
             }
             else if (args.Length == 1)
             {
-                stt_rec0 = "";
                 ma_ct = args[0];
             }
 
@@ -70,7 +69,7 @@ namespace voucher
                     if (stt_rec0 != string.Empty)
                         _PhWhere = string.Format("status <> '*' AND stt_rec = '{0}'", stt_rec0.Replace("'", "''"));
                     else
-                        _PhWhere = string.Format("status <> '*'");
+                        _PhWhere = "status <> '*'";
 
                     voucher frmVoucher = new voucher();
                     DmCt boDmct = new DmCt(ma_ct);

@@ -40,8 +40,8 @@ namespace voucher
                 ((voucher)voucherlib.voucherlib.frmVoucher).txtMa_Gd.Enabled = false;
                 ((voucher)voucherlib.voucherlib.frmVoucher).txtSo_Ct.Enabled = false;
                 ((voucher)voucherlib.voucherlib.frmVoucher).txtNgay_Lct.Enabled = false;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtNgay_Ct.Enabled = (voucherlib.voucherlib.boDmct.M_Ngay_Ct == 1 ? (false) : (false));
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtTy_Gia.Enabled = (voucherlib.voucherlib.Ma_Nt == Options.Str("M_MA_NT0") ? (false) : (false));
+                ((voucher)voucherlib.voucherlib.frmVoucher).txtNgay_Ct.Enabled = false;
+                ((voucher)voucherlib.voucherlib.frmVoucher).txtTy_Gia.Enabled = false;
                 ((voucher)voucherlib.voucherlib.frmVoucher).txtMa_Nt.Enabled = false;
                 ((voucher)voucherlib.voucherlib.frmVoucher).cboAction.Enabled = false;
 
@@ -76,8 +76,8 @@ namespace voucher
                 ((voucher)voucherlib.voucherlib.frmVoucher).txtMa_Gd.Enabled = true;
                 ((voucher)voucherlib.voucherlib.frmVoucher).txtSo_Ct.Enabled = true;
                 ((voucher)voucherlib.voucherlib.frmVoucher).txtNgay_Lct.Enabled = true;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtNgay_Ct.Enabled = (voucherlib.voucherlib.boDmct.M_Ngay_Ct == 1 ? (true) : (false));
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtTy_Gia.Enabled = (voucherlib.voucherlib.Ma_Nt == Options.Str("M_MA_NT0") ? (false) : (true));
+                ((voucher)voucherlib.voucherlib.frmVoucher).txtNgay_Ct.Enabled = voucherlib.voucherlib.boDmct.M_Ngay_Ct == 1;
+                ((voucher)voucherlib.voucherlib.frmVoucher).txtTy_Gia.Enabled = voucherlib.voucherlib.Ma_Nt != Options.Str("M_MA_NT0");
                 ((voucher)voucherlib.voucherlib.frmVoucher).txtMa_Nt.Enabled = true;
                 ((voucher)voucherlib.voucherlib.frmVoucher).cboAction.Enabled = true;
 

@@ -34,8 +34,6 @@ namespace voucher
             _utbl.Columns["gia_vtn"].ColumnName = "gia";
             _utbl.Columns["t_tien_nt"].ColumnName = "tien_nt";
             _utbl.Columns["t_tien"].ColumnName = "tien";
-            _utbl.Columns["po_khsx"].ColumnName = "po_khsx";
-            _utbl.Columns["dau_tuan"].ColumnName = "dau_tuan";
             DataView dv = _utbl.DefaultView;
             // Only the current voucher's header rows are passed to the batch builder.
             dv.RowFilter = "stt_rec = '" + voucherlib.voucherlib.curVoucherID + "'";
@@ -177,9 +175,8 @@ namespace voucher
             // This builds a comma-joined list of the item codes on the voucher's detail lines, for
             // example "A,B,C". It is empty when there are no lines.
             string lstItem = "";
-            foreach (object obj in voucherlib.voucherlib.ListDataViews[1])
+            foreach (DataRowView drv in voucherlib.voucherlib.ListDataViews[1])
             {
-                DataRowView drv = (DataRowView)obj;
                 if (lstItem == "")
                     lstItem = FA.Global.Public.Get_String(drv["ma_vt"]);
                 else
@@ -189,15 +186,13 @@ namespace voucher
             DataView dv = new DataView(voucherlib.voucherlib.dsVoucher.Tables["Ctlo"]);
             dv.RowFilter = "stt_rec = '" + voucherlib.voucherlib.curVoucherID + "'";
 
-            foreach (object obj in dv)
+            foreach (DataRowView drv in dv)
             {
-                DataRowView drv = (DataRowView)obj;
-                int pln_item = FA.Global.Public.Get_Int(drv["ln_item"]);
                 string pstt_rec = FA.Global.Public.Get_String(drv["stt_rec"]);
                 string pma_vt = FA.Global.Public.Get_String(drv["ma_vt"]);
                 // A lot row is deleted when its item code no longer appears in that list. When the
                 // list is empty, every lot row of the voucher is deleted.
-                if (pstt_rec == voucherlib.voucherlib.curVoucherID && Strings.InList(lstItem, pma_vt) == false)
+                if (pstt_rec == voucherlib.voucherlib.curVoucherID && !Strings.InList(lstItem, pma_vt))
                 {
                     drv.Delete();
                 }
@@ -211,7 +206,6 @@ namespace voucher
             foreach (DataRowView drv in dv)
             {
                 string pstt_rec = FA.Global.Public.Get_String(drv["stt_rec"]);
-                int pln_item = FA.Global.Public.Get_Int(drv["ln_item"]);
                 string pma_lo = FA.Global.Public.Get_String(drv["ma_lo"]);
                 decimal pso_luong = FA.Global.Public.Get_Decimal(drv["so_luong"]);
                 // A lot row counts as blank when it has no lot code or its quantity is zero.
@@ -403,8 +397,6 @@ namespace voucher
                         voucherlib.voucherlib.drvPh["ma_khon"] = (voucherlib.voucherlib.frmVoucher as voucher).txtMa_khon.Value = pma_kho;
 
                         // LOT
-                        String sql = "SELECT ma_cau_truc FROM dmbom WHERE ma_sp = '" + EscapeSqlLiteral(ma_vt) + "' AND ('" + FA.Global.Public.Convert_to_en_US(voucherlib.voucherlib.drvPh["ngay_ct"]) + "'::date between ngay_hl1 AND ngay_hl2) limit 1";
-                        string ma_cau_truc = FA.Global.Public.Get_String(FA.Global.Sql.SQLExecuteScalar(FA.Global.Public.cn, sql));
                         // The lot row is rebuilt with the header quantity and the current
                         // production order and week.
                         Add_Ctlo(ma_vt, FA.Global.Public.Get_Decimal(voucherlib.voucherlib.drvPh["so_luongn"]), phe_so, po_khsx, dau_tuan);
@@ -421,14 +413,13 @@ namespace voucher
             if (voucherlib.voucherlib.M_MODE == 'U') return;
 
             decimal so_luongn = FA.Global.Public.Get_Decimal(txtSo_luongn.Value);
-            decimal so_luongn_old = FA.Global.Public.Get_Decimal(txtSo_luongn.OldValue);
             string po_khsx = FA.Global.Public.Get_String(txtpo_khsx.Value);
             string dau_tuan = FA.Global.Public.Get_String(txtdau_tuan.Value);
             string dau_tuan_old = FA.Global.Public.Get_String(txtdau_tuan.OldValue);
 
             // The lot row is refreshed only when the week changed or is empty.
             if (string.Compare(dau_tuan, dau_tuan_old) != 0 || dau_tuan == string.Empty)
-                Add_Ctlo(FA.Global.Public.Get_String(voucherlib.voucherlib.drvPh["ma_vtn"]), FA.Global.Public.Get_Decimal(so_luongn), FA.Global.Public.Get_Decimal(voucherlib.voucherlib.drvPh["he_son"]), po_khsx, dau_tuan);
+                Add_Ctlo(FA.Global.Public.Get_String(voucherlib.voucherlib.drvPh["ma_vtn"]), so_luongn, FA.Global.Public.Get_Decimal(voucherlib.voucherlib.drvPh["he_son"]), po_khsx, dau_tuan);
         }
 
         private void txtpo_khsx_Validated(object sender, EventArgs e)
@@ -451,7 +442,7 @@ namespace voucher
                     voucherlib.voucherlib.drvPh["po_khsx"] = (voucherlib.voucherlib.frmVoucher as voucher).txtpo_khsx.Value = po_khsx;
                 }
 
-                Add_Ctlo(FA.Global.Public.Get_String(voucherlib.voucherlib.drvPh["ma_vtn"]), FA.Global.Public.Get_Decimal(so_luongn), FA.Global.Public.Get_Decimal(voucherlib.voucherlib.drvPh["he_son"]), po_khsx, dau_tuan);
+                Add_Ctlo(FA.Global.Public.Get_String(voucherlib.voucherlib.drvPh["ma_vtn"]), so_luongn, FA.Global.Public.Get_Decimal(voucherlib.voucherlib.drvPh["he_son"]), po_khsx, dau_tuan);
             }
         }
 
@@ -539,8 +530,8 @@ namespace voucher
                         drv["gia_nt"] = FA.Global.Public.Get_Decimal(voucherlib.voucherlib.drvPh["gia_vtn_nt"]);
                         drv["gia"] = FA.Global.Public.Get_Decimal(voucherlib.voucherlib.drvPh["gia_vtn"]);
                         // Amount equals quantity times unit price. For example, 10 × 2.5 gives 25.
-                        drv["tien_nt"] = FA.Global.Public.Get_Decimal(_so_luong * FA.Global.Public.Get_Decimal(voucherlib.voucherlib.drvPh["gia_vtn_nt"]));
-                        drv["tien"] = FA.Global.Public.Get_Decimal(_so_luong * FA.Global.Public.Get_Decimal(voucherlib.voucherlib.drvPh["gia_vtn"]));
+                        drv["tien_nt"] = _so_luong * FA.Global.Public.Get_Decimal(voucherlib.voucherlib.drvPh["gia_vtn_nt"]);
+                        drv["tien"] = _so_luong * FA.Global.Public.Get_Decimal(voucherlib.voucherlib.drvPh["gia_vtn"]);
                         drv["po_khsx"] = FA.Global.Public.Get_String(voucherlib.voucherlib.drvPh["po_khsx"]);
                         drv["dau_tuan"] = FA.Global.Public.Get_String(voucherlib.voucherlib.drvPh["dau_tuan"]);
                     }
@@ -582,8 +573,8 @@ namespace voucher
                 dr["so_luong"] = _so_luong;
                 dr["gia_nt"] = FA.Global.Public.Get_Decimal(voucherlib.voucherlib.drvPh["gia_vtn_nt"]);
                 dr["gia"] = FA.Global.Public.Get_Decimal(voucherlib.voucherlib.drvPh["gia_vtn"]);
-                dr["tien_nt"] = FA.Global.Public.Get_Decimal(_so_luong * FA.Global.Public.Get_Decimal(voucherlib.voucherlib.drvPh["gia_vtn_nt"]));
-                dr["tien"] = FA.Global.Public.Get_Decimal(_so_luong * FA.Global.Public.Get_Decimal(voucherlib.voucherlib.drvPh["gia_vtn"]));
+                dr["tien_nt"] = _so_luong * FA.Global.Public.Get_Decimal(voucherlib.voucherlib.drvPh["gia_vtn_nt"]);
+                dr["tien"] = _so_luong * FA.Global.Public.Get_Decimal(voucherlib.voucherlib.drvPh["gia_vtn"]);
                 // Issue type 1 produces a PXE row with nxt 2. Every other type produces a PNE row
                 // with nxt 1.
                 if (pma_gd == 1)
@@ -597,7 +588,6 @@ namespace voucher
                     dr["ma_ct"] = "PNE";
                 }             
                 voucherlib.voucherlib.ListDataTables[2].Rows.Add(dr);
-                ln = ln + 8;
             }
         }
 

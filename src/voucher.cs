@@ -123,10 +123,10 @@ namespace voucher
 
             voucherlib.voucherlib.frmVoucher_InitDateVoucher(txtNgay_Lct, txtNgay_Ct);
 
-            ((Control)voucherlib.voucherlib.ListGridDetails[0]).Name = "grdCtDkList";
-            tabPageCt.Controls.Add((Control)voucherlib.voucherlib.ListGridDetails[0]);
-            ((Control)voucherlib.voucherlib.ListGridDetails[0]).Dock = DockStyle.Fill;
-            ((Control)voucherlib.voucherlib.ListGridDetails[0]).BringToFront();
+            voucherlib.voucherlib.ListGridDetails[0].Name = "grdCtDkList";
+            tabPageCt.Controls.Add(voucherlib.voucherlib.ListGridDetails[0]);
+            voucherlib.voucherlib.ListGridDetails[0].Dock = DockStyle.Fill;
+            voucherlib.voucherlib.ListGridDetails[0].BringToFront();
 
             // Buoc 5: Gan nguon cho dieu khien.
             voucherlib.voucherlib.SetDBindings();
@@ -135,10 +135,10 @@ namespace voucher
             // navigation takes place.
             voucherlib.voucherlib.cmPh_PositionChanged(null, null);
 
-            ((C1.Win.C1FlexGrid.C1FlexGridBase)voucherlib.voucherlib.ListGridDetails[0]).AfterAddRow += new C1.Win.C1FlexGrid.RowColEventHandler(GridCt_AfterAddRow);
-            ((C1.Win.C1FlexGrid.C1FlexGridBase)voucherlib.voucherlib.ListGridDetails[0]).AfterEdit += new C1.Win.C1FlexGrid.RowColEventHandler(GridCt_AfterEdit);
-            ((C1.Win.C1FlexGrid.C1FlexGridBase)voucherlib.voucherlib.ListGridDetails[0]).AfterDeleteRow += new C1.Win.C1FlexGrid.RowColEventHandler(GridCt_AfterDeleteRow);
-            ((C1.Win.C1FlexGrid.C1FlexGridBase)voucherlib.voucherlib.ListGridDetails[0]).BeforeDeleteRow += new C1.Win.C1FlexGrid.RowColEventHandler(GridCt_BeforeDeleteRow);
+            voucherlib.voucherlib.ListGridDetails[0].AfterAddRow += new C1.Win.C1FlexGrid.RowColEventHandler(GridCt_AfterAddRow);
+            voucherlib.voucherlib.ListGridDetails[0].AfterEdit += new C1.Win.C1FlexGrid.RowColEventHandler(GridCt_AfterEdit);
+            voucherlib.voucherlib.ListGridDetails[0].AfterDeleteRow += new C1.Win.C1FlexGrid.RowColEventHandler(GridCt_AfterDeleteRow);
+            voucherlib.voucherlib.ListGridDetails[0].BeforeDeleteRow += new C1.Win.C1FlexGrid.RowColEventHandler(GridCt_BeforeDeleteRow);
 
             // Buoc 6: Dang ky su kien menu context cho voucher
             ContextMenu cm = new ContextMenu();
@@ -169,7 +169,7 @@ namespace voucher
                     mi = new MenuItem(SysMessage.Str("M12"), new EventHandler(ShowDetailBatch2), Shortcut.CtrlF2);
                 }
                 cm1.MenuItems.Add(mi);
-                (voucherlib.voucherlib.ListGridDetails[0] as System.Windows.Forms.Control).ContextMenu = cm1;
+                voucherlib.voucherlib.ListGridDetails[0].ContextMenu = cm1;
             }
             FA.Form.MenuLib _menuLib = new FA.Form.MenuLib(voucherlib.voucherlib.frmVoucher, Public.SysID);
             _menuLib.AddMenuToForm();
@@ -307,7 +307,6 @@ namespace voucher
             if (_stt_rec_rew.Equals(string.Empty))
                 return;
             decimal _so_luong = Public.Get_Decimal(drv["so_luongn"]);
-            DateTime _ngay_ct = Public.Get_DateTime(voucherlib.voucherlib.drvPh["ngay_ct"]);
             // so_luongn0 records the quantity the components were derived from. It is set before
             // the zero fallback below, which overwrites it again when the fallback applies.
             voucherlib.voucherlib.drvPh["so_luongn0"] = _so_luong;
@@ -359,9 +358,7 @@ namespace voucher
                     string _dvt = Public.Get_String(dr["dvt"]);
                     decimal _he_so = Public.Get_Decimal(dr["he_so"]);
                     decimal _so_luong1 = Public.Get_Decimal(dr["so_luong"]);
-                    decimal _so_luong_hao_hut = Public.Get_Decimal(dr["so_luong_hao_hut"]);
                     decimal _sl_sp1 = Public.Get_Decimal(dr["sl_sp"]);
-                    decimal _thoi_gian_th = Public.Get_Decimal(dr["thoi_gian_th"]);
 
                     dr2.BeginEdit();
                     dr2["ma_vt"] = _ma_vt;
