@@ -44,7 +44,7 @@ namespace voucher
 					k = 1;
 					// -32768 is the same base value that GridCt_AfterAddRow uses when it numbers
 					// detail lines.
-					voucherlib.voucherlib.drvPh["ln"] = CurrentLineNo = -32768;
+					voucherlib.voucherlib.drvPh["ln"] = CurrentLineNo = short.MinValue;
 					voucherlib.voucherlib.drvPh["stt_rec_hkg"] = stt_rec;
 					voucherlib.voucherlib.drvPh["so_ct_hkg"] = ((voucher)voucherlib.voucherlib.frmVoucher).txtSo_ct_hkg.Value = so_ct;
 					voucherlib.voucherlib.drvPh["ln_hkg"] =  FA.Global.Public.Get_Int(ImportDetailView[j]["ln"]);
@@ -99,7 +99,7 @@ namespace voucher
 			{
 				FA.Form.Control.FAGrid grid = (FA.Form.Control.FAGrid)sender;
 				DataRowView drv = (DataRowView)grid.Rows[e.Row].DataSource;
-				int max_ln = -32768;
+				int max_ln = short.MinValue;
 				if (voucherlib.voucherlib.ListDataViews[1].Count != 0)
 					max_ln = Global.Public.Get_Int(voucherlib.voucherlib.ListDataTables[1].Compute("MAX(ln)",
 					"stt_rec = '" + voucherlib.voucherlib.curVoucherID + "'"));

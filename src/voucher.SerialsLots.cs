@@ -283,7 +283,7 @@ namespace voucher
                 
                 // Serial rows are numbered from -32768 in steps of 4: -32768, -32764, -32760 and
                 // so on.
-                int ln = -32768;
+                int ln = short.MinValue;
                 dvSeri.RowFilter = "stt_rec = '" + voucherlib.voucherlib.curVoucherID + "'";
                 DataRow[] foundRows1 = dvSeri.Table.Select("stt_rec = '" + voucherlib.voucherlib.curVoucherID + "'");
                 foreach (DataRow drLo in foundRows1)
@@ -453,9 +453,8 @@ namespace voucher
 
         private void txtHa_kho_yn_KeyUp(object sender, KeyEventArgs e)
         {
-            // Key value 32 is the space bar, which toggles a check box, so it gets the same
-            // refresh as a mouse click.
-            if(e.KeyValue == 32){
+            // The space bar toggles a check box, so it gets the same refresh as a mouse click.
+            if(e.KeyCode == Keys.Space){
                 this.Ma_Gd_Refresh2();
             }            
         }
@@ -500,15 +499,15 @@ namespace voucher
             CurrentLineNo = FA.Global.Public.Get_Int(voucherlib.voucherlib.drvPh["ln"]);
             // An existing marker row for the current item line means the row is updated in place
             // instead of a new one being added.
-            int _count = FA.Global.Public.Get_Int(voucherlib.voucherlib.dsVoucher.Tables["Ctlo"].Compute("COUNT(stt_rec)", "stt_rec = '" + pcurVoucher_ID + "' AND ln = " + (-32768) + " AND ln_item =  '" + CurrentLineNo + "'"));
+            int _count = FA.Global.Public.Get_Int(voucherlib.voucherlib.dsVoucher.Tables["Ctlo"].Compute("COUNT(stt_rec)", "stt_rec = '" + pcurVoucher_ID + "' AND ln = " + short.MinValue + " AND ln_item =  '" + CurrentLineNo + "'"));
             if (_count > 0)
             {
-                voucherlib.voucherlib.ListDataViews[2].RowFilter = "stt_rec = '" + voucherlib.voucherlib.curVoucherID + "' AND ln = " + (-32768) + " AND ln_item = '" + CurrentLineNo + "'";                 
+                voucherlib.voucherlib.ListDataViews[2].RowFilter = "stt_rec = '" + voucherlib.voucherlib.curVoucherID + "' AND ln = " + short.MinValue + " AND ln_item = '" + CurrentLineNo + "'";                 
                 foreach (DataRowView drv in voucherlib.voucherlib.ListDataViews[2])
                 {
                     // Only rows whose ln and ln_item are both -32768 are updated. A marker row
                     // whose ln_item holds a real line number passes the filter but is not changed.
-                    if (FA.Global.Public.Get_String(drv["stt_rec"]) == pcurVoucher_ID && FA.Global.Public.Get_Int(drv["ln"]) == -32768 && FA.Global.Public.Get_Int(drv["ln_item"]) == -32768)
+                    if (FA.Global.Public.Get_String(drv["stt_rec"]) == pcurVoucher_ID && FA.Global.Public.Get_Int(drv["ln"]) == short.MinValue && FA.Global.Public.Get_Int(drv["ln_item"]) == short.MinValue)
                     {
                         if (po_khsx != "" || dau_tuan != "")
                         {
@@ -542,7 +541,7 @@ namespace voucher
             }
             else
             {
-                int ln = -32768;
+                int ln = short.MinValue;
                 DataRow dr = voucherlib.voucherlib.ListDataTables[2].NewRow();
                 dr["stt_rec"] = pcurVoucher_ID;
                 dr["ln"] = ln;

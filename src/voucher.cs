@@ -270,7 +270,7 @@ namespace voucher
                     _flag = 1;
                     // The header's ln is set to -32768, which is below the detail numbering base
                     // of -32760 used by CreateBom.
-                    voucherlib.voucherlib.drvPh["ln"] = -32768;
+                    voucherlib.voucherlib.drvPh["ln"] = short.MinValue;
                     voucherlib.voucherlib.drvPh["stt_rec_rew"] = _stt_rec_rew;
                     voucherlib.voucherlib.drvPh["so_ct_rew"] = ((voucher)voucherlib.voucherlib.frmVoucher).txtSo_ct_rew.Value = _so_ct_rew;
                     voucherlib.voucherlib.drvPh["ln_rew"] = Public.Get_Int(ImportDetailView[j]["ln"]);

@@ -43,7 +43,7 @@ namespace Processlib
                     Public.Get_String(f.txtMa_Kh.Value).Trim(), voucherlib.voucherlib.curVoucherID ?? "" };
             }
             string sql = sqlTemplate;
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < args.Length; i++)
                 sql = sql.Replace("'{" + i + "}'", "@p" + i);
 
             DataTable ct = Sql.Query(Public.cn, sql, args);

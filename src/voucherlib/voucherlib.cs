@@ -65,7 +65,7 @@ namespace voucherlib
         static readonly Dictionary<FAGrid, List<string>> requiredCols = new Dictionary<FAGrid, List<string>>();
         static readonly List<Control> lockedByMode = new List<Control>();
 
-        public BitArray curMenuItemEnableState = new BitArray(15, false);
+        public BitArray curMenuItemEnableState = new BitArray(Commands.Length, false);
         public MenuItem[] MenuItems;
         public ToolBarButton[] ToolBarButtons;
 
