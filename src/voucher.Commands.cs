@@ -115,7 +115,7 @@ namespace voucher
 
                 // Every disallowed warehouse, header and detail, is collected into one message
                 // instead of stopping at the first one. Duplicates are listed again.
-                if (!InIndexOf2(_warehouse, Public.Get_String(voucherlib.voucherlib.drvPh["ma_khon"])) &&
+                if (!Strings.InList(_warehouse, Public.Get_String(voucherlib.voucherlib.drvPh["ma_khon"])) &&
                     !_warehouse.Equals(string.Empty))
                 {
                     _noti = _noti + Public.Get_String(voucherlib.voucherlib.drvPh["ma_khon"])+", ";
@@ -123,7 +123,7 @@ namespace voucher
 
                 foreach(DataRowView drv in voucherlib.voucherlib.ListDataViews[1])
                 {
-                    if (!InIndexOf2(_warehouse, Public.Get_String(drv["ma_kho"])) &&
+                    if (!Strings.InList(_warehouse, Public.Get_String(drv["ma_kho"])) &&
                         !_warehouse.Equals(string.Empty))
                     {
                         _noti = _noti + Public.Get_String(drv["ma_kho"]) + ", ";
@@ -389,18 +389,6 @@ namespace voucher
             voucherlib.voucherlib.SetNotify("");
             return true;
 
-        }
-
-        // Check string trùng
-        public bool InIndexOf2(string str1, string str2)
-        {
-            // Warehouse codes are compared exactly after splitting on commas, with no trimming. A
-            // list written as "K1, K2" therefore does not match "K2". An empty str1 yields one
-            // empty element.
-            foreach (string str in str1.Split(new char[] { ',' }))
-                if (str == str2) return true;
-
-            return false;
         }
 
         public bool Delete()

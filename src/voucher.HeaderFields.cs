@@ -135,14 +135,6 @@ namespace voucher
             lblMa_kieu.Visible = txtMa_kieu.Visible = lblSo_ct_hkg.Visible = txtSo_ct_hkg.Visible = hkg;
             lblSo_ct_rew.Visible = txtSo_ct_rew.Visible = gd1 && !hkg;
         }
-        /// <summary>
-        /// Doubles single quotes so the value can sit inside a quoted SQL literal; null is returned
-        /// unchanged.
-        /// </summary>
-        private static string SqlEscape(string value)
-        {
-            return value == null ? value : value.Replace("'", "''");
-        }
         #endregion
         #region M_CALL - Validate
 
@@ -169,15 +161,15 @@ namespace voucher
                     string dvt_vt = FA.Global.Public.Get_String(frmLookUp.drvReturn["dvt"]);
                     // Conversion factor for the item's default unit; Get_Decimal turns a missing
                     // row into zero.
-                    decimal he_son_vt = FA.Global.Public.Get_Decimal(FA.Global.Sql.GetValue(FA.Global.Public.cn, "dmqddvt", "he_so", string.Format("trim(ma_vt) = '{0}' and trim(dvt) = '{1}'", SqlEscape(FA.Global.Strings.Trim(val)), SqlEscape(FA.Global.Strings.Trim(dvt_vt)))));
-                    string New_KhoXuat = FA.Global.Public.Get_String(FA.Global.Sql.GetValue(FA.Global.Public.cn, "dmvt", "ma_kho", "ma_vt = '" + SqlEscape(val) + "'"));
+                    decimal he_son_vt = FA.Global.Public.Get_Decimal(FA.Global.Sql.GetValue(FA.Global.Public.cn, "dmqddvt", "he_so", string.Format("trim(ma_vt) = '{0}' and trim(dvt) = '{1}'", SqlText(FA.Global.Strings.Trim(val)), SqlText(FA.Global.Strings.Trim(dvt_vt)))));
+                    string New_KhoXuat = FA.Global.Public.Get_String(FA.Global.Sql.GetValue(FA.Global.Public.cn, "dmvt", "ma_kho", "ma_vt = '" + SqlText(val) + "'"));
                     voucherlib.drvPh["ma_vtn"] = ((voucher)voucherlib.frmVoucher).txtMa_vtn.Value = val;
                     voucherlib.drvPh["ten_vtn"] = ((voucher)voucherlib.frmVoucher).txtTen_vtn.Value = ten_vt;
                     voucherlib.drvPh["dvtn"] = ((voucher)voucherlib.frmVoucher).txtDvtn.Value = dvt_vt;
                     voucherlib.drvPh["he_son"] = he_son_vt;
                     voucherlib.drvPh["tk_vtn"] = ((voucher)voucherlib.frmVoucher).txtTk_vtn.Value = tk_vt;
                     voucherlib.drvPh["ma_nx"] = ((voucher)voucherlib.frmVoucher).txtMa_nx.Value = DefaultVoucher.ma_nx;
-                    voucherlib.drvPh["ma_khon"] = ((voucher)voucherlib.frmVoucher).txtMa_khon.Value = FA.Global.Public.Get_String(FA.Global.Sql.GetValue(FA.Global.Public.cn, "dmvt", "ma_kho", "ma_vt = '" + SqlEscape(val) + "'"));
+                    voucherlib.drvPh["ma_khon"] = ((voucher)voucherlib.frmVoucher).txtMa_khon.Value = FA.Global.Public.Get_String(FA.Global.Sql.GetValue(FA.Global.Public.cn, "dmvt", "ma_kho", "ma_vt = '" + SqlText(val) + "'"));
                     // Stock on hand is read for the item's default warehouse, which also becomes
                     // the header warehouse.
                     voucherlib.drvPh["ton13"] = ((voucher)voucherlib.frmVoucher).txtton13.Value = Stock.Get_Ton13(New_KhoXuat, val, DefaultVoucher.st_recalc == 1);
@@ -188,7 +180,7 @@ namespace voucher
 
                     // Takes one bill-of-materials structure valid on the voucher date; with none,
                     // the code is empty and passed on as such.
-                    string sqlbom = "SELECT ma_cau_truc FROM dmbom WHERE ma_sp = '" + SqlEscape(val) + "' AND ('" + FA.Global.Public.Convert_to_en_US(voucherlib.drvPh["ngay_ct"]) + "'::date between ngay_hl1 AND ngay_hl2) limit 1";
+                    string sqlbom = "SELECT ma_cau_truc FROM dmbom WHERE ma_sp = '" + SqlText(val) + "' AND ('" + FA.Global.Public.Convert_to_en_US(voucherlib.drvPh["ngay_ct"]) + "'::date between ngay_hl1 AND ngay_hl2) limit 1";
                     string ma_cau_truc = FA.Global.Public.Get_String(FA.Global.Sql.SQLExecuteScalar(FA.Global.Public.cn, sqlbom));
                     // Batches are built before the components are refreshed, using the current
                     // header quantity.
@@ -214,7 +206,7 @@ namespace voucher
             if (string.Compare(val, valOld) != 0 || val == string.Empty)
             {
                 // Warehouses are limited to the voucher's unit.
-                FA.Form.LookUpLib frmLookUp = new FA.Form.LookUpLib(val, true, true, "ma_dvcs2 = '" + SqlEscape(FA.Global.Public.Get_String(voucherlib.drvPh["ma_dvcs"])) + "'", "dmkho");
+                FA.Form.LookUpLib frmLookUp = new FA.Form.LookUpLib(val, true, true, "ma_dvcs2 = '" + SqlText(FA.Global.Public.Get_String(voucherlib.drvPh["ma_dvcs"])) + "'", "dmkho");
                 if (frmLookUp.drvReturn != null)
                 {
                     val = FA.Global.Public.Get_String(frmLookUp.drvReturn["ma_kho"]);
@@ -286,7 +278,7 @@ namespace voucher
             {
                 // Units come from this item's conversion table; choosing one also stores its
                 // factor.
-                FA.Form.LookUpLib frmLookUp = new FA.Form.LookUpLib(val, true, true, "ma_vt = '" + SqlEscape(FA.Global.Public.Get_String(voucherlib.drvPh["ma_vtn"])) + "'", "dmqddvt");
+                FA.Form.LookUpLib frmLookUp = new FA.Form.LookUpLib(val, true, true, "ma_vt = '" + SqlText(FA.Global.Public.Get_String(voucherlib.drvPh["ma_vtn"])) + "'", "dmqddvt");
                 if (frmLookUp.drvReturn != null)
                 {
                     val = FA.Global.Public.Get_String(frmLookUp.drvReturn["dvt"]);
@@ -317,13 +309,13 @@ namespace voucher
                 {
                     // Excludes the current voucher so that re-editing it does not count its own
                     // saved quantity twice, and skips status '0' rows.
-                    string sqlSoLuongBan = "SELECT sum(so_luongn) FROM ph88 WHERE stt_rec <> '" + voucherlib.curVoucherID + "' AND status <> '0' AND stt_rec_hkg = '" + SqlEscape(stt_rec_hkg) + "' AND ln_hkg = " + ln_hkg;
+                    string sqlSoLuongBan = "SELECT sum(so_luongn) FROM ph88 WHERE stt_rec <> '" + voucherlib.curVoucherID + "' AND status <> '0' AND stt_rec_hkg = '" + SqlText(stt_rec_hkg) + "' AND ln_hkg = " + ln_hkg;
                     decimal decSL_ban = FA.Global.Public.Get_Decimal(FA.Global.Sql.SQLExecuteScalar(FA.Global.Public.cn, sqlSoLuongBan));
 
                     // Only approved quantities whose request header has a status other than '0'
                     // count; an empty sum reads as zero through Get_Decimal, which clamps any
                     // positive entry.
-                    string sqlSLDuyet = "SELECT sum(sl_duyet) FROM cthkg WHERE stt_rec = '" + SqlEscape(stt_rec_hkg) + "' AND ln = " + ln_hkg + " AND EXISTS(SELECT 1 FROM phhkg WHERE cthkg.stt_rec = stt_rec AND status <> '0')";
+                    string sqlSLDuyet = "SELECT sum(sl_duyet) FROM cthkg WHERE stt_rec = '" + SqlText(stt_rec_hkg) + "' AND ln = " + ln_hkg + " AND EXISTS(SELECT 1 FROM phhkg WHERE cthkg.stt_rec = stt_rec AND status <> '0')";
                     decimal decSLDuyet = FA.Global.Public.Get_Decimal(FA.Global.Sql.SQLExecuteScalar(FA.Global.Public.cn, sqlSLDuyet));
                     // Quantity already issued on other active vouchers against the same request
                     // line plus this entry must not exceed the approved quantity; on overflow the

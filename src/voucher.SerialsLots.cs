@@ -375,7 +375,7 @@ namespace voucher
 
                     ma_vt = FA.Global.Public.Get_String(_lk1.drvReturn["ma_vt"]);
                     // The product code is escaped because it is inserted into the SQL text.
-                    DataRow dataRow = FA.Global.Sql.GetRow(FA.Global.Public.cn, "dmvt", "ma_vt = '" + EscapeSqlLiteral(ma_vt) + "'");
+                    DataRow dataRow = FA.Global.Sql.GetRow(FA.Global.Public.cn, "dmvt", "ma_vt = '" + SqlText(ma_vt) + "'");
                     if (dataRow != null)
                     {
                         // Tên vật tư, tài khoản vật tư, đơn vị tính, mã kho
@@ -386,7 +386,7 @@ namespace voucher
                         // The conversion factor comes from dmqddvt, matched on the trimmed product
                         // code and unit. If no row matches, Get_Decimal decides the resulting
                         // value.
-                        decimal phe_so = FA.Global.Public.Get_Decimal(FA.Global.Sql.GetValue(FA.Global.Public.cn, "dmqddvt", "he_so", string.Format("trim(ma_vt) = '{0}' and trim(dvt) = '{1}'", EscapeSqlLiteral(FA.Global.Strings.Trim(ma_vt)), EscapeSqlLiteral(FA.Global.Strings.Trim(pdvt))))); 
+                        decimal phe_so = FA.Global.Public.Get_Decimal(FA.Global.Sql.GetValue(FA.Global.Public.cn, "dmqddvt", "he_so", string.Format("trim(ma_vt) = '{0}' and trim(dvt) = '{1}'", SqlText(FA.Global.Strings.Trim(ma_vt)), SqlText(FA.Global.Strings.Trim(pdvt))))); 
 
                         voucherlib.voucherlib.drvPh["ma_vtn"] = (voucherlib.voucherlib.frmVoucher as voucher).txtMa_vtn.Value = ma_vt;
                         voucherlib.voucherlib.drvPh["ten_vtn"] = (voucherlib.voucherlib.frmVoucher as voucher).txtTen_vtn.Value = pten_vt;
@@ -462,7 +462,7 @@ namespace voucher
         public bool Check_QC1()
         {
             // Kiểm tra phiếu PXE đã có trong phiếu kiểm nghiệm chất lượng chưa
-            String sql = "SELECT 1 FROM ctqc a left join phqc b ON a.stt_rec = b.stt_rec WHERE b.status <> '0' AND stt_rec_pxe = '" + EscapeSqlLiteral(voucherlib.voucherlib.curVoucherID) + "'";
+            String sql = "SELECT 1 FROM ctqc a left join phqc b ON a.stt_rec = b.stt_rec WHERE b.status <> '0' AND stt_rec_pxe = '" + SqlText(voucherlib.voucherlib.curVoucherID) + "'";
             int result = FA.Global.Public.Get_Int(FA.Global.Sql.SQLExecuteScalar(FA.Global.Public.cn, sql));
             if (result == 1)
                 return false;
@@ -472,7 +472,7 @@ namespace voucher
         public bool Check_PNC()
         {
             // Same rule as Check_QC1, checked against the ct73 and ph73 tables.
-            String sql = "SELECT 1 FROM ct73 a left join ph73 b ON a.stt_rec = b.stt_rec WHERE b.status <> '0' AND stt_rec_pxe = '" + EscapeSqlLiteral(voucherlib.voucherlib.curVoucherID) + "'";
+            String sql = "SELECT 1 FROM ct73 a left join ph73 b ON a.stt_rec = b.stt_rec WHERE b.status <> '0' AND stt_rec_pxe = '" + SqlText(voucherlib.voucherlib.curVoucherID) + "'";
             int result = FA.Global.Public.Get_Int(FA.Global.Sql.SQLExecuteScalar(FA.Global.Public.cn, sql));
             if (result == 1)
                 return false;
@@ -486,7 +486,7 @@ namespace voucher
         /// </summary>
         private void Add_Ctlo(string _ma_vt, decimal _so_luong, decimal _he_so, string po_khsx, string dau_tuan)
         {            
-            int lo_yn = FA.Global.Public.Get_Int(FA.Global.Sql.GetValue(FA.Global.Public.cn, "dmvt", "lo_yn", "ma_vt = '" + EscapeSqlLiteral(_ma_vt) + "'"));
+            int lo_yn = FA.Global.Public.Get_Int(FA.Global.Sql.GetValue(FA.Global.Public.cn, "dmvt", "lo_yn", "ma_vt = '" + SqlText(_ma_vt) + "'"));
             int pma_gd = FA.Global.Public.Get_Int(voucherlib.voucherlib.drvPh["ma_gd"]);
 
             if (lo_yn == 0)
@@ -588,12 +588,6 @@ namespace voucher
                 }             
                 voucherlib.voucherlib.ListDataTables[2].Rows.Add(dr);
             }
-        }
-
-        private static string EscapeSqlLiteral(string value)
-        {
-            // Single quotes are doubled for SQL string literals, and null becomes an empty string.
-            return value == null ? string.Empty : value.Replace("'", "''");
         }
 
         #region Overrides
