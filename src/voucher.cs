@@ -128,7 +128,7 @@ namespace voucher
             voucherlib.voucherlib.ListGridDetails[0].Dock = DockStyle.Fill;
             voucherlib.voucherlib.ListGridDetails[0].BringToFront();
 
-            // Buoc 5: Gan nguon cho dieu khien.
+            // Gan nguon cho dieu khien.
             voucherlib.voucherlib.SetDBindings();
 
             // Called once by hand, so the controls reflect the first header row before any
@@ -140,7 +140,7 @@ namespace voucher
             voucherlib.voucherlib.ListGridDetails[0].AfterDeleteRow += new C1.Win.C1FlexGrid.RowColEventHandler(GridCt_AfterDeleteRow);
             voucherlib.voucherlib.ListGridDetails[0].BeforeDeleteRow += new C1.Win.C1FlexGrid.RowColEventHandler(GridCt_BeforeDeleteRow);
 
-            // Buoc 6: Dang ky su kien menu context cho voucher
+            // Dang ky su kien menu context cho voucher
             ContextMenu cm = new ContextMenu();
             MenuItem mi;
             // The context menus are only built when a header row is current. Which batch-detail

@@ -17,7 +17,8 @@ namespace voucherlib
     /// <summary>
     /// The voucher framework: the state of the open voucher form (its data set, views, header
     /// currency manager and detail grids), its toolbar and menu, the mode (M_MODE 'U' view, 'A' add,
-    /// 'E' edit) and the commands, which run the form's own methods of the same name.
+    /// 'E' edit) and the commands, which run the form's own methods (New its AddNew, Edit, Save,
+    /// Delete, Print and Search those of their names).
     /// </summary>
     public class voucherlib
     {

@@ -81,7 +81,7 @@ namespace voucher.Tests
             Voucher("TP", 1, "C1", 5, "C2", 1, "C1", 2);
             Edit();
             EnterLots(new object[] { "L1", 3m, "L2", null }, new object[] { "L3", null });
-            ((Control)vl.ListGridDetails[0]).ContextMenu.MenuItems[0].PerformClick();
+            vl.ListGridDetails[0].ContextMenu.MenuItems[0].PerformClick();
 
             Assert.Single(Dialogs.Seen);
             Assert.True(vl.DoCommand("Save"));

@@ -5,7 +5,7 @@ using vl = voucherlib.voucherlib;
 
 namespace voucher.Tests
 {
-    /// <summary>Issue 2: the rule of the detail grid that the form's grid handlers rely on.</summary>
+    /// <summary>The rule of the detail grid that the form's grid handlers rely on.</summary>
     [Collection("db")]
     public class ControlTests
     {

@@ -9,7 +9,7 @@ using vl = voucherlib.voucherlib;
 
 namespace voucher.Tests
 {
-    /// <summary>Issue 6: the header fields' lookups and what they compute, the grid's edits, LookUpLib and Stock.</summary>
+    /// <summary>The header fields' lookups and what they compute, the grid's edits, LookUpLib and Stock.</summary>
     [Collection("db")]
     public class EditingTests
     {

@@ -11,7 +11,7 @@ using vl = voucherlib.voucherlib;
 
 namespace voucher.Tests
 {
-    /// <summary>Issue 8: taking the header item from rework (REW) and width-reduction (HKG) lines.</summary>
+    /// <summary>Taking the header item from rework (REW) and width-reduction (HKG) lines.</summary>
     [Collection("db")]
     public class ImportTests
     {

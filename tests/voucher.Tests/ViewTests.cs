@@ -8,7 +8,7 @@ using vl = voucherlib.voucherlib;
 
 namespace voucher.Tests
 {
-    /// <summary>Issue 4: the voucher form opens, shows and moves through the vouchers (voucherlib, DBindings, MenuLib).</summary>
+    /// <summary>The voucher form opens, shows and moves through the vouchers (voucherlib, DBindings, MenuLib).</summary>
     [Collection("db")]
     public class ViewTests : IDisposable
     {

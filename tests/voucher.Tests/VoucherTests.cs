@@ -7,7 +7,7 @@ using vl = voucherlib.voucherlib;
 
 namespace voucher.Tests
 {
-    /// <summary>Issue 5: adding, saving, editing, cancelling and deleting vouchers through the form's commands.</summary>
+    /// <summary>Adding, saving, editing, cancelling and deleting vouchers through the form's commands.</summary>
     [Collection("db")]
     public class VoucherTests : IDisposable
     {

@@ -30,7 +30,7 @@ namespace FA.Business
         }
 
         /// <summary>
-        /// Called before a voucher is saved ("Set CTS"). The voucher definition keeps no
+        /// Called before a voucher is saved. The voucher definition keeps no
         /// save-time state in this program, so there is nothing to set.
         /// </summary>
         public static void CheckSaveVoucher()

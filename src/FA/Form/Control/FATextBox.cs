@@ -54,7 +54,7 @@ namespace FA.Form.Control
         void ISupportInitialize.EndInit() { }
     }
 
-    /// <summary>A right-aligned number box (voucher numbers); with TrimStart the leading padding is dropped.</summary>
+    /// <summary>A voucher-number box; with TrimStart the leading padding is dropped.</summary>
     public class FATextBoxPadL : FATextBox
     {
         public bool TrimStart { get; set; }

@@ -8,11 +8,11 @@ using vl = voucherlib.voucherlib;
 
 namespace voucher.Tests
 {
-    /// <summary>The plain slips mended in voucher.Lines.cs, voucher.HeaderFields.cs and voucher.SerialsLots.cs, each shown by a user's steps.</summary>
+    /// <summary>How the form prices the lines and the header in both currencies and keeps a lot's production order, each shown by a user's steps.</summary>
     [Collection("db")]
-    public class SlipTests : IDisposable
+    public class PriceAndLotTests : IDisposable
     {
-        public SlipTests()
+        public PriceAndLotTests()
         {
             TestDb.Reset();
             TestDb.Exec(EditingTests.Catalogue + @"
