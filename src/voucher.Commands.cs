@@ -94,10 +94,10 @@ namespace voucher
             // exactly. There is no rounding tolerance.
             if (Public.Get_Int(voucherlib.voucherlib.drvPh["ma_gd"]) == 1)
             {
-                //Check gia nhap va gia xuat
-                decimal gianhap = Public.Get_Decimal(voucherlib.voucherlib.ListDataTables[1].Compute("SUM(tien_nt)", "stt_rec = '" + voucherlib.voucherlib.curVoucherID + "'"));
-                decimal giaxuat = Public.Get_Decimal(((voucher)voucherlib.voucherlib.frmVoucher).txtT_Tien_Nt.Value);
-                if (gianhap != giaxuat)
+                //Check tien nhap va tien xuat
+                decimal tien_nhap = Public.Get_Decimal(voucherlib.voucherlib.ListDataTables[1].Compute("SUM(tien_nt)", "stt_rec = '" + voucherlib.voucherlib.curVoucherID + "'"));
+                decimal tien_xuat = Public.Get_Decimal(((voucher)voucherlib.voucherlib.frmVoucher).txtT_Tien_Nt.Value);
+                if (tien_nhap != tien_xuat)
                 {
                     Msg.Alert("Tiền nhập và tiền xuất không bằng nhau!");
                     return false;
@@ -189,8 +189,8 @@ namespace voucher
                         // never triggers it.
                         if (voucherlib.voucherlib.M_MODE == 'E')
                         {
-                            decimal sl89 = Public.Get_Decimal(Sql.SQLExecuteScalar(Public.cn, "SELECT SUM(so_luong) FROM ct88 WHERE stt_rec = '" + voucherlib.voucherlib.curVoucherID + "' and ma_vt = '" + ma_vt.Replace("'", "''") + "'"));
-                            if (sl_xuat - sl89 > ton13 && sl_xuat > sl89)
+                            decimal sl_cu = Public.Get_Decimal(Sql.SQLExecuteScalar(Public.cn, "SELECT SUM(so_luong) FROM ct88 WHERE stt_rec = '" + voucherlib.voucherlib.curVoucherID + "' and ma_vt = '" + ma_vt.Replace("'", "''") + "'"));
+                            if (sl_xuat - sl_cu > ton13 && sl_xuat > sl_cu)
                             {
                                 if (DefaultVoucher.allow_xuat_am == 1)
                                 {
@@ -249,8 +249,8 @@ namespace voucher
                         // the increase over what was stored must be available.
                         if (voucherlib.voucherlib.M_MODE == 'E')
                         {
-                            decimal sl89 = Public.Get_Decimal(Sql.GetValue(Public.cn, "ph88", "so_luongn", "stt_rec = '"+ voucherlib.voucherlib.curVoucherID +"'"));
-                            if (sl_xuat1 - sl89 > ton13 && sl_xuat1 > sl89)
+                            decimal sl_cu = Public.Get_Decimal(Sql.GetValue(Public.cn, "ph88", "so_luongn", "stt_rec = '"+ voucherlib.voucherlib.curVoucherID +"'"));
+                            if (sl_xuat1 - sl_cu > ton13 && sl_xuat1 > sl_cu)
                             {
                                 if (DefaultVoucher.allow_xuat_am == 1)
                                 {

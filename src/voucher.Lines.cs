@@ -155,7 +155,6 @@ namespace voucher
 			decimal tien_nt = Global.Public.Get_Decimal(drv["tien_nt"]);
 			int ln = Global.Public.Get_Int(drv["ln"]);
 			int ma_gd = Global.Public.Get_Int(voucherlib.voucherlib.drvPh["ma_gd"]);
-			decimal ty_le = Global.Public.Get_Decimal(drv["ty_le"]);
 
 			switch (grid.Cols[e.Col].Name.ToLower())
 			{
