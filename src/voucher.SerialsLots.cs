@@ -21,20 +21,20 @@ namespace voucher
                 // filled in.
                 AddBatchAuto2();
             }
-            DataTable _utbl = voucherlib.voucherlib.ListDataTables[0];
+            DataTable dtPh = voucherlib.voucherlib.ListDataTables[0];
             // MgBatch expects the standard detail column names, so the header-style names are
             // renamed here for the duration of the GetItemBatch call.
-            _utbl.Columns["ma_vtn"].ColumnName = "ma_vt";
-            _utbl.Columns["ten_vtn"].ColumnName = "ten_vt";
-            _utbl.Columns["ma_khon"].ColumnName = "ma_kho";
-            _utbl.Columns["dvtn"].ColumnName = "dvt";
-            _utbl.Columns["he_son"].ColumnName = "he_so";
-            _utbl.Columns["so_luongn"].ColumnName = "so_luong";
-            _utbl.Columns["gia_vtn_nt"].ColumnName = "gia_nt";
-            _utbl.Columns["gia_vtn"].ColumnName = "gia";
-            _utbl.Columns["t_tien_nt"].ColumnName = "tien_nt";
-            _utbl.Columns["t_tien"].ColumnName = "tien";
-            DataView dv = _utbl.DefaultView;
+            dtPh.Columns["ma_vtn"].ColumnName = "ma_vt";
+            dtPh.Columns["ten_vtn"].ColumnName = "ten_vt";
+            dtPh.Columns["ma_khon"].ColumnName = "ma_kho";
+            dtPh.Columns["dvtn"].ColumnName = "dvt";
+            dtPh.Columns["he_son"].ColumnName = "he_so";
+            dtPh.Columns["so_luongn"].ColumnName = "so_luong";
+            dtPh.Columns["gia_vtn_nt"].ColumnName = "gia_nt";
+            dtPh.Columns["gia_vtn"].ColumnName = "gia";
+            dtPh.Columns["t_tien_nt"].ColumnName = "tien_nt";
+            dtPh.Columns["t_tien"].ColumnName = "tien";
+            DataView dv = dtPh.DefaultView;
             // Only the current voucher's header rows are passed to the batch builder.
             dv.RowFilter = "stt_rec = '" + voucherlib.voucherlib.curVoucherID + "'";
             
@@ -49,16 +49,16 @@ namespace voucher
 
             // The names are restored before the null check below, so the table leaves this method
             // with its own column names even when GetItemBatch returns null.
-            _utbl.Columns["ma_vt"].ColumnName = "ma_vtn";
-            _utbl.Columns["ten_vt"].ColumnName = "ten_vtn";
-            _utbl.Columns["ma_kho"].ColumnName = "ma_khon";
-            _utbl.Columns["dvt"].ColumnName = "dvtn";
-            _utbl.Columns["he_so"].ColumnName = "he_son";
-            _utbl.Columns["so_luong"].ColumnName = "so_luongn";
-            _utbl.Columns["gia_nt"].ColumnName = "gia_vtn_nt";
-            _utbl.Columns["gia"].ColumnName = "gia_vtn";
-            _utbl.Columns["tien_nt"].ColumnName = "t_tien_nt";
-            _utbl.Columns["tien"].ColumnName = "t_tien";
+            dtPh.Columns["ma_vt"].ColumnName = "ma_vtn";
+            dtPh.Columns["ten_vt"].ColumnName = "ten_vtn";
+            dtPh.Columns["ma_kho"].ColumnName = "ma_khon";
+            dtPh.Columns["dvt"].ColumnName = "dvtn";
+            dtPh.Columns["he_so"].ColumnName = "he_son";
+            dtPh.Columns["so_luong"].ColumnName = "so_luongn";
+            dtPh.Columns["gia_nt"].ColumnName = "gia_vtn_nt";
+            dtPh.Columns["gia"].ColumnName = "gia_vtn";
+            dtPh.Columns["tien_nt"].ColumnName = "t_tien_nt";
+            dtPh.Columns["tien"].ColumnName = "t_tien";
 
             // A null dataset means there is nothing to edit, and that counts as success.
             if (ds == null)
