@@ -131,14 +131,18 @@ namespace voucher.Tests
             File.Delete(log);
             App.Open("A1");
             vl.ListGridDetails[0].Select(1, 1);
-            App.Form.ItemAvailabilityByPeriod();
-            App.Form.ItemAvailabilityByWarehouse();
-            App.Form.ItemPhysicalAvailabilityByWarehouse();
             string[] lines = new string[0];
-            for (int i = 0; i < 300 && lines.Length < 3; i++)
+            // One tool at a time: the stand-ins append to one log, and Mono's append does not
+            // keep two processes from writing at the same place.
+            foreach (Action start in new Action[] { App.Form.ItemAvailabilityByPeriod, App.Form.ItemAvailabilityByWarehouse, App.Form.ItemPhysicalAvailabilityByWarehouse })
             {
-                Thread.Sleep(100);
-                if (File.Exists(log)) lines = File.ReadAllLines(log);
+                start();
+                int n = lines.Length + 1;
+                for (int i = 0; i < 300 && lines.Length < n; i++)
+                {
+                    Thread.Sleep(100);
+                    if (File.Exists(log)) lines = File.ReadAllLines(log);
+                }
             }
             // Mono runs the stand-ins as mono processes: they are told by their command line.
             foreach (Process p in Process.GetProcesses())
