@@ -184,7 +184,7 @@ namespace voucher
             int ma_gd = Public.Get_Int(voucherlib.voucherlib.drvPh["ma_gd"]);
             // Single quotes are doubled because ma_ct is concatenated into the SQL filter as a
             // string literal, e.g. O'K becomes O''K. ma_gd is an int, so it is added unquoted.
-            string ma_ct = voucherlib.voucherlib.Ma_Ct == null ? null : voucherlib.voucherlib.Ma_Ct.Replace("'", "''");
+            string ma_ct = SqlText(voucherlib.voucherlib.Ma_Ct);
             string ten_gd = Public.Get_String(Sql.GetValue(Public.syscn, "dmmagd", "ten_gd", "ma_ct = '" + ma_ct + "' AND ma_gd = " + ma_gd));
             // The transaction code and its looked-up name are written to the form and the header
             // row together, so the two stay the same.
